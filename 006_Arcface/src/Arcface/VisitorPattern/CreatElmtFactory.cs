@@ -1,0 +1,9 @@
+namespace Arcface.VisitorPattern.FactoryPattern
+{
+    public interface ICreateElmFactory
+    {
+        IOpenCvCameraElm createCameraElmForArc();
+
+        IOpenCvCameraElm createJallavikCameraElmForArc();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Arcface.VisitorPattern.FactoryPattern
+{
+    public interface ICreateVisitorFactory
+    {
+        IVisitor createVisitorForArc();
+
+        IVisitor createJallavikVisitorForArc();
+
+    }
+}

@@ -1,0 +1,228 @@
+using AlandCommon;
+using Zallaro.Serial.Utils;
+using System;
+using System.Collections.Generic;
+using System.IO.Ports;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace Zallaro.Serial.Lcus.Ykus
+{
+    public class YkusFactory<V> :IYkusAbstractFactory<V, KeyValuePair<LkusOrderEnum, List<byte>>, LkusAddressEnum> where V: IYkusSerial<IAbstractFactory<KeyValuePair<LkusOrderEnum, List<byte>>, LkusAddressEnum>>, new()
+    {
+        private delegate void ReceiveInfoDelegate(LkusOrderEnum curntComd, List<byte> rs);
+
+
+        private static event ReceiveInfoDelegate receiveCompleteEvent;
+
+
+        public SerialPort seriaPort { get; set; }
+
+        private LkusOrderEnum curntComd { get; set; }
+
+        public byte dataHead { get; set; } = 0xA0;
+
+        public List<byte> gloabReceived { get; set; }
+
+        public int packageLength { get; set; }
+
+        public YkusFactory()
+        {
+
+            try
+            {
+                if (YkusSerialPortConfig.instance.result)
+                {
+                    seriaPort = new SerialPort();
+                    initSerialPort(seriaPort, YkusSerialPortConfig.instance);
+                    if (seriaPort.IsOpen)
+                    {
+                        Logger.Info("YkusFactory: 初始化串口时，该串口已经打开");
+                        seriaPort = null;
+                    }
+                    else
+                    {
+                        seriaPort.Open();
+                        gloabReceived = new List<byte>();
+                        seriaPort.DataReceived += new SerialDataReceivedEventHandler((object send, SerialDataReceivedEventArgs args) =>
+                        {
+                            int num = seriaPort.BytesToRead;
+                            byte[] rs = new byte[num];
+                            seriaPort.Read(rs, 0, num);
+                            seriaPort.DiscardInBuffer();
+                            packageLength += num;
+                            gloabReceived.AddRange(rs);
+                            if (curntComd > LkusOrderEnum.close)
+                            {
+                                handleReceived(gloabReceived);
+                            }
+                            curntComd = LkusOrderEnum.close;
+
+
+                        });
+                        seriaPort.ErrorReceived += new SerialErrorReceivedEventHandler((object send, SerialErrorReceivedEventArgs args) =>
+                        {
+                            AlandCommon.Logger.Error("串口接收数据失败" + args.ToString());
+                        });
+                    }
+                }
+                else
+                {
+                    AlandCommon.Logger.Info("SyFactory: 初始化串口时，串口设置没有初始化");
+                }
+            }
+            catch (Exception ex)
+            {
+                AlandCommon.Logger.Error(ex);
+            }
+        }
+
+
+        private void handleReceived(List<byte> received)
+        {
+            var u = PackageTesting(received);
+            if (u != null)
+            {
+                YkusFactory<V>.receiveCompleteEvent?.Invoke(curntComd, received);
+            }
+        }
+
+        /// <summary>
+        /// 包完整性验证
+        /// </summary>
+        /// <param name="gloabReceived"></param>
+        /// <returns></returns>
+        private List<byte> PackageTesting(List<byte> gloabReceived)
+        {
+            return gloabReceived;
+        }
+
+
+        public async Task<int> send(KeyValuePair<LkusOrderEnum, List<byte>> t, LkusAddressEnum sign)
+        {
+            if (!seriaPort.IsOpen)
+            {
+                openSerialPort();
+            }
+            packageLength = 0;
+            gloabReceived.Clear();
+            curntComd = t.Key;
+
+            beginSend(t, sign);
+            return 1;
+        }
+
+        private void beginSend(KeyValuePair<LkusOrderEnum, List<byte>> k, LkusAddressEnum sign = LkusAddressEnum.defAddress)
+        {
+            List<byte> ordJoint = buildOrd(k, sign);
+            try
+            {
+                AlandCommon.Logger.Info(
+                    "开始发送指令： " + k.Key + "  ordByte：" + string.Join(
+                        " ", ordJoint.ConvertAll<string>(delegate (byte t) { return t.ToString("x2"); })
+                       )
+
+                    );
+                seriaPort.Write(ordJoint.ToArray(), 0, ordJoint.Count);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+            }
+        }
+
+        public List<byte> buildOrd(KeyValuePair<LkusOrderEnum, List<byte>> k, LkusAddressEnum sign = LkusAddressEnum.defAddress)
+        {
+            List<byte> ordJoint = new List<byte>();
+            uint bccByte = 0;
+            ordJoint.Add(this.dataHead);
+            bccByte += dataHead;
+            ordJoint.Add((byte)sign);
+            bccByte += (byte)sign;
+            ordJoint.Add((byte)k.Key);
+            bccByte += (byte)k.Key;
+            ordJoint.Add(BitConverter.GetBytes(bccByte).First());
+            return ordJoint;
+        }
+
+
+
+
+        private void openSerialPort()
+        {
+            try
+            {
+                if (!seriaPort.IsOpen)
+                {
+                    seriaPort.Open();
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+            }
+        }
+
+
+        public SerialPort initSerialPort(SerialPort serialPort, YkusSerialPortConfig portConfig)
+        {
+            if (Parity.None.ToString().Equals(portConfig.Parity))
+            {
+                seriaPort.Parity = Parity.None;
+            }
+            else if (Parity.Odd.ToString().Equals(portConfig.Parity))
+            {
+                seriaPort.Parity = Parity.Odd;
+            }
+            else if (Parity.Even.ToString().Equals(portConfig.Parity))
+            {
+                seriaPort.Parity = Parity.Even;
+            }
+            else if (Parity.Mark.ToString().Equals(portConfig.Parity))
+            {
+                seriaPort.Parity = Parity.Mark;
+            }
+            else if (Parity.Space.ToString().Equals(portConfig.Parity))
+            {
+                seriaPort.Parity = Parity.Space;
+            }
+
+            //上面的写法是为了 设置值发生改变处发异常
+            //初始化 StopBits
+            if (StopBits.None.ToString().Equals(portConfig.StopBits))
+            {
+                seriaPort.StopBits = StopBits.None;
+            }
+            else if (StopBits.One.ToString().Equals(portConfig.StopBits))
+            {
+                seriaPort.StopBits = StopBits.One;
+            }
+            else if (StopBits.OnePointFive.ToString().Equals(portConfig.StopBits))
+            {
+                seriaPort.StopBits = StopBits.OnePointFive;
+            }
+            else if (StopBits.Two.ToString().Equals(portConfig.StopBits))
+            {
+                seriaPort.StopBits = StopBits.Two;
+            }
+            seriaPort.PortName = portConfig.PortName;
+            seriaPort.BaudRate = portConfig.BaudRate;
+            seriaPort.DataBits = portConfig.DataBits;
+            seriaPort.WriteTimeout = portConfig.WriteTimeout;
+            seriaPort.ReadTimeout = portConfig.ReadTimeout;
+            serialPort.ReadBufferSize = portConfig.ReadBufferSize;
+            return seriaPort;
+        }
+
+        public void Dispose()
+        {
+            gloabReceived.Clear();
+            packageLength = 0;
+            if (seriaPort != null && seriaPort.IsOpen)
+            {
+                seriaPort.Close();
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zallaro.Serial.Lcus
+{
+    public interface IYkusAbstractFactory<V,K,S>:IAbstractFactory<K,S>
+    {
+        IYkusSerial<IAbstractFactory<K, S>> createIYkusSerial();
+    }
+}

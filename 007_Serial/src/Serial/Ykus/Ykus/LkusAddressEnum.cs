@@ -1,0 +1,7 @@
+namespace Zallaro.Serial.Lcus.Ykus
+{
+    public enum LkusAddressEnum
+    {
+        defAddress = 0x01
+    }
+}
