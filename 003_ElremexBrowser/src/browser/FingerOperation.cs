@@ -1,6 +1,6 @@
-using SysaniaCommon.Bean;
-using SysaniaCommon.Network;
-using Sysania.Device;
+using AlandCommon.Bean;
+using AlandCommon.Network;
+using Aland.Device;
 using BCSpeaker;
 using Zallaro.Serial;
 using Zallaro.Serial.FingerModule.Sy;
@@ -24,7 +24,7 @@ using Elremex.Browser.Properties;
 using Elremex.Camera.Device;
 using Elremex.UI.Model.Bean;
 using Elremex.Video.Model;
-using SysaniaCommon;
+using AlandCommon;
 
 namespace Elremex.Browser.Common.JsEvent.UI
 {

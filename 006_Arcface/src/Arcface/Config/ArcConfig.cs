@@ -1,4 +1,4 @@
-using SysaniaCommon;
+using AlandCommon;
 using System.Text;
 
 namespace Arcface.Config

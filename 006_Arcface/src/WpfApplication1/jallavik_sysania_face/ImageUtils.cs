@@ -4,7 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.ExceptionServices;
 using System.Security;
-using SysaniaCommon;
+using AlandCommon;
 using Arcface.VisitorPattern;
 using OpenCvSharp;
 using OpenCvSharp.Extensions;

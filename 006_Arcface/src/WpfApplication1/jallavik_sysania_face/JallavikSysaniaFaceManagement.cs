@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using Arcface.VisitorPattern;
 using Arcface.VisitorPattern.CompositeMode;
 using OpenCvSharp;
-using SysaniaCommon;
+using AlandCommon;
 using Arcface.Config;
 using System.Threading.Tasks;
 

@@ -1,6 +1,6 @@
-using SysaniaCommon;
-using Sysania.Device;
-using Sysania.Media;
+using AlandCommon;
+using Aland.Device;
+using Aland.Media;
 using Arcface;
 using Arcface.VisitorPattern;
 using Arcface.VisitorPattern.CompositeMode;
@@ -404,7 +404,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 			}
 		}
 
-		public void Instance_faceDataGeted(Sysania.Media.Face.FaceModel faceModel)
+		public void Instance_faceDataGeted(Aland.Media.Face.FaceModel faceModel)
 		{
 			if (!VTSFaceCenter.Instance.addNew || ret == null)
 			{
@@ -589,7 +589,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 			}
 			if (obj != null && isValidationError)
 			{
-				byte[] data = Sysania.Media.Utils.ImageUtils.getBitMapData(obj);
+				byte[] data = Aland.Media.Utils.ImageUtils.getBitMapData(obj);
 				isValidationError = false;
 				MediaScreenshotInfo info = new MediaScreenshotInfo
 				{

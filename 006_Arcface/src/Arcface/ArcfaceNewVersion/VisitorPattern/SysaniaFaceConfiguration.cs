@@ -1,4 +1,4 @@
-using SysaniaCommon;
+using AlandCommon;
 
 namespace Arcface
 {

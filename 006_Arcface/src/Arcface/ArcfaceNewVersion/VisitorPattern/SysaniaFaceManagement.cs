@@ -1,4 +1,4 @@
-using SysaniaCommon;
+using AlandCommon;
 using Arcface.Config;
 using Arcface.VisitorPattern;
 using Arcface.VisitorPattern.CompositeMode;

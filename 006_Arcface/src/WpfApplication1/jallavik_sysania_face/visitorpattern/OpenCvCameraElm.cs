@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using Arcface.VisitorPattern;
 using OpenCvSharp;
-using SysaniaCommon;
+using AlandCommon;
 using System.Runtime.ExceptionServices;
 using System.Security;
 using OpenCvSharp.Extensions;

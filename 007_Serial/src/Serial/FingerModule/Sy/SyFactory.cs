@@ -1,5 +1,4 @@
 using AlandCommon;
-using Zallaro.Serial.Extension;
 using Zallaro.Serial.FingerModule.Sy;
 using System;
 using System.Collections.Generic;
@@ -130,19 +129,19 @@ namespace Zallaro.Serial.FingerModule.Sy
             {
                 seriaPort.Parity = Parity.Space;
             }
-            if (StopBits.None.ToString().Equals(portConfig.StopBits))
+            if (StopBits.None.Equals((StopBits)portConfig.StopBits))
             {
                 seriaPort.StopBits = StopBits.None;
             }
-            else if (StopBits.One.ToString().Equals(portConfig.StopBits))
+            else if (StopBits.One.Equals((StopBits)portConfig.StopBits))
             {
                 seriaPort.StopBits = StopBits.One;
             }
-            else if (StopBits.OnePointFive.ToString().Equals(portConfig.StopBits))
+            else if (StopBits.OnePointFive.Equals((StopBits)portConfig.StopBits))
             {
                 seriaPort.StopBits = StopBits.OnePointFive;
             }
-            else if (StopBits.Two.ToString().Equals(portConfig.StopBits))
+            else if (StopBits.Two.Equals((StopBits)portConfig.StopBits))
             {
                 seriaPort.StopBits = StopBits.Two;
             }

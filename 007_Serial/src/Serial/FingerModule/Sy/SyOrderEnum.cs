@@ -206,13 +206,60 @@ namespace Zallaro.Serial.FingerModule.Sy
         ///发送缓存队列的指令
         /// </summary>
         sendQueue = 0xE1,
+
+        三合一注册 = 0x10,
+        三合一登录 = 0x11,
+        GenBinImage = 0x1C,
+        设备进入低功耗模式 = 0x33,
+
+        GetImage = GenImg, SCAN = GenImg, GetImg = GenImg, 录入图像 = GenImg, 生成图像 = GenImg,
+        Generate = Img2Tz, 生成特征 = Img2Tz,
+        CLENT_CMD_SEARCH = Serach,
+        Enroll = RegModel, 指纹登记 = RegModel, 无特征文件下的生成模板 = RegModel,
+        CLENT_CMD_STORE_CHAR = Store, 增加用户 = Store, 无特征文件下的储存模板 = Store,
+        CLENT_CMD_LOAD_CHAR = LoadChar, LoadCache = LoadChar, 储存模板 = LoadChar, 储存特征 = LoadChar,
+        UpChar = upChar, CLENT_CMD_UP_CHAR = upChar, UploadCache = upChar, 上传特征 = upChar,
+        Down = DownChr, CLENT_CMD_DOWN_CHAR = DownChr,
+        Up = UpImage, CLENT_CMD_UP_IMG = UpImage,
+        CLENT_CMD_DOWN_IMG = DownImage,
+        DelChar = DeletChar, CLENT_CMD_DELET_CHAR = DeletChar, Delete = DeletChar, 删除模板 = DeletChar,
+        CLENT_CMD_EMPTY_CHAR = Empty,
+        FIRST_ACK = SetSysPara, RegParam = SetSysPara, 写系统寄存器 = SetSysPara,
+        SysParam = ReadSysPara, 读系统参数 = ReadSysPara,
+        口令验证 = VfyPwd,
+        读取模块信息 = ReadINFpage,
+        QUERY_CHAR_NUM = TemplateNum, 读有效模板个数 = TemplateNum,
+        无特征文件下的生成特征 = GenBinImage,
+        刷指纹 = GetImageFree, 无特征文件下的录入图像 = GetImageFree,
+        生成图像带回显 = GetEcho,
+        AutoLog = AutoLogin, AutoEnroll = AutoLogin, 自动注册 = AutoLogin, 自动注册指令 = AutoLogin,
+        AutoIdentify = AutoSearch, 自动搜索 = AutoSearch, 自动登录指令 = AutoSearch,
+        指纹登记带回显 = AutoLoginStabLight,
+        指纹模块连接 = PSControlBLN,
+        GetImgEcho = AutoSearchWithEcho, 自动登录 = AutoSearchWithEcho, 指纹自动登录带回显 = AutoSearchWithEcho,
+        CLENT_CMD_RESET = Cancel,
     }
     public enum SySignCode
     {
         orderSign = 0x01,
         dataSign = 0X02,
         responseSign = 0X07,
-        endSign = 0X08
+        endSign = 0X08,
+
+        CLENT_CMD_DOWN_CHAR = orderSign,
+        DataPackage = dataSign, SLAVE_ACK_CONT_PACK = dataSign,
+        Confirmation = responseSign, PkgConfrim = responseSign, 确认码 = responseSign, 响应状态 = responseSign, SLAVE_ACK_CMD = responseSign,
+        FinalPkg = endSign, SLAVE_ACK_END_PACK = endSign
+    }
+
+    /// <summary>
+    /// 系统寄存器序号
+    /// </summary>
+    public enum ChipParamEnum
+    {
+        波特率 = 4,
+        安全等级 = 5,
+        数据包大小 = 6
     }
     public enum SyConfirmationCode
     {

@@ -36,6 +36,10 @@ namespace Zallaro.Serial.Lcus.Ykus
         /// <summary>
         /// 点动开锁
         /// </summary>
-        inching = 0X06
+        inching = 0X06,
+
+        OPEN_COUPLE_BACK = openCoupleBack,
+        CLOSE_COUPLE_BACK = closeCoupleBack,
+        KILLER_ALERT = negation
     }
 }

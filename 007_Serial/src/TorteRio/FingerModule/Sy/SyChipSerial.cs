@@ -377,6 +377,21 @@ namespace Zallaro.Serial.FingerModule.Sy
             subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.WriteNotepad, null), SySignCode.orderSign);
         }
 
+        public void flashLED()
+        {
+            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.FlashLED, null), SySignCode.orderSign);
+        }
+
+        public void portControl()
+        {
+            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.PortControl, null), SySignCode.orderSign);
+        }
+
+        public void userCommand()
+        {
+            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.UserCommand, null), SySignCode.orderSign);
+        }
+
         public void cancel()
         {
             subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.Cancel, null), SySignCode.orderSign);

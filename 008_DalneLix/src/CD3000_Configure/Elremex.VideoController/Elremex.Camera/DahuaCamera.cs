@@ -56,7 +56,7 @@ namespace Elremex.Camera.Dahua
         private void reportMsg(string msg)
         {
             string str = msg + "：" + NETClient.GetLastError();
-            SysaniaCommon.Logger.Error(str);
+            AlandCommon.Logger.Error(str);
             this.config.Message = str;
             this.msgInvoke(str);
         }
@@ -191,7 +191,7 @@ namespace Elremex.Camera.Dahua
         private void reportPlayMsg(string msg)
         {
             string str = msg + "：" + PlaySDK.PLAY_GetLastErrorEx();
-            SysaniaCommon.Logger.Error(str);
+            AlandCommon.Logger.Error(str);
             this.config.Message = str;
         }
 

@@ -66,7 +66,7 @@ namespace Elremex.Camera.Hik
                 this.msgInvoke("");
             } else {
                 uint num = CH.NET_DVR_GetLastError();
-                SysaniaCommon.Logger.Error((object)(msg + ",代码：" + num));
+                AlandCommon.Logger.Error((object)(msg + ",代码：" + num));
                 this.config.Message = msg + ",代码：" + num;
                 this.msgInvoke(this.config.Message);
             }
@@ -142,7 +142,7 @@ namespace Elremex.Camera.Hik
             this.recordError("");
             if (this.logIn()) {
                 this.stopPlayBack();
-                SysaniaCommon.Logger.Info((object)("开始 时间：" + startTime + "结束时间" + endTime));
+                AlandCommon.Logger.Info((object)("开始 时间：" + startTime + "结束时间" + endTime));
                 CH.NET_DVR_VOD_PARA nET_DVR_VOD_PARA = default(CH.NET_DVR_VOD_PARA);
                 nET_DVR_VOD_PARA.dwSize = (uint)Marshal.SizeOf(nET_DVR_VOD_PARA);
                 nET_DVR_VOD_PARA.struIDInfo.dwSize = (uint)Marshal.SizeOf(default(CH.NET_DVR_STREAM_INFO));
@@ -211,7 +211,7 @@ namespace Elremex.Camera.Hik
                             break;
                         }
                         this.files.Add(net_dvr_FINDDATA_V.sFileName);
-                        SysaniaCommon.Logger.Debug((object)"文件：{0},{1}-{2}", new object[] {
+                        AlandCommon.Logger.Debug((object)"文件：{0},{1}-{2}", new object[] {
                             net_dvr_FINDDATA_V.sFileName,
                             Convert.ToString(net_dvr_FINDDATA_V.struStartTime.dwYear) + "-" +
                             Convert.ToString(net_dvr_FINDDATA_V.struStartTime.dwMonth) + "-" +
@@ -247,7 +247,7 @@ namespace Elremex.Camera.Hik
 
         public override void stopPlayBack() {
             if (this.hPlayback >= 0) {
-                SysaniaCommon.Logger.Debug((object)"停止回放");
+                AlandCommon.Logger.Debug((object)"停止回放");
                 if (!CH.NET_DVR_StopPlayBack(this.hPlayback)) {
                     this.recordError("回放关闭失败");
                 }
@@ -279,7 +279,7 @@ namespace Elremex.Camera.Hik
             IntPtr zero = Marshal.AllocHGlobal(4);
             CH.NET_DVR_PlayBackControl_V40(this.hPlayback, 13u, IntPtr.Zero, 0u, zero, ref num);
             int num2 = (int)Marshal.PtrToStructure(zero, typeof(int));
-            SysaniaCommon.Logger.Debug((object)("进度：" + num2 + ":" + num));
+            AlandCommon.Logger.Debug((object)("进度：" + num2 + ":" + num));
             if (num2 == 100) {
                 this.stopPlayBack();
             }

@@ -1,14 +1,14 @@
 using Zallaro.Serial;
 using Zallaro.Serial.FingerModule.Sy;
 using Zallaro.Serial.FingerModule.Sy.SyChipSerial;
-using Sysania.Device;
+using Aland.Device;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using SysaniaCommon;
+using AlandCommon;
 using Elremex.Browser.Services;
 
 namespace Elremex.Browser.Common.JsEvent.UI

@@ -1,4 +1,4 @@
-using SysaniaCommon;
+using AlandCommon;
 using Zallaro.Serial;
 using Zallaro.Serial.Lcus;
 using Zallaro.Serial.Lcus.Ykus;

@@ -1,4 +1,4 @@
-using Sysania.Media;
+using Aland.Media;
 using EASkins;
 using EASkins.Controls;
 using System;

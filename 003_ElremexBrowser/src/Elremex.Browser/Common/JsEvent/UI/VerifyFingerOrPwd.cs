@@ -1,6 +1,6 @@
-using SysaniaCommon;
-using Sysania.Device;
-using Sysania.Media.Utils;
+using AlandCommon;
+using Aland.Device;
+using Aland.Media.Utils;
 using BCSpeaker;
 using Zallaro.Serial;
 using Zallaro.Serial.FingerModule.Sy;
@@ -19,7 +19,7 @@ using Elremex.Browser.Model;
 using Elremex.Browser.Properties;
 using Elremex.Browser.Services;
 using Landevia.Utils;
-using Sysania.Media;
+using Aland.Media;
 
 namespace Elremex.Browser.Common.JsEvent.UI
 {

@@ -1,6 +1,6 @@
 using System.Drawing;
 using OpenCvSharp;
-using SysaniaCommon;
+using AlandCommon;
 using System.Runtime.ExceptionServices;
 using System.Security;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using OpenCvSharp;
-using SysaniaCommon;
+using AlandCommon;
 
 namespace Arcface.VisitorPattern.CameraElm
 {

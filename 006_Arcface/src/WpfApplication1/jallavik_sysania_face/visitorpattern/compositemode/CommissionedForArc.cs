@@ -5,7 +5,7 @@ using OpenCvSharp;
 using System.Threading;
 using System.Runtime.ExceptionServices;
 using System.Security;
-using SysaniaCommon;
+using AlandCommon;
 
 namespace Arcface.VisitorPattern.CompositeMode
 {

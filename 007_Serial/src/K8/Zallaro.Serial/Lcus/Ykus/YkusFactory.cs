@@ -190,19 +190,19 @@ namespace Zallaro.Serial.Lcus.Ykus
 
             //上面的写法是为了 设置值发生改变处发异常
             //初始化 StopBits
-            if (StopBits.None.ToString().Equals(portConfig.StopBits))
+            if (StopBits.None.Equals((StopBits)portConfig.StopBits))
             {
                 seriaPort.StopBits = StopBits.None;
             }
-            else if (StopBits.One.ToString().Equals(portConfig.StopBits))
+            else if (StopBits.One.Equals((StopBits)portConfig.StopBits))
             {
                 seriaPort.StopBits = StopBits.One;
             }
-            else if (StopBits.OnePointFive.ToString().Equals(portConfig.StopBits))
+            else if (StopBits.OnePointFive.Equals((StopBits)portConfig.StopBits))
             {
                 seriaPort.StopBits = StopBits.OnePointFive;
             }
-            else if (StopBits.Two.ToString().Equals(portConfig.StopBits))
+            else if (StopBits.Two.Equals((StopBits)portConfig.StopBits))
             {
                 seriaPort.StopBits = StopBits.Two;
             }
@@ -213,6 +213,18 @@ namespace Zallaro.Serial.Lcus.Ykus
             seriaPort.ReadTimeout = portConfig.ReadTimeout;
             serialPort.ReadBufferSize = portConfig.ReadBufferSize;
             return seriaPort;
+        }
+
+        public IYkusSerial<IAbstractFactory<KeyValuePair<LkusOrderEnum, List<byte>>, LkusAddressEnum>> createIYkusSerial()
+        {
+            V ykusSerial = new V { ykusFactory = this };
+            receiveCompleteEvent += ykusSerial.callBack;
+            return ykusSerial;
+        }
+
+        public T receive<T>()
+        {
+            return default(T);
         }
 
         public void Dispose()

@@ -1,0 +1,9 @@
+using System;
+
+namespace Landevia.Model.User
+{
+    [Serializable]
+    public class UserInfo
+    {
+    }
+}

@@ -1,0 +1,31 @@
+using Zallaro.Serial;
+using Zallaro.Serial.FingerModule.Sy;
+
+namespace Aland.Device.Finger
+{
+    /// <summary>
+    /// SY 指纹模块：串口工厂与指令对象
+    /// </summary>
+    public class SyFinger
+    {
+        public SyFactory<SyChipSerial> iFingerFactory { get; }
+
+        public SyChipSerial syChipSerial { get; }
+
+        public SyFinger(string iniPath)
+        {
+            if (iniPath != null)
+            {
+                SerialPortConfig.instance.init(iniPath);
+            }
+            iFingerFactory = new SyFactory<SyChipSerial>();
+            syChipSerial = (SyChipSerial)iFingerFactory.getSynoChipSerial();
+        }
+
+        public void close()
+        {
+            iFingerFactory.node();
+            iFingerFactory.Dispose();
+        }
+    }
+}
