@@ -9,6 +9,9 @@ packages=$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: *//')
 build() {
     dotnet build ElviNex.sln -nologo -v q
     gcc -shared -fPIC -O2 -o build/ptyshim.so stubs/native/ptyshim.c -ldl
+    gcc -shared -fPIC -O2 -o build/libkernel32.so stubs/native/kernel32.c -ldl
+    gcc -shared -fPIC -O2 -o build/3dfaceSdk.dll stubs/native/3dfaceSdk.c -lm -lpthread
+    cp build/libkernel32.so build/3dfaceSdk.dll build/libOpenCvSharpExtern.so build/tests/
 }
 
 case "${1:-test}" in

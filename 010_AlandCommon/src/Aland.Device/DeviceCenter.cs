@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using AlandCommon;
 using Aland.Device.Finger;
+using Arcface;
 using Zallaro.Serial;
 using Zallaro.Serial.FingerModule.Sy;
 
@@ -19,6 +21,11 @@ namespace Aland.Device
         /// SY 指纹模块（串口）
         /// </summary>
         public SyFinger syFinger { get; private set; }
+
+        /// <summary>
+        /// 人员的虹软人脸特征：人员ID -> (人脸ID -> 特征)
+        /// </summary>
+        public Dictionary<string, Dictionary<string, ASFFaceFeature>> userMapASFFaceFeatureInfo { get; } = new Dictionary<string, Dictionary<string, ASFFaceFeature>>();
 
         /// <summary>
         /// 按串口配置创建 SY 指纹模块，iniPath 不为空时先读取其串口配置

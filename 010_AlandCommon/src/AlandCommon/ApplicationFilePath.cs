@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 
 namespace AlandCommon
@@ -8,7 +7,7 @@ namespace AlandCommon
     /// </summary>
     public static class ApplicationFilePath
     {
-        public static string excutePath { get; } = AppDomain.CurrentDomain.BaseDirectory;
+        public static string excutePath { get; } = Path.GetDirectoryName(typeof(ApplicationFilePath).Assembly.Location);
 
         public static string configPath { get; } = Path.Combine(excutePath, "config");
 

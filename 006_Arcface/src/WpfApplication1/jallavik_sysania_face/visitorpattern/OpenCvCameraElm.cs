@@ -43,7 +43,7 @@ namespace Arcface.VisitorPattern
             #region 创建VideoCapture 视频采集器
 
             this.cameraModel = cameraModel;
-            this.Capture = new VideoCapture(CaptureDevice.DShow, cameraModel.index);
+            this.Capture = new VideoCapture(cameraModel.index, VideoCaptureAPIs.DSHOW);
 
             #endregion
         }
@@ -54,9 +54,9 @@ namespace Arcface.VisitorPattern
             bool isOk = false;
             if (this.cameraModel != null && this.Capture == null)
             {
-                this.Capture = new VideoCapture(CaptureDevice.DShow, this.cameraModel.index);
-                this.Capture.Set(CaptureProperty.FrameWidth, cameraModel.width);
-                this.Capture.Set(CaptureProperty.FrameHeight, cameraModel.height);
+                this.Capture = new VideoCapture(this.cameraModel.index, VideoCaptureAPIs.DSHOW);
+                this.Capture.Set(VideoCaptureProperties.FrameWidth, cameraModel.width);
+                this.Capture.Set(VideoCaptureProperties.FrameHeight, cameraModel.height);
 
                 isOk = true;
             }
@@ -77,7 +77,7 @@ namespace Arcface.VisitorPattern
             int ret = -1; //默认错误
 
             //启动摄像头
-            this.Capture.Open(CaptureDevice.DShow, this.cameraModel.index);
+            this.Capture.Open(this.cameraModel.index, VideoCaptureAPIs.DSHOW);
             
             
 

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using OpenCvSharp;
 using AlandCommon;
@@ -40,8 +41,8 @@ namespace Arcface.VisitorPattern.CameraElm
 
             #region 创建VideoCapture 视频采集器
 
-            this.CaptureRGB = new VideoCapture(CaptureDevice.DShow, cameraModelRGB.index);
-            this.CaptureIR = new VideoCapture(CaptureDevice.DShow, cameraModelIR.index);
+            this.CaptureRGB = new VideoCapture(cameraModelRGB.index, VideoCaptureAPIs.DSHOW);
+            this.CaptureIR = new VideoCapture(cameraModelIR.index, VideoCaptureAPIs.DSHOW);
 
             #endregion
         }
@@ -56,13 +57,13 @@ namespace Arcface.VisitorPattern.CameraElm
             bool isOk = false;
             if (this.cameraModelRGB != null && this.CaptureRGB == null && this.cameraModelIR != null && this.CaptureIR == null)
             {
-                this.CaptureRGB = new VideoCapture(CaptureDevice.DShow, this.cameraModelRGB.index);
-                this.CaptureRGB.Set(CaptureProperty.FrameWidth, cameraModelRGB.width);
-                this.CaptureRGB.Set(CaptureProperty.FrameHeight, cameraModelRGB.height);
+                this.CaptureRGB = new VideoCapture(this.cameraModelRGB.index, VideoCaptureAPIs.DSHOW);
+                this.CaptureRGB.Set(VideoCaptureProperties.FrameWidth, cameraModelRGB.width);
+                this.CaptureRGB.Set(VideoCaptureProperties.FrameHeight, cameraModelRGB.height);
 
-                this.CaptureIR = new VideoCapture(CaptureDevice.DShow, this.cameraModelIR.index);
-                this.CaptureIR.Set(CaptureProperty.FrameWidth, cameraModelIR.width);
-                this.CaptureIR.Set(CaptureProperty.FrameHeight, cameraModelIR.height);
+                this.CaptureIR = new VideoCapture(this.cameraModelIR.index, VideoCaptureAPIs.DSHOW);
+                this.CaptureIR.Set(VideoCaptureProperties.FrameWidth, cameraModelIR.width);
+                this.CaptureIR.Set(VideoCaptureProperties.FrameHeight, cameraModelIR.height);
 
 
 
@@ -145,9 +146,9 @@ namespace Arcface.VisitorPattern.CameraElm
             int ret = 0; //默认错误
 
             //启动摄像头
-            this.CaptureRGB.Open(CaptureDevice.DShow, this.cameraModelRGB.index);
+            this.CaptureRGB.Open(this.cameraModelRGB.index, VideoCaptureAPIs.DSHOW);
             ret++;
-            this.CaptureIR.Open(CaptureDevice.DShow, this.cameraModelIR.index);
+            this.CaptureIR.Open(this.cameraModelIR.index, VideoCaptureAPIs.DSHOW);
             ret++;
 
 

@@ -33,7 +33,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         /// 用于存储返回数据(-1表示未初始化完成或初始化失败)
         /// </summary>
         public int iret = -1;
-        private JallavikAlandFaceManagement arcInstance = null;
+        private JallavikSysaniaFaceManagement arcInstance = null;
         /// <summary>
         /// true：存活；false：非存活
         /// </summary>
@@ -73,7 +73,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         {
             if (cameras != null && cameras.Count != 0 && cameras.Count > 1)//如果非为空，且摄像头数量达到2个，则可进行捕获
             {
-                AlandFaceConfiguration<ArcConfig> afc = new AlandFaceConfiguration<ArcConfig>();
+                SysaniaFaceConfiguration<ArcConfig> afc = new SysaniaFaceConfiguration<ArcConfig>();
                 afc.init(Path.Combine(ApplicationFilePath.configPath, "config.ini"));
 
                 //可见光摄像头
@@ -88,7 +88,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 irModel.width = this.pictureBoxShow.Width;
                 irModel.height = this.pictureBoxShow.Height;
 
-                this.arcInstance = new JallavikAlandFaceManagement();
+                this.arcInstance = new JallavikSysaniaFaceManagement();
                 try
                 {
                     combine = arcInstance.createCommissionedForArc(
@@ -236,8 +236,8 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     {
                         return;
                     }
-                    double faceMatrix = (JallavikAlandFaceManagement.arcConfig.floatFazhi / 100 - 0.2f);//人脸矩阵
-                    if (JallavikAlandFaceManagement.arcConfig.hongwaifazhi >= 80)
+                    double faceMatrix = (JallavikSysaniaFaceManagement.arcConfig.floatFazhi / 100 - 0.2f);//人脸矩阵
+                    if (JallavikSysaniaFaceManagement.arcConfig.hongwaifazhi >= 80)
                     {
                         float score = 0f;
                         ASFFaceFeature faceFeature = new ASFFaceFeature

@@ -30,8 +30,8 @@ namespace Elremex.Browser.Common.JsEvent
                     return;
                 }
                 System.Collections.Generic.List<string> list = Video.VideoUtils.getLocalCameras();
-                if (Arcface.JallavikAlandFaceManagement.arcConfig != null &&
-                    !string.IsNullOrWhiteSpace(Arcface.JallavikAlandFaceManagement.arcConfig.t.sdkKey))
+                if (Arcface.JallavikSysaniaFaceManagement.arcConfig != null &&
+                    !string.IsNullOrWhiteSpace(Arcface.JallavikSysaniaFaceManagement.arcConfig.t.sdkKey))
                 {
                     var ArcFaceRegesterNoLossUI = ArcFaceRecognition.Instance;
                     if (list == null || list.Count < 1)
