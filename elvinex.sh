@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # ElviNex build and test script.
-#   ./elvinex.sh test    build everything (program, stand-ins, tests) and run all the tests
+#   ./elvinex.sh test           build everything (program, stand-ins, tests) and run all the tests
+#   ./elvinex.sh start [-dev]   build, start the stand-ins and run ElviNex (-dev: developer menus)
 set -euo pipefail
 cd "$(dirname "$0")"
 
@@ -21,8 +22,34 @@ case "${1:-test}" in
         xvfb-run -a env LD_PRELOAD="$PWD/../ptyshim.so" \
             mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" ElviNex.Tests.dll -noappdomain
         ;;
+    start)
+        build
+        shift
+        run=build/run
+        mkdir -p "$run"
+        pids=()
+        trap 'kill "${pids[@]}" 2>/dev/null; rm -f /dev/video60 /dev/video61' EXIT
+        [ -f "$run/data.json" ] || cp stubs/WebApp/data.json "$run/data.json"
+        for device in sy lcus; do
+            socat pty,raw,echo=0,link="$run/$device-host" pty,raw,echo=0,link="$run/$device-device" & pids+=($!)
+        done
+        sleep 1
+        mono build/Devices.exe sy "$run/sy-device" "$run/finger.bin" & pids+=($!)
+        mono build/Devices.exe lcus "$run/lcus-device" & pids+=($!)
+        mono build/WebApp.exe 8090 "$run/data.json" & pids+=($!)
+        mono build/Cameras.exe "$run/rgb.avi" face 120 /dev/video60
+        mono build/Cameras.exe "$run/ir.avi" ir 120 /dev/video61
+        awk -v sy="$PWD/$run/sy-host" -v lcus="$PWD/$run/lcus-host" '
+            /^\[/ { section = $0 }
+            section == "[SerialPortConfig]" && /^PortName=/ { $0 = "PortName=" sy }
+            section == "[YkusSerialPortConfig]" && /^PortName=/ { $0 = "PortName=" lcus }
+            { print }' 004_ElviNex/src/ElviNex/config/config.ini > build/config/config.ini
+        display=()
+        [ -n "${DISPLAY:-}" ] || display=(xvfb-run -a)
+        "${display[@]}" env LD_PRELOAD="$PWD/build/ptyshim.so" mono build/MonoHost.exe "$@"
+        ;;
     *)
-        echo "usage: $0 test" >&2
+        echo "usage: $0 test | start [-dev]" >&2
         exit 2
         ;;
 esac

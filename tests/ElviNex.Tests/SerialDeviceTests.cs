@@ -19,6 +19,14 @@ namespace ElviNex.Tests
         public SyFingerModuleTests(SerialLines lines)
         {
             this.lines = lines;
+            // the line as another user of the module may have left it: open, idle, no replies waiting
+            SerialPort port = DeviceCenter.Instance.syFinger.iFingerFactory.seriaPort;
+            if (!port.IsOpen)
+            {
+                port.Open();
+            }
+            DeviceCenter.Instance.syFinger.iFingerFactory.node();
+            Thread.Sleep(200);
             while (lines.replies.TryTake(out _)) { }
         }
 

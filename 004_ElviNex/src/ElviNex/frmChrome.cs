@@ -16,21 +16,14 @@ using Elremex.Browser;
 using EASkins;
 using AlandCommon;
 using Elremex.Browser.Services;
-using Zallaro.Serial.SfMCI008;
-using Aland.Device.WhkApi;
 using CefSharp;
 using Zallaro.Serial.FingerModule.Sy;
-using Elremex.Browser.Common.DeviceApi;
 using System.Runtime.InteropServices;
 using HZH_Controls;
-using Aland.Device.Id1;
-using Anda;
-using Aland.Device.NewFinger;
 using HZH_Controls.Forms;
 
 using Aland.Device.Finger;
 
-using Zallaro.Serial.Zdhy;
 
 using System.Timers;
 using System.Threading.Tasks;
