@@ -28,7 +28,7 @@ case "${1:-test}" in
         run=build/run
         mkdir -p "$run"
         pids=()
-        trap 'kill "${pids[@]}" 2>/dev/null; rm -f /dev/video60 /dev/video61' EXIT
+        trap 'kill "${pids[@]}" 2>/dev/null; rm -f /dev/video60-RGB /dev/video61-IR' EXIT
         [ -f "$run/data.json" ] || cp stubs/WebApp/data.json "$run/data.json"
         for device in sy lcus; do
             socat pty,raw,echo=0,link="$run/$device-host" pty,raw,echo=0,link="$run/$device-device" & pids+=($!)
@@ -37,8 +37,8 @@ case "${1:-test}" in
         mono build/Devices.exe sy "$run/sy-device" "$run/finger.bin" & pids+=($!)
         mono build/Devices.exe lcus "$run/lcus-device" & pids+=($!)
         mono build/WebApp.exe 8090 "$run/data.json" & pids+=($!)
-        mono build/Cameras.exe "$run/rgb.avi" face 120 /dev/video60
-        mono build/Cameras.exe "$run/ir.avi" ir 120 /dev/video61
+        mono build/Cameras.exe "$run/rgb.avi" face 120 /dev/video60-RGB
+        mono build/Cameras.exe "$run/ir.avi" ir 120 /dev/video61-IR
         awk -v sy="$PWD/$run/sy-host" -v lcus="$PWD/$run/lcus-host" '
             /^\[/ { section = $0 }
             section == "[SerialPortConfig]" && /^PortName=/ { $0 = "PortName=" sy }

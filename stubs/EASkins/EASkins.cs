@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using EASkins.Controls;
-using EASkins.Forms;
 
 namespace EASkins
 {
@@ -100,7 +99,7 @@ namespace EASkins.Controls
     }
 }
 
-namespace EASkins.Forms
+namespace EASkins.Controls
 {
     /// <summary>
     /// A skinned form: its content goes into plMain, below the caption band.
@@ -128,5 +127,50 @@ namespace EASkins.Forms
                 }
             }
         }
+    }
+}
+
+namespace EASkins.Controls
+{
+    public class MaterialRaisedButton : Button
+    {
+        public int Depth { get; set; }
+        public MouseState MouseState { get; set; }
+        public bool Primary { get; set; }
+        public Image Icon { get; set; }
+    }
+
+    public class MaterialLabel : Label
+    {
+        public int Depth { get; set; }
+        public MouseState MouseState { get; set; }
+    }
+
+    public class ZPanel : Panel { }
+
+    public class Ami_Separator : Label
+    {
+        public Ami_Separator()
+        {
+            BorderStyle = BorderStyle.Fixed3D;
+            AutoSize = false;
+            Height = 2;
+        }
+    }
+
+    public class Emi_Label : Label { }
+
+    public class ExButtonGray : Button
+    {
+        public object Command { get; set; }
+        public bool Selectable { get; set; }
+        public Size ImageSize { get; set; }
+        public Color ExActiveBackColor { get; set; }
+        public Color ExActiveForeColor { get; set; }
+        public Color ExBackColor { get; set; }
+        public Color ExDisableBackColor { get; set; }
+        public Color ExForeColor { get; set; }
+        public Color ExHoverBackColor { get; set; }
+        public Color ExHoverForeColor { get; set; }
     }
 }

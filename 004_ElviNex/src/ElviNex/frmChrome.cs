@@ -11,7 +11,6 @@ using BCSpeaker;
 using CefSharp.WinForms;
 using Zallaro.Serial;
 using EASkins.Controls;
-using EASkins.Forms;
 using Elremex.Browser;
 using EASkins;
 using AlandCommon;

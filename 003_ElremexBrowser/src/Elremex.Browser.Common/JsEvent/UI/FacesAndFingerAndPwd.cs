@@ -1,4 +1,5 @@
 using AlandCommon;
+using AlandCommon.Network;
 using Aland.Device;
 using Aland.Media;
 using Arcface;

@@ -17,6 +17,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
     using System.Threading;
     using System.Windows.Forms;
     using AlandCommon;
+    using AlandCommon.Network;
     using EASkins.Controls;
     using System.ComponentModel;
     using Landevia.Model;
