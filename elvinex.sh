@@ -20,7 +20,7 @@ case "${1:-test}" in
         build
         cd build/tests
         xvfb-run -a env LD_PRELOAD="$PWD/../ptyshim.so" \
-            mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" ElviNex.Tests.dll -noappdomain
+            mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" ElviNex.Tests.dll -noappdomain -verbose
         ;;
     start)
         build
@@ -44,6 +44,7 @@ case "${1:-test}" in
             section == "[SerialPortConfig]" && /^PortName=/ { $0 = "PortName=" sy }
             section == "[YkusSerialPortConfig]" && /^PortName=/ { $0 = "PortName=" lcus }
             { print }' 004_ElviNex/src/ElviNex/config/config.ini > build/config/config.ini
+        export FINGER_READER_FILE="$PWD/$run/finger.bin"
         display=()
         [ -n "${DISPLAY:-}" ] || display=(xvfb-run -a)
         "${display[@]}" env LD_PRELOAD="$PWD/build/ptyshim.so" mono build/MonoHost.exe "$@"

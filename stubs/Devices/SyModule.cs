@@ -147,7 +147,7 @@ namespace Devices
             byte[] finger = null;
             for (byte n = 1; n <= num; n++)
             {
-                finger = press();
+                finger = waitForFinger();
                 if (finger == null)
                 {
                     ack(0x26);
@@ -170,7 +170,7 @@ namespace Devices
 
         private void autoSearch()
         {
-            byte[] finger = press();
+            byte[] finger = waitForFinger();
             if (finger == null)
             {
                 ack(0x26);
@@ -187,6 +187,21 @@ namespace Devices
                 }
             }
             ack(0x09, 0x05);
+        }
+
+        /// <summary>The finger pressed on the sensor, or null when none comes within a second.</summary>
+        private byte[] waitForFinger()
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                byte[] finger = press();
+                if (finger != null)
+                {
+                    return finger;
+                }
+                Thread.Sleep(100);
+            }
+            return null;
         }
 
         private void upChar(byte bufferId)

@@ -131,3 +131,32 @@ namespace HZH_Controls.Forms
         }
     }
 }
+
+namespace HZH_Controls.Controls
+{
+    /// <summary>A check box with a text; CheckedChangeEvent when Checked changes.</summary>
+    public class UCCheckBox : UserControl
+    {
+        private readonly CheckBox box = new CheckBox { Dock = DockStyle.Fill };
+
+        public event EventHandler CheckedChangeEvent;
+
+        public UCCheckBox()
+        {
+            Controls.Add(box);
+            box.CheckedChanged += (s, e) => CheckedChangeEvent?.Invoke(this, e);
+        }
+
+        public bool Checked
+        {
+            get { return box.Checked; }
+            set { box.Checked = value; }
+        }
+
+        public string TextValue
+        {
+            get { return box.Text; }
+            set { box.Text = value; }
+        }
+    }
+}

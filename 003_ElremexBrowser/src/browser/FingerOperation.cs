@@ -1,4 +1,3 @@
-using AlandCommon.Bean;
 using AlandCommon.Network;
 using Aland.Device;
 using BCSpeaker;
@@ -16,14 +15,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Landevia.Model;
-using Landevia.Utils;
 using Elremex.Browser.Common;
-using Elremex.Browser.Common.JsEvent.Common;
 using Elremex.Browser.Common.JsEvent.Model;
 using Elremex.Browser.Properties;
-using Elremex.Camera.Device;
-using Elremex.UI.Model.Bean;
-using Elremex.Video.Model;
 using AlandCommon;
 
 namespace Elremex.Browser.Common.JsEvent.UI
@@ -540,6 +534,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 DeviceCenter.Instance.syFinger.iFingerFactory.node();
                 Thread.Sleep(200);
                 DeviceCenter.Instance.syFinger.iFingerFactory.Dispose();
+                ajaxJson.success = true;
             }
             else
             {
@@ -713,7 +708,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
             {
                 if (item.Key == SySignCode.PkgConfrim && item.Value.First() == 0x00)
                 {
-                    string user = DeviceCenter.Instance.getUserNameByFingerIndex(BitConverter.ToUInt16(item.Value.GetRange(1, 2).ToArray().Reverse().ToArray(), 0));
+                    string user = DeviceCenter.Instance.getUserNameByFingerIndex(BitConverter.ToUInt16(item.Value.GetRange(2, 2).ToArray().Reverse().ToArray(), 0));
 
                     if (string.IsNullOrWhiteSpace(user))
                     {

@@ -1,6 +1,5 @@
 using Zallaro.Serial;
 using Zallaro.Serial.FingerModule.Sy;
-using Zallaro.Serial.FingerModule.Sy.SyChipSerial;
 using Aland.Device;
 using System;
 using System.Collections.Generic;
@@ -68,6 +67,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
         private void FingerOperation_Load(object sender, EventArgs e)
         {
+            verifyUser = null;
             remember_pwd_cbox.Checked = rememberPwd;
             this.playVoice("请验证指定人员信息");
             //读取记住的用户名密码

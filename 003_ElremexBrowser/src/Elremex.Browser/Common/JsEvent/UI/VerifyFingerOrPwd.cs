@@ -5,7 +5,6 @@ using Aland.Media.Utils;
 using BCSpeaker;
 using Zallaro.Serial;
 using Zallaro.Serial.FingerModule.Sy;
-using Zallaro.Serial.FingerModule.Sy.SyChip20.SyChipSerial;
 using EASkins.Controls;
 using HZH_Controls.Controls;
 using System;
@@ -19,7 +18,6 @@ using System.Windows.Forms;
 using Elremex.Browser.Model;
 using Elremex.Browser.Properties;
 using Elremex.Browser.Services;
-using Landevia.Utils;
 using Aland.Media;
 
 namespace Elremex.Browser.Common.JsEvent.UI
@@ -471,7 +469,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         {
             if (this.InvokeRequired)
             {
-                validationErrorCountCheck();
+                Invoke(new Action(validationErrorCountCheck));
                 return;
             }
 

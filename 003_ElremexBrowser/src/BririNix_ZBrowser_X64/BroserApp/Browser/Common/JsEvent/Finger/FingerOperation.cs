@@ -164,19 +164,19 @@ namespace Elremex.Browser.Common.JsEvent
                         SyFinger iFinger = DeviceCenter.Instance.syFinger;
                         if (DeviceCenter.Instance.syFinger==null)
                         {
-                            iFinger = new SyFinger(null);
                             if (!DeviceCenter.Instance.createSyFingerModule(null))
                             {
                                 BCSpeaker.VoiceManagement.Instance.play("指纹设备连接失败,请检查接线", true);
                                 return ;
                             }
                         }
-                        iFinger.syChipSerial.deletChar((UInt16)parm.fingerIndex, (UInt16)1);
+                        DeviceCenter.Instance.syFinger.syChipSerial.deletChar((UInt16)parm.fingerIndex, (UInt16)1);
                         System.Threading.Thread.Sleep(200);
                         DeviceCenter.Instance.syFinger.iFingerFactory.node();
                         DeviceCenter.Instance.syFinger.iFingerFactory.Dispose();
 
                         Logger.Info( DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "删除指定指纹：" + parm.fingerIndex + " 成功！");
+                        result.success = true;
 
                     }
                     else
@@ -232,7 +232,7 @@ namespace Elremex.Browser.Common.JsEvent
         }
         public void closeYkus(LkusParm parm)
         {
-            int res = 0;
+            int res = -1;
             if (LkusBesiness.Instance != null)
             {
                 if ( LkusBesiness.Instance != null )
