@@ -37,6 +37,7 @@ case "${1:-test}" in
         mono build/Devices.exe sy "$run/sy-device" "$run/finger.bin" & pids+=($!)
         mono build/Devices.exe lcus "$run/lcus-device" & pids+=($!)
         mono build/WebApp.exe 8090 "$run/data.json" & pids+=($!)
+        mono build/OnvifCamera.exe 8899 admin admin & pids+=($!)
         mono build/Cameras.exe "$run/rgb.avi" face 120 /dev/video60-RGB
         mono build/Cameras.exe "$run/ir.avi" ir 120 /dev/video61-IR
         awk -v sy="$PWD/$run/sy-host" -v lcus="$PWD/$run/lcus-host" '

@@ -276,6 +276,14 @@ namespace CefSharp.WinForms
                         property.SetValue(result, convert(page, v, property.PropertyType));
                     }
                 }
+                foreach (FieldInfo field in type.GetFields())
+                {
+                    JsValue v = value.AsObject().Get(field.Name);
+                    if (!v.IsUndefined())
+                    {
+                        field.SetValue(result, convert(page, v, field.FieldType));
+                    }
+                }
                 return result;
             }
             return JsonConvert.DeserializeObject(new Jint.Native.Json.JsonSerializer(page).Serialize(value).ToString(), type);

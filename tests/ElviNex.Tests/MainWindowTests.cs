@@ -72,7 +72,7 @@ namespace ElviNex.Tests
 
         private T field<T>(string name)
         {
-            return (T)typeof(frmChrome).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
+            return Page.field<T>(window, name);
         }
 
         private void click(string menuItem)
@@ -98,11 +98,7 @@ namespace ElviNex.Tests
 
         private static void waitUntil(Func<bool> condition, int ms = 10000)
         {
-            for (int i = 0; i < ms / 50 && !condition(); i++)
-            {
-                Thread.Sleep(50);
-            }
-            Assert.True(condition());
+            Page.waitUntil(condition, ms);
         }
 
         /// <summary>

@@ -84,12 +84,16 @@ namespace Aland.Media
                 return 2;
             }
             capturing = true;
-            captureThread = new Thread(capture) { IsBackground = true, Name = "FaceManagement" };
+            VideoCamera rgbCamera = camera, infraredCamera = irCamera;
+            captureThread = new Thread(() => capture(rgbCamera, infraredCamera)) { IsBackground = true, Name = "FaceManagement" };
             captureThread.Start();
             return 0;
         }
 
-        private void capture()
+        /// <summary>
+        /// 采集线程：读取两路画面直到停止，然后关闭摄像头
+        /// </summary>
+        private void capture(VideoCamera camera, VideoCamera irCamera)
         {
             while (capturing)
             {
@@ -117,6 +121,8 @@ namespace Aland.Media
                 }
                 Thread.Sleep(40);
             }
+            camera.Dispose();
+            irCamera.Dispose();
         }
 
         private FaceModel detect(Mat image)
@@ -189,8 +195,6 @@ namespace Aland.Media
                 captureThread.Join(2000);
             }
             captureThread = null;
-            camera?.Dispose();
-            irCamera?.Dispose();
             irImage = null;
         }
     }

@@ -10,13 +10,15 @@ namespace AlandCommon
     {
         private static readonly object locker = new object();
 
-        public static void Debug(string msg) { write("DEBUG", msg); }
+        public static void Debug(object msg) { write("DEBUG", msg?.ToString()); }
+
+        public static void Debug(object format, params object[] args) { write("DEBUG", string.Format(format.ToString(), args)); }
 
         public static void Debug(Exception ex) { write("DEBUG", ex.ToString()); }
 
-        public static void Info(string msg) { write("INFO", msg); }
+        public static void Info(object msg) { write("INFO", msg?.ToString()); }
 
-        public static void Error(string msg) { write("ERROR", msg); }
+        public static void Error(object msg) { write("ERROR", msg?.ToString()); }
 
         public static void Error(Exception ex) { write("ERROR", ex.ToString()); }
 

@@ -1,5 +1,8 @@
 using System;
 using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Aland.Media;
@@ -33,6 +36,10 @@ namespace Elremex.Video.Zffmpeg
         public bool play(Control panel, string url, bool loop)
         {
             Stop();
+            if (url.StartsWith("http://") || url.StartsWith("https://"))
+            {
+                return playHttpMjpeg(panel, new Uri(url));
+            }
             camera = new VideoCamera(url, new CameraModel(), RotateType.NoneType);
             if (!camera.initSuccess)
             {
@@ -50,18 +57,100 @@ namespace Elremex.Video.Zffmpeg
             {
                 while (playing)
                 {
-                    using (Mat frame = playingCamera.read())
+                    playingCamera.read()?.Dispose();
+                    Thread.Sleep(40);
+                }
+                playingCamera.Dispose();
+            }) { IsBackground = true, Name = "VideoPlayer" };
+            playThread.Start();
+            return true;
+        }
+
+        /// <summary>
+        /// HTTP 上的 MJPEG 流（multipart/x-mixed-replace，每部分一张 Jpeg），地址中的用户名密码用于认证
+        /// </summary>
+        private bool playHttpMjpeg(Control panel, Uri url)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new UriBuilder(url) { UserName = "", Password = "" }.Uri);
+            if (!string.IsNullOrEmpty(url.UserInfo))
+            {
+                string[] user = Uri.UnescapeDataString(url.UserInfo).Split(new[] { ':' }, 2);
+                request.Credentials = new NetworkCredential(user[0], user.Length > 1 ? user[1] : "");
+            }
+            HttpWebResponse response;
+            try
+            {
+                response = (HttpWebResponse)request.GetResponse();
+            }
+            catch (WebException ex)
+            {
+                AlandCommon.Logger.Error("打开视频流失败：" + url.Host + " " + ex.Message);
+                return false;
+            }
+            playing = true;
+            playThread = new Thread(() =>
+            {
+                using (response)
+                using (Stream stream = response.GetResponseStream())
+                {
+                    while (playing)
                     {
-                        if (frame == null && !playing)
+                        byte[] jpeg = nextPart(stream);
+                        if (jpeg == null)
                         {
                             break;
                         }
+                        Bitmap frame = new Bitmap(new MemoryStream(jpeg));
+                        Bitmap shown = new Bitmap(frame);
+                        newFrame?.Invoke(frame);
+                        show(panel, shown);
                     }
-                    Thread.Sleep(40);
                 }
             }) { IsBackground = true, Name = "VideoPlayer" };
             playThread.Start();
             return true;
+        }
+
+        private static byte[] nextPart(Stream stream)
+        {
+            int length = -1;
+            string line;
+            while ((line = readLine(stream)) != null)
+            {
+                if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
+                {
+                    length = int.Parse(line.Substring(15).Trim());
+                }
+                else if (line.Length == 0 && length >= 0)
+                {
+                    byte[] jpeg = new byte[length];
+                    for (int read = 0; read < length;)
+                    {
+                        int n = stream.Read(jpeg, read, length - read);
+                        if (n <= 0)
+                        {
+                            return null;
+                        }
+                        read += n;
+                    }
+                    return jpeg;
+                }
+            }
+            return null;
+        }
+
+        private static string readLine(Stream stream)
+        {
+            StringBuilder line = new StringBuilder();
+            int b;
+            while ((b = stream.ReadByte()) >= 0 && b != '\n')
+            {
+                if (b != '\r')
+                {
+                    line.Append((char)b);
+                }
+            }
+            return b < 0 && line.Length == 0 ? null : line.ToString();
         }
 
         private static void show(Control panel, Bitmap frame)
@@ -88,7 +177,6 @@ namespace Elremex.Video.Zffmpeg
                 playThread.Join(2000);
             }
             playThread = null;
-            camera?.Dispose();
         }
     }
 }
