@@ -12,7 +12,8 @@ build() {
     gcc -shared -fPIC -O2 -o build/ptyshim.so stubs/native/ptyshim.c -ldl
     gcc -shared -fPIC -O2 -o build/libkernel32.so stubs/native/kernel32.c -ldl
     gcc -shared -fPIC -O2 -o build/3dfaceSdk.dll stubs/native/3dfaceSdk.c -lm -lpthread
-    cp build/libkernel32.so build/3dfaceSdk.dll build/libOpenCvSharpExtern.so build/tests/
+    gcc -shared -fPIC -O2 -o build/libwinmm.so stubs/native/winmm.c
+    cp build/libkernel32.so build/libwinmm.so build/3dfaceSdk.dll build/libOpenCvSharpExtern.so build/tests/
 }
 
 case "${1:-test}" in

@@ -238,18 +238,23 @@ namespace CefSharp.WinForms
                 {
                     ParameterInfo[] parameters = method.GetParameters();
                     object[] values = parameters.Select((p, i) => convert(page, i < args.Length ? args[i] : JsValue.Undefined, p.ParameterType)).ToArray();
+                    // as CefSharp's async binding: the method runs off the page's thread and its result resolves a promise
+                    JsValue pending = page.Evaluate("(function () { var settle = {}; settle.promise = new Promise(function (resolve) { settle.resolve = resolve; }); return settle; })()");
+                    Callback resolve = new Callback(this, page, (Function)pending.AsObject().Get("resolve"));
                     Task.Run(() =>
                     {
+                        object result = null;
                         try
                         {
-                            method.Invoke(target, values);
+                            result = method.Invoke(target, values);
                         }
                         catch (TargetInvocationException ex)
                         {
                             Console.WriteLine("Bound method " + name + ": " + ex.InnerException);
                         }
+                        resolve.ExecuteAsync(result);
                     });
-                    return JsValue.Undefined;
+                    return pending.AsObject().Get("promise");
                 }));
             }
             return bound;
@@ -319,6 +324,7 @@ namespace CefSharp.WinForms
                         JsValue parse = page.GetValue("JSON").AsObject().Get("parse");
                         JsValue[] args = parms.Select(p => page.Invoke(parse, JsonConvert.SerializeObject(p))).ToArray();
                         JsValue result = page.Invoke(function, args);
+                        page.Advanced.ProcessTasks();
                         done.SetResult(new JavascriptResponse { Success = true, Result = result.ToObject() });
                     }
                     catch (Exception ex)
