@@ -38,6 +38,7 @@ namespace ElviNex.Tests
             lines.sy.templates.Clear();
             lines.sy.templates[1] = admin;
             lines.sy.press = () => null;
+            lines.quiet();
             ServiceCenter.Instance.init();
         }
 
@@ -59,7 +60,7 @@ namespace ElviNex.Tests
 
         private static void type(Form form, string box, string text, string button)
         {
-            form.Invoke(new Action(() => Page.field<TextBox>(form, box).Text = text));
+            Page.onThreadOf(form, () => Page.field<TextBox>(form, box).Text = text);
             Page.click(form, button);
         }
 

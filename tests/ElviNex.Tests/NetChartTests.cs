@@ -43,7 +43,7 @@ namespace ElviNex.Tests
             Page.click(prompt, "btAnswer");
             Assert.True((bool)result("window.busy")["success"]);
             ChartTalkingNew talk = Page.waitForm<ChartTalkingNew>();
-            Assert.True(Aland.Media.NetChartManagement.Instance.talking);
+            Page.waitUntil(() => Aland.Media.NetChartManagement.Instance.talking);
             Assert.Contains(talk.chartPanel.Controls.OfType<Label>(), l => l.Text == "来电：大门");
             Control video = Page.field<PictureBox>(talk.chartPanel, "pictureBox1");
             Page.waitUntil(() => video.BackgroundImage != null);

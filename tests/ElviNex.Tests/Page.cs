@@ -77,10 +77,17 @@ namespace ElviNex.Tests
             return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
+        /// <summary>Runs the action on the form's thread, failing when the form's thread does not run it.</summary>
+        public static void onThreadOf(Form owner, Action action)
+        {
+            IAsyncResult done = owner.BeginInvoke(action);
+            Assert.True(done.AsyncWaitHandle.WaitOne(10000), owner.Name + " does not answer");
+        }
+
         /// <summary>Clicks a button of the form on the form's thread.</summary>
         public static void click(Form owner, string button)
         {
-            owner.Invoke(new Action(() => field<Button>(owner, button).PerformClick()));
+            onThreadOf(owner, () => field<Button>(owner, button).PerformClick());
         }
 
         public void Dispose()

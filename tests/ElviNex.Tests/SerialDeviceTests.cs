@@ -19,15 +19,7 @@ namespace ElviNex.Tests
         public SyFingerModuleTests(SerialLines lines)
         {
             this.lines = lines;
-            // the line as another user of the module may have left it: open, idle, no replies waiting
-            SerialPort port = DeviceCenter.Instance.syFinger.iFingerFactory.seriaPort;
-            if (!port.IsOpen)
-            {
-                port.Open();
-            }
-            DeviceCenter.Instance.syFinger.iFingerFactory.node();
-            Thread.Sleep(200);
-            while (lines.replies.TryTake(out _)) { }
+            lines.quiet();
         }
 
         private void storeTemplate(ushort index, byte[] template)
@@ -153,6 +145,10 @@ namespace ElviNex.Tests
         public RelayBoardTests(SerialLines lines)
         {
             this.lines = lines;
+            lock (lines.board.commands)
+            {
+                lines.board.commands.Clear();
+            }
         }
 
         private void waitFor(byte command)
@@ -168,11 +164,9 @@ namespace ElviNex.Tests
         public void OpensAndClosesTheRelay()
         {
             LkusBesiness.Instance.open();
-            waitFor(0x01);
-            Assert.True(lines.board.relayOn);
+            Page.waitUntil(() => lines.board.relayOn, 2000);
             LkusBesiness.Instance.close();
-            waitFor(0x00);
-            Assert.False(lines.board.relayOn);
+            Page.waitUntil(() => !lines.board.relayOn, 2000);
         }
 
         [Fact]

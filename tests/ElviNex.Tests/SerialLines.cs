@@ -60,6 +60,22 @@ namespace ElviNex.Tests
             return host;
         }
 
+        /// <summary>
+        /// Opens the module's line as a user of the module may have left it closed, lets the module answer
+        /// what was asked before (it waits a second for a finger), and forgets those replies.
+        /// </summary>
+        public void quiet()
+        {
+            System.IO.Ports.SerialPort port = DeviceCenter.Instance.syFinger?.iFingerFactory.seriaPort;
+            if (port != null && !port.IsOpen)
+            {
+                port.Open();
+            }
+            DeviceCenter.Instance.syFinger?.iFingerFactory.node();
+            Thread.Sleep(1500);
+            while (replies.TryTake(out _)) { }
+        }
+
         /// <summary>The next reply of the module, or null after 3 s.</summary>
         public Dictionary<SySignCode, List<byte>> next(out SyOrderEnum cmd)
         {
