@@ -103,7 +103,7 @@ namespace Aland.Device
             }
             try
             {
-                syFinger = new SyFinger(iniPath);
+                syFinger = new SyFinger();
                 return true;
             }
             catch (Exception ex)

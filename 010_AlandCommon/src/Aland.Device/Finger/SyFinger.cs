@@ -1,4 +1,3 @@
-using Zallaro.Serial;
 using Zallaro.Serial.FingerModule.Sy;
 
 namespace Aland.Device.Finger
@@ -12,12 +11,8 @@ namespace Aland.Device.Finger
 
         public SyChipSerial syChipSerial { get; }
 
-        public SyFinger(string iniPath)
+        public SyFinger()
         {
-            if (iniPath != null)
-            {
-                SerialPortConfig.instance.init(iniPath);
-            }
             iFingerFactory = new SyFactory<SyChipSerial>();
             syChipSerial = (SyChipSerial)iFingerFactory.getSynoChipSerial();
         }

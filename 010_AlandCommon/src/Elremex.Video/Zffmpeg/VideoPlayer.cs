@@ -18,7 +18,6 @@ namespace Elremex.Video.Zffmpeg
     {
         public event Action<Bitmap> newFrame;
 
-        private VideoCamera camera;
         private Thread playThread;
         private volatile bool playing;
 
@@ -40,7 +39,7 @@ namespace Elremex.Video.Zffmpeg
             {
                 return playHttpMjpeg(panel, new Uri(url));
             }
-            camera = new VideoCamera(url, new CameraModel(), RotateType.NoneType);
+            VideoCamera camera = new VideoCamera(url, new CameraModel(), RotateType.NoneType);
             if (!camera.initSuccess)
             {
                 return false;
@@ -52,15 +51,14 @@ namespace Elremex.Video.Zffmpeg
                 show(panel, shown);
             };
             playing = true;
-            VideoCamera playingCamera = camera;
             playThread = new Thread(() =>
             {
                 while (playing)
                 {
-                    playingCamera.read()?.Dispose();
+                    camera.read()?.Dispose();
                     Thread.Sleep(40);
                 }
-                playingCamera.Dispose();
+                camera.Dispose();
             }) { IsBackground = true, Name = "VideoPlayer" };
             playThread.Start();
             return true;
