@@ -103,6 +103,7 @@ namespace ElviNex.Tests
                 page.run("faceop.regesterTsUserFace({ user: 'carol', ret: function (r) { window.arc = r; } })");
                 ArcFaceRecognition ui = Page.waitForm<ArcFaceRecognition>();
                 Page.waitUntil(() => Page.field<JallavikSysaniaFaceManagement>(ui, "arcInstance") != null);
+                ui.Invoke(new Action(() => { })); // the form's Load has ended
                 Assert.Null(Page.field<object>(ui, "combine"));
                 Assert.Equal(IntPtr.Zero, Page.field<JallavikSysaniaFaceManagement>(ui, "arcInstance").arcFaceEngine.arcEngineHandle);
                 ui.Invoke(new Action(ui.Close));
