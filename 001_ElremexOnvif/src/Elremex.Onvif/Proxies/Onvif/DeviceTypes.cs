@@ -4,12 +4,13 @@ namespace Elremex.Onvif.Proxies.Onvif
     using System.Xml.Serialization;
 
     /// <summary>
-    /// XML namespaces of the ONVIF device, DeviceIO and schema definitions.
+    /// XML namespaces of the ONVIF device, DeviceIO and media services and of the schema definitions.
     /// </summary>
     public static class Namespaces
     {
         public const string Device = "http://www.onvif.org/ver10/device/wsdl";
         public const string DeviceIO = "http://www.onvif.org/ver10/deviceIO/wsdl";
+        public const string Media = "http://www.onvif.org/ver10/media/wsdl";
         public const string Schema = "http://www.onvif.org/ver10/schema";
     }
 
