@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using AlandCommon;
 using Aland.Media.Camera;
 using Aland.Media.Face;
@@ -83,6 +84,11 @@ namespace Aland.Media
                 irCamera.Dispose();
                 return 2;
             }
+            PictureBox box = show.pictureBox;
+            if (box != null)
+            {
+                camera.imageArrived += frame => showFrame(box, new Bitmap(frame));
+            }
             capturing = true;
             VideoCamera rgbCamera = camera, infraredCamera = irCamera;
             captureThread = new Thread(() => capture(rgbCamera, infraredCamera)) { IsBackground = true, Name = "FaceManagement" };
@@ -123,6 +129,24 @@ namespace Aland.Media
             }
             camera.Dispose();
             irCamera.Dispose();
+        }
+
+        /// <summary>
+        /// 在显示控件的线程中显示可见光画面
+        /// </summary>
+        private static void showFrame(PictureBox box, Bitmap frame)
+        {
+            if (box.IsDisposed || !box.IsHandleCreated)
+            {
+                frame.Dispose();
+                return;
+            }
+            box.BeginInvoke(new Action(() =>
+            {
+                Image old = box.Image;
+                box.Image = frame;
+                old?.Dispose();
+            }));
         }
 
         private FaceModel detect(Mat image)

@@ -71,16 +71,6 @@ namespace Elremex.Browser.Common.JsEvent.UI
             {
                 currentFrame = new Bitmap(frame);
             }
-            if (IsHandleCreated)
-            {
-                BeginInvoke(new Action(() =>
-                {
-                    Image old = pictureBoxShow.BackgroundImage;
-                    pictureBoxShow.BackgroundImageLayout = ImageLayout.Zoom;
-                    pictureBoxShow.BackgroundImage = frame;
-                    old?.Dispose();
-                }));
-            }
         }
 
         private void Instance_faceDataGeted(FaceModel face)
@@ -160,6 +150,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
             this.pictureBoxShow.Location = new Point(127, 87);
             this.pictureBoxShow.Name = "pictureBoxShow";
             this.pictureBoxShow.Size = new Size(320, 240);
+            this.pictureBoxShow.SizeMode = PictureBoxSizeMode.Zoom;
             this.pictureBox1.Image = Properties.Resources.头像扫描;
             this.pictureBox1.Location = new Point(655, 7);
             this.pictureBox1.Size = new Size(240, 320);
