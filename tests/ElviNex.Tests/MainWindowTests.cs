@@ -239,12 +239,15 @@ namespace ElviNex.Tests
         public void SettingsDialogsSaveToConfigIni()
         {
             File.Copy(iniPath + ".shipped", iniPath, true);
+            frmChrome.homeUrl = server.baseUrl + "jallavikLogin.do?login";
             using (Setting.BasicSetting basic = new Setting.BasicSetting())
             {
                 basic.Show();
                 basic.Controls.Find("softName", true)[0].Text = "值守端";
                 ((Button)basic.Controls["save"]).PerformClick();
             }
+            // no interface address set: the platform is still the home URL's, as at start
+            Assert.Equal(frmChrome.homeUrl, BrowserConfig.Instance.apiUrl);
             using (Setting.ChartSetting chart = new Setting.ChartSetting())
             {
                 chart.Show();
@@ -254,6 +257,7 @@ namespace ElviNex.Tests
             Assert.Equal("值守端", IniFileHelper.GetString("BrowserConfig", "softName", "", iniPath));
             Assert.Equal(15, IniFileHelper.GetInt("BrowserConfig", "answerCallWatingTime", 0, iniPath));
             Assert.Equal(15, BrowserConfig.Instance.answerCallWatingTime);
+            Assert.Equal(frmChrome.homeUrl, BrowserConfig.Instance.apiUrl);
         }
 
         [Fact]

@@ -45,6 +45,10 @@ namespace ElviNex.Setting
                 IniFileHelper.WriteString(item.Key[0], item.Key[1], item.Value.Text.Trim(), iniPath);
             }
             BrowserConfig.Instance.init(iniPath);
+            if (string.IsNullOrWhiteSpace(BrowserConfig.Instance.apiUrl))
+            {
+                BrowserConfig.Instance.apiUrl = frmChrome.homeUrl; // as at start: the home URL when no interface address is set
+            }
             Logger.Info(Text + " 已保存");
         }
     }
