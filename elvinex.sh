@@ -20,18 +20,13 @@ case "${1:-test}" in
     test)
         build
         cd build/tests
-        # each test class in its own process; a process that Mono ends with a native crash
-        # (WinForms and libgdiplus under several UI threads) runs once more
+        # each test class in its own process
         passed=0 failed=0
         for class in $(sed -n 's/^ *public class \([A-Za-z]*Tests\)\b.*/\1/p' ../../tests/ElviNex.Tests/*.cs); do
-            for try in 1 2; do
-                xvfb-run -a env LD_PRELOAD="$PWD/../ptyshim.so" \
-                    mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" ElviNex.Tests.dll \
-                    -noappdomain -verbose -class "ElviNex.Tests.$class" > "$class.log" 2>&1 && status=0 || status=$?
-                cat "$class.log"
-                [ $status -ge 128 ] || break
-                echo "$class: the test process crashed (status $status), running it again"
-            done
+            xvfb-run -a env LD_PRELOAD="$PWD/../ptyshim.so" \
+                mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" ElviNex.Tests.dll \
+                -noappdomain -verbose -class "ElviNex.Tests.$class" > "$class.log" 2>&1 || true
+            cat "$class.log"
             summary=$(grep -E 'Total: [0-9]+' "$class.log" | tail -n 1 || true)
             if [ -z "$summary" ]; then
                 failed=$((failed + 1))

@@ -1,4 +1,4 @@
-// Launcher: starts ElviNex.exe in this process after enabling the SerialPort patch.
+// Launcher: starts ElviNex.exe in this process after enabling the SerialPort and UI-thread patches.
 using System;
 using System.IO;
 
@@ -10,6 +10,7 @@ namespace MonoHost
         public static int Main(string[] args)
         {
             SerialPortPatch.Enable();
+            UiThreadPatch.Enable();
             return AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ElviNex.exe"), args);
         }
     }

@@ -55,6 +55,7 @@ namespace ElviNex.Tests
             typeof(DeviceCenter).GetProperty("syFinger").SetValue(DeviceCenter.Instance, null);
             frmChrome.homeUrl = "";
             frmChrome.externDev = dev;
+            MonoHost.UiThreadPatch.Enable();
             ManualResetEvent shown = new ManualResetEvent(false);
             Thread ui = new Thread(() =>
             {

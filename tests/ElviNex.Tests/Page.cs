@@ -12,7 +12,8 @@ using Xunit;
 namespace ElviNex.Tests
 {
     /// <summary>
-    /// A page of the web app stand-in in ZChrome, with the bound objects as initChrome registers them, on its own UI thread.
+    /// A page of the web app stand-in in ZChrome, with the bound objects as initChrome registers them, on its own UI thread,
+    /// which also shows the bound objects' dialogs (as the launcher has it).
     /// </summary>
     public class Page : IDisposable
     {
@@ -26,6 +27,7 @@ namespace ElviNex.Tests
             File.Copy(Path.Combine(ApplicationFilePath.excutePath, "data.json"), data);
             server = new WebAppServer(port, data);
             BrowserConfig.Instance.apiUrl = server.baseUrl;
+            MonoHost.UiThreadPatch.Enable();
             ManualResetEvent loaded = new ManualResetEvent(false);
             Thread ui = new Thread(() =>
             {
