@@ -1,5 +1,7 @@
 // Stand-in for the serial driver's receive notification: Mono's SerialPort on Linux never
 // raises DataReceived. After SerialPort.Open, a watcher thread raises it whenever bytes wait.
+// A pseudo-terminal also keeps what the device sent while the port was closed; a real port
+// receives nothing then, so Open starts with an empty receive buffer.
 using System;
 using System.IO.Ports;
 using System.Reflection;
@@ -35,6 +37,7 @@ namespace MonoHost
         private static void Opened(SerialPort __instance)
         {
             SerialPort port = __instance;
+            port.DiscardInBuffer();
             object watcher = new object();
             watchers.Remove(port);
             watchers.Add(port, watcher);
