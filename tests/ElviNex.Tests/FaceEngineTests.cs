@@ -56,8 +56,8 @@ namespace ElviNex.Tests
                     Assert.NotEqual(IntPtr.Zero, box.Handle);
                     Assert.Equal(0, VTSFaceCenter.Instance.startCaputreWithLiveness(box, -1, -1, box.Width, box.Height));
                     // the visible-light frames are shown in the control given, on its thread
-                    Page.waitUntil(() => { Application.DoEvents(); return box.Image != null; }, 5000);
-                    Assert.Equal(StandInCamera.Width, box.Image.Width);
+                    Page.waitUntil(() => { Application.DoEvents(); return box.BackgroundImage != null; }, 5000);
+                    Assert.Equal(StandInCamera.Width, box.BackgroundImage.Width);
                 }
                 FaceManagement.Instance.camera.imageArrived += b => frames.Add(b);
                 Assert.True(frames.TryTake(out Bitmap frame, 5000));

@@ -8,6 +8,7 @@ using AlandCommon;
 using Aland.Media.Camera;
 using Aland.Media.Face;
 using Elremex.Video;
+using Elremex.Video.Zffmpeg;
 using OpenCvSharp;
 using V3DFaceSDK;
 
@@ -87,7 +88,7 @@ namespace Aland.Media
             PictureBox box = show.pictureBox;
             if (box != null)
             {
-                camera.imageArrived += frame => showFrame(box, new Bitmap(frame));
+                camera.imageArrived += frame => VideoPlayer.show(box, new Bitmap(frame));
             }
             capturing = true;
             VideoCamera rgbCamera = camera, infraredCamera = irCamera;
@@ -129,24 +130,6 @@ namespace Aland.Media
             }
             camera.Dispose();
             irCamera.Dispose();
-        }
-
-        /// <summary>
-        /// 在显示控件的线程中显示可见光画面
-        /// </summary>
-        private static void showFrame(PictureBox box, Bitmap frame)
-        {
-            if (box.IsDisposed || !box.IsHandleCreated)
-            {
-                frame.Dispose();
-                return;
-            }
-            box.BeginInvoke(new Action(() =>
-            {
-                Image old = box.Image;
-                box.Image = frame;
-                old?.Dispose();
-            }));
         }
 
         private FaceModel detect(Mat image)

@@ -151,7 +151,10 @@ namespace Elremex.Video.Zffmpeg
             return b < 0 && line.Length == 0 ? null : line.ToString();
         }
 
-        private static void show(Control panel, Bitmap frame)
+        /// <summary>
+        /// 在控件的线程中显示画面（FaceManagement 也用它显示可见光画面）
+        /// </summary>
+        internal static void show(Control panel, Bitmap frame)
         {
             if (panel.IsDisposed || !panel.IsHandleCreated)
             {

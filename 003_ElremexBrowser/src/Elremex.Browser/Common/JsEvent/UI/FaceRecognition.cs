@@ -150,7 +150,6 @@ namespace Elremex.Browser.Common.JsEvent.UI
             this.pictureBoxShow.Location = new Point(127, 87);
             this.pictureBoxShow.Name = "pictureBoxShow";
             this.pictureBoxShow.Size = new Size(320, 240);
-            this.pictureBoxShow.SizeMode = PictureBoxSizeMode.Zoom;
             this.pictureBox1.Image = Properties.Resources.头像扫描;
             this.pictureBox1.Location = new Point(655, 7);
             this.pictureBox1.Size = new Size(240, 320);
