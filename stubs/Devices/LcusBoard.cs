@@ -16,6 +16,9 @@ namespace Devices
         /// <summary>Whether the board answers the couple-back commands.</summary>
         public bool answers { get; set; } = true;
 
+        /// <summary>Whether an answer comes in two parts, as a slow line may deliver it.</summary>
+        public bool splitsAnswers { get; set; }
+
         public List<byte> commands { get; } = new List<byte>();
 
         /// <summary>
@@ -77,8 +80,13 @@ namespace Devices
                     if (answers)
                     {
                         byte state = relayOn ? (byte)0x01 : (byte)0x00;
-                        output.Write(new byte[] { 0xA0, frame[1], state, (byte)(0xA0 + frame[1] + state) }, 0, 4);
-                        output.Flush();
+                        byte[] answer = { 0xA0, frame[1], state, (byte)(0xA0 + frame[1] + state) };
+                        for (int part = 0; part < 4; part += splitsAnswers ? 2 : 4)
+                        {
+                            output.Write(answer, part, splitsAnswers ? 2 : 4);
+                            output.Flush();
+                            System.Threading.Thread.Sleep(splitsAnswers ? 200 : 0);
+                        }
                     }
                 }
             }

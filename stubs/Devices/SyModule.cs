@@ -24,6 +24,12 @@ namespace Devices
 
         public List<byte> commands { get; } = new List<byte>();
 
+        /// <summary>The handshake password set by SetPwd.</summary>
+        public byte[] password { get; private set; } = new byte[4];
+
+        /// <summary>Whether the module answers commands.</summary>
+        public bool answers { get; set; } = true;
+
         private readonly Dictionary<byte, List<byte>> buffers = new Dictionary<byte, List<byte>>();
         private byte downBuffer;
 
@@ -74,8 +80,33 @@ namespace Devices
                 commands.Add(cmd);
             }
             Console.WriteLine("SY command " + cmd.ToString("X2") + " " + BitConverter.ToString(p));
+            if (!answers)
+            {
+                return;
+            }
             switch (cmd)
             {
+                case 0x04: // Search: buffer, start index, count
+                    if (p.Length < 5)
+                    {
+                        ack(0x01);
+                        break;
+                    }
+                    List<ushort> hits = templates.Keys.Where(k => k >= id(p, 1) && k < id(p, 1) + id(p, 3)
+                        && buffers.TryGetValue(p[0], out List<byte> b) && templates[k].SequenceEqual(b)).ToList();
+                    if (hits.Count > 0)
+                    {
+                        ack(0x00, (byte)(hits[0] >> 8), (byte)hits[0], 0x00, 0x64);
+                    }
+                    else
+                    {
+                        ack(0x09);
+                    }
+                    break;
+                case 0x12: // SetPwd
+                    password = p;
+                    ack(0x00);
+                    break;
                 case 0x0E: // SetSysPara
                     registers[p[0]] = p[1];
                     ack(0x00);

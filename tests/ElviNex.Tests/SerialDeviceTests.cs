@@ -7,6 +7,8 @@ using Elremex.Browser.Common.JsEvent.Lkus;
 using Xunit;
 using Zallaro.Serial;
 using Zallaro.Serial.FingerModule.Sy;
+using Zallaro.Serial.Lcus;
+using Zallaro.Serial.Lcus.Ykus;
 
 namespace ElviNex.Tests
 {
@@ -130,6 +132,42 @@ namespace ElviNex.Tests
         }
 
         [Fact]
+        public void SearchesTheGivenRangeAndSetsTheGivenPassword()
+        {
+            byte[] known = { 4, 4, 2 };
+            storeTemplate(30, known);
+            chip.loadChar(1, 30);
+            Assert.Equal(0, lines.nextAck(SyOrderEnum.LoadChar)[0]);
+            chip.controlSerach(1, 0, 100);
+            Assert.Equal(new byte[] { 0, 0, 30, 0, 0x64 }, lines.nextAck(SyOrderEnum.Serach));
+            chip.controlSerach(1, 31, 100);
+            Assert.Equal(new byte[] { 9 }, lines.nextAck(SyOrderEnum.Serach));
+
+            chip.setPwd(0x0A0B0C0D);
+            Assert.Equal(0, lines.nextAck(SyOrderEnum.SetPwd)[0]);
+            Assert.Equal(new byte[] { 10, 11, 12, 13 }, lines.sy.password);
+        }
+
+        [Fact]
+        public void AnUnansweredCommandIsCancelledAndAFailedWriteHoldsNoLine()
+        {
+            lines.sy.answers = false;
+            chip.templateNum();
+            Page.waitUntil(() => { lock (lines.sy.commands) { return lines.sy.commands.Contains(0x30); } }, 13000);
+            lines.sy.answers = true;
+            DeviceCenter.Instance.syFinger.iFingerFactory.node();
+
+            SerialPort port = DeviceCenter.Instance.syFinger.iFingerFactory.seriaPort;
+            string name = port.PortName;
+            port.Close();
+            port.PortName = name + "-missing";
+            Assert.Equal(0, DeviceCenter.Instance.syFinger.iFingerFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.TemplateNum, null), SySignCode.orderSign).Result);
+            port.PortName = name;
+            chip.templateNum();
+            lines.nextAck(SyOrderEnum.TemplateNum);
+        }
+
+        [Fact]
         public void ThePortTakesTheStopBitsOfConfigIni()
         {
             Assert.Equal(2, SerialPortConfig.instance.StopBits);
@@ -181,6 +219,27 @@ namespace ElviNex.Tests
             lines.board.answers = false;
             Assert.Equal(0, LkusBesiness.Instance.openCoupleBack());
             lines.board.answers = true;
+
+            lines.board.splitsAnswers = true;
+            Assert.Equal(1, LkusBesiness.Instance.openCoupleBack());
+            lines.board.splitsAnswers = false;
+        }
+
+        [Fact]
+        public void ABoardWhoseLineDoesNotOpenCanStillBeSentToAndDisposed()
+        {
+            string name = YkusSerialPortConfig.instance.PortName;
+            YkusSerialPortConfig.instance.PortName = name + "-missing";
+            try
+            {
+                YkusFactory<YkusSerial> factory = new YkusFactory<YkusSerial>();
+                factory.send(new KeyValuePair<LkusOrderEnum, List<byte>>(LkusOrderEnum.open, null), LkusAddressEnum.defAddress).Wait();
+                factory.Dispose();
+            }
+            finally
+            {
+                YkusSerialPortConfig.instance.PortName = name;
+            }
         }
 
         [Fact]

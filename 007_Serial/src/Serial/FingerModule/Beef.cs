@@ -129,7 +129,8 @@ namespace Zallaro.Serial.FingerModule
         /// <summary>
         /// 设置模块握手口令
         /// </summary>
-        void setPwd();
+        /// <param name="pwd"></param>
+        void setPwd(uint pwd);
 
 
         /// <summary>

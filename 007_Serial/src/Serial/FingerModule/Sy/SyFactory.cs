@@ -69,7 +69,6 @@ namespace Zallaro.Serial.FingerModule.Sy
                             int num = seriaPort.BytesToRead;
                             byte[] bytes = new byte[num];
                             seriaPort.Read(bytes, 0, num);
-                            seriaPort.DiscardInBuffer();
                             packageLength += num;
                             gloabReceived.AddRange(bytes);
                             handleRecv(gloabReceived);
@@ -194,7 +193,12 @@ namespace Zallaro.Serial.FingerModule.Sy
                 gloabReceived.Clear();
                 status = true;
 
-                beginSend(k, sign);
+                if (!beginSend(k, sign))
+                {
+                    timer.Change(-1, -1);
+                    semaphore.Release();
+                    return rs;
+                }
                 canSendCmd = false;
                 curntComds = k.Key;
                 rs = 1;
@@ -208,7 +212,7 @@ namespace Zallaro.Serial.FingerModule.Sy
             return rs;
         }
 
-        private void beginSend(KeyValuePair<SyOrderEnum, List<byte>> k, SySignCode sign = SySignCode.orderSign)
+        private bool beginSend(KeyValuePair<SyOrderEnum, List<byte>> k, SySignCode sign = SySignCode.orderSign)
         {//指令、数据包标号 本次数据包+指令包长度、数据内容（指令代码、内容）、校验和
 
             List<byte> ordByte = buildOrd(k, sign);
@@ -220,6 +224,8 @@ namespace Zallaro.Serial.FingerModule.Sy
             {
                 timer = new Timer(timerMethod, null, -1, 1000);
             }
+            resetRuntime();
+            timer.Change(1000, 1000);
             try
             {
                 seriaPort.Write(ordByte.ToArray(), 0, ordByte.Count);
@@ -227,7 +233,9 @@ namespace Zallaro.Serial.FingerModule.Sy
             catch (Exception ex)
             {
                 Logger.Error(ex);
+                return false;
             }
+            return true;
         }
         private void resetRuntime()
         {

@@ -299,7 +299,11 @@ namespace Zallaro.Serial.FingerModule.Sy
 
         public void controlSerach(byte bufferId, ushort startId, ushort count)
         {
-            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.Serach, null), SySignCode.orderSign);
+            List<byte> v = new List<byte>();
+            v.Add(bufferId);
+            v.AddRange(BitConverter.GetBytes(startId).Reverse());
+            v.AddRange(BitConverter.GetBytes(count).Reverse());
+            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.Serach, v), SySignCode.orderSign);
         }
 
         public void serach()
@@ -312,9 +316,9 @@ namespace Zallaro.Serial.FingerModule.Sy
             subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.SetAddr, BitConverter.GetBytes(123456).Reverse().ToList()), SySignCode.orderSign);
         }
 
-        public void setPwd()
+        public void setPwd(uint pwd)
         {
-            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.SetPwd, BitConverter.GetBytes(123456).Reverse().ToList()), SySignCode.orderSign);
+            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.SetPwd, BitConverter.GetBytes(pwd).Reverse().ToList()), SySignCode.orderSign);
         }
 
         public void setSysPara(List<byte> sysPara)

@@ -43,21 +43,23 @@ namespace Zallaro.Serial.Lcus.Ykus
                     }
                     else
                     {
-                        seriaPort.Open();
                         gloabReceived = new List<byte>();
+                        seriaPort.Open();
                         seriaPort.DataReceived += new SerialDataReceivedEventHandler((object send, SerialDataReceivedEventArgs args) =>
                         {
                             int num = seriaPort.BytesToRead;
                             byte[] rs = new byte[num];
                             seriaPort.Read(rs, 0, num);
-                            seriaPort.DiscardInBuffer();
                             packageLength += num;
                             gloabReceived.AddRange(rs);
                             if (curntComd > LkusOrderEnum.close)
                             {
                                 handleReceived(gloabReceived);
                             }
-                            curntComd = LkusOrderEnum.close;
+                            if (PackageTesting(gloabReceived) != null)
+                            {
+                                curntComd = LkusOrderEnum.close;
+                            }
 
 
                         });
@@ -95,7 +97,7 @@ namespace Zallaro.Serial.Lcus.Ykus
         /// <returns></returns>
         private List<byte> PackageTesting(List<byte> gloabReceived)
         {
-            return gloabReceived;
+            return gloabReceived.Count >= 4 ? gloabReceived : null;
         }
 
 
