@@ -1,7 +1,8 @@
 // Stand-in for an ONVIF camera on 127.0.0.1: the media service (SOAP 1.2 at /onvif/media_service:
 // GetProfiles, GetSnapshotUri, GetStreamUri) and the device service (/onvif/device_service: a plain
 // device keeping its information, clock, hostname, scopes, users and network settings in memory),
-// both checking the WS-Security UsernameToken digest against the device's users, a JPEG snapshot
+// both checking the WS-Security UsernameToken digest against the device's users (its Created time within
+// five minutes of the machine's clock), a JPEG snapshot
 // and an MJPEG stream over HTTP that take the first user's name and password (HTTP Basic).
 // What it refuses, it answers with a SOAP fault.
 //   OnvifCamera.exe <port> <user> <password>
@@ -142,6 +143,12 @@ namespace OnvifCamera
             {
                 return null;
             }
+            DateTime created;
+            if (!DateTime.TryParseExact((string)token.Element(wsu + "Created"), "yyyy-MM-ddTHH:mm:ss.FFFFFFFK", System.Globalization.CultureInfo.InvariantCulture,
+                System.Globalization.DateTimeStyles.AdjustToUniversal, out created) || Math.Abs((DateTime.UtcNow - created).TotalMinutes) > 5)
+            {
+                return null;
+            }
             byte[] nonce = Convert.FromBase64String((string)token.Element(wsse + "Nonce") ?? "");
             byte[] rest = Encoding.UTF8.GetBytes((string)token.Element(wsu + "Created") + known.Item1);
             using (SHA1 sha1 = SHA1.Create())
@@ -219,7 +226,14 @@ namespace OnvifCamera
                         timeZone = zone;
                         if (dateTimeType == "Manual")
                         {
-                            clockOffset = XmlConvert.ToDateTime(value("UTCDateTime"), XmlDateTimeSerializationMode.Utc) - DateTime.UtcNow;
+                            XElement date = request.Element(tds + "UTCDateTime").Element(tt + "Date"), time = request.Element(tds + "UTCDateTime").Element(tt + "Time");
+                            if (date == null || time == null)
+                            {
+                                soapReply(context.Response, 500, fault("Invalid date and time"));
+                                return;
+                            }
+                            clockOffset = new DateTime((int)date.Element(tt + "Year"), (int)date.Element(tt + "Month"), (int)date.Element(tt + "Day"),
+                                (int)time.Element(tt + "Hour"), (int)time.Element(tt + "Minute"), (int)time.Element(tt + "Second"), DateTimeKind.Utc) - DateTime.UtcNow;
                         }
                         break;
                     case "GetHostname":

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -115,6 +116,16 @@ namespace ElviNex.Tests
             Assert.Equal("onvif-camera", call(c => c.GetHostname(), "guard", "guard-pass").Name);
             Assert.Throws<FaultException>(() => call(c => c.SetHostname("guard-host"), "guard", "guard-pass"));
             Assert.Throws<FaultException>(() => call(c => c.GetHostname(), "guard", "wrong"));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            try
+            {
+                Assert.Equal("onvif-camera", call(c => c.GetHostname(), "guard", "guard-pass").Name);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
 
             call(c => c.DeleteUsers(new[] { "guard" }));
             Assert.Equal(new[] { "admin" }, call(c => c.GetUsers()).Select(u => u.Username));

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Security.Cryptography;
 using System.ServiceModel.Channels;
 using System.Text;
@@ -47,7 +48,7 @@ namespace Elremex.Onvif.HttpTransport.Interfaces
             {
                 random.GetBytes(nonce);
             }
-            string created = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+            string created = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture);
             byte[] digest;
             using (SHA1 sha1 = SHA1.Create())
             {

@@ -329,7 +329,7 @@ namespace Elremex.Onvif.Proxies.Onvif
 
         [OperationContract(Action = Namespaces.Device + "/SetSystemDateAndTime", ReplyAction = "*")]
         [XmlSerializerFormat]
-        void SetSystemDateAndTime(SetDateTimeType DateTimeType, bool DaylightSavings, TimeZone TimeZone, System.DateTime UTCDateTime);
+        void SetSystemDateAndTime(SetDateTimeType DateTimeType, bool DaylightSavings, TimeZone TimeZone, OnvifDateTime UTCDateTime);
 
         [OperationContract(Action = Namespaces.Device + "/SetSystemFactoryDefault", ReplyAction = "*")]
         [XmlSerializerFormat]

@@ -634,7 +634,7 @@ namespace Elremex.Onvif.Proxies.Onvif {
             return base.Channel.SetScopes(request);
         }
         
-        public void SetSystemDateAndTime(Elremex.Onvif.Proxies.Onvif.SetDateTimeType DateTimeType, bool DaylightSavings, Elremex.Onvif.Proxies.Onvif.TimeZone TimeZone, System.DateTime UTCDateTime) {
+        public void SetSystemDateAndTime(Elremex.Onvif.Proxies.Onvif.SetDateTimeType DateTimeType, bool DaylightSavings, Elremex.Onvif.Proxies.Onvif.TimeZone TimeZone, Elremex.Onvif.Proxies.Onvif.OnvifDateTime UTCDateTime) {
             base.Channel.SetSystemDateAndTime(DateTimeType, DaylightSavings, TimeZone, UTCDateTime);
         }
         

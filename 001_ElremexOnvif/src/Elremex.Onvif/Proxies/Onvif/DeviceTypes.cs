@@ -819,6 +819,15 @@ namespace Elremex.Onvif.Proxies.Onvif
         public Date Date { get; set; }
 
         public Time Time { get; set; }
+
+        public static implicit operator OnvifDateTime(System.DateTime time)
+        {
+            return new OnvifDateTime
+            {
+                Date = new Date { Year = time.Year, Month = time.Month, Day = time.Day },
+                Time = new Time { Hour = time.Hour, Minute = time.Minute, Second = time.Second }
+            };
+        }
     }
 
     [XmlType(Namespace = Namespaces.Schema)]

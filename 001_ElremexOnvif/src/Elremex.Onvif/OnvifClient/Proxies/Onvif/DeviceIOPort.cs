@@ -295,7 +295,7 @@ namespace Elremex.Onvif.Proxies.Onvif {
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Elremex.Onvif.Proxies.Onvif.ConfigurationEntity))]
         GetRelayOutputsResponse1 GetRelayOutputs(GetRelayOutputsRequest1 request);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver10/deviceio/wsdl/GetSerialPortConfigurations", ReplyAction="*")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver10/deviceio/wsdl/GetSerialPortConfiguration", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute()]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Elremex.Onvif.Proxies.Onvif.DeviceEntity))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Elremex.Onvif.Proxies.Onvif.ConfigurationEntity))]
