@@ -175,6 +175,14 @@ namespace ElviNex.Tests
                 JObject enrolled = result("usb");
                 Assert.True((bool)enrolled["success"]);
                 Assert.Equal(dave, EncodeAndDecode.uudecode((string)enrolled["data"]["data"]));
+
+                File.WriteAllBytes(file, admin);
+                page.run("finger.registerFinger({ user: 'eve', fingerIndex: 9, ret: function (r) { window.taken = r; } })");
+                Elremex.Browser.Common.JsEvent.UI.FingerOperation ui = Page.waitForm<Elremex.Browser.Common.JsEvent.UI.FingerOperation>();
+                Page.waitUntil(() => Page.field<Label>(ui, "lbInfo").Text == "该指纹已经存储于系统中,请更换手指");
+                System.Threading.Thread.Sleep(1000);
+                Page.click(ui, "btClose");
+                Assert.Equal("取消", (string)result("taken")["msg"]);
             }
             finally
             {

@@ -58,6 +58,20 @@ namespace ElviNex.Tests
             Assert.Equal("用户取消", (string)result("cancelled")["msg"]);
 
             File.Delete(CameraFixture.RgbDevice);
+            Cameras.StandInCamera.link(Path.Combine(cameras.dir, "rgb.avi"), "/dev/video59");
+            try
+            {
+                page.run("ztakePhoto.takePhoto(function (r) { window.noRgb = r; })");
+                TakePhotoUI third = Page.waitForm<TakePhotoUI>();
+                Page.click(third, "btTakePhoto");
+                Page.waitUntil(() => third.currentBitMap != null);
+                Page.click(third, "btOk");
+                Assert.True((bool)result("noRgb")["success"]);
+            }
+            finally
+            {
+                File.Delete("/dev/video59");
+            }
             File.Delete(CameraFixture.IrDevice);
             page.run("ztakePhoto.takePhoto(function (r) { window.none = r; })");
             Assert.Equal("本机未找到有效的摄像头", (string)result("none")["msg"]);

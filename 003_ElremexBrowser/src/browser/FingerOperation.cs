@@ -111,6 +111,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     {
                         VoiceManagement.Instance.play("指纹设备连接失败,请检查接线", true);
                         callback(false, "", "指纹设备连接失败");
+                        return;
                     }
                     else
                     {
@@ -281,6 +282,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
             {
 
                 byte[] oldfingerData = DeviceCenter.Instance.fingerDevice.comboFingerData(regTemp);
+                resetRegisterInfo();
                 if (oldfingerData != null)
                 {
 

@@ -912,8 +912,10 @@ namespace Elremex.Browser.Common.JsEvent.UI
 				return;
 			}
 			Bitmap a = Arcface.ImageUtils.matToBitmap(matRGB);
+			Image old = pictureBoxShow.BackgroundImage;
 			pictureBoxShow.BackgroundImageLayout = ImageLayout.Zoom;
 			pictureBoxShow.BackgroundImage = a;
+			old?.Dispose();
 		}
 
 		private void livingBodyDetectionResultTaskCall(ASFLivenessInfo result)

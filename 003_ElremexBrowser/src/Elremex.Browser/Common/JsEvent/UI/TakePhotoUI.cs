@@ -82,6 +82,8 @@ namespace Elremex.Browser.Common.JsEvent.UI {
                         return;
                     }
                 }
+                this.cameraName = cameras[0];
+                this.player.openLocalCamera(zPanel1, this.cameraName);
             }
         }
 

@@ -142,8 +142,10 @@ namespace Elremex.Browser.Common.JsEvent.UI
             }
 
             Bitmap processedMatIR = ImageUtils.matToBitmap(matRGB);
+            Image old = this.pictureBoxShow.BackgroundImage;
             this.pictureBoxShow.BackgroundImageLayout = ImageLayout.Zoom;
             this.pictureBoxShow.BackgroundImage = processedMatIR;
+            old?.Dispose();
         }
 
         private void livingBodyDetectionResultTaskCall(ASFLivenessInfo result)
