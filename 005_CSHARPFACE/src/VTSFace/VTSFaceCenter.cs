@@ -414,6 +414,14 @@ namespace VTSFace
                     else
                     {
                         tempData.Add(face);
+                        if (!FacesData.ContainsKey(newId))
+                        {
+                            FacesData[newId] = new Dictionary<string, float[]>();
+                        }
+                        for (int i = 0; i < tempData.Count; i++)
+                        {
+                            FacesData[newId][DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + "-" + i] = tempData[i];
+                        }
                         refreshMsg(string.Format("{0},增加人脸成功", newId));
                     }
                 }
