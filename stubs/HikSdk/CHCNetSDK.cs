@@ -106,6 +106,7 @@ namespace Elremex.Camera.Hik
         private static readonly Dictionary<int, StandInCamera> realPlays = new Dictionary<int, StandInCamera>();
         private static readonly Dictionary<int, Playback> playbacks = new Dictionary<int, Playback>();
         private static readonly Dictionary<int, Queue<NET_DVR_FINDDATA_V30>> finds = new Dictionary<int, Queue<NET_DVR_FINDDATA_V30>>();
+        private static readonly HashSet<int> voiceComs = new HashSet<int>();
 
         private static bool fail(uint error)
         {
@@ -217,12 +218,23 @@ namespace Elremex.Camera.Hik
 
         public static int NET_DVR_StartVoiceCom_V30(int lUserID, uint dwVoiceChan, bool bNeedCBNoEncData, VOICEDATACALLBACKV30 fVoiceDataCallBack, IntPtr pUser)
         {
-            return device(lUserID) == null ? failed(NET_DVR_PARAMETER_ERROR) : 1;
+            if (device(lUserID) == null)
+            {
+                return failed(NET_DVR_PARAMETER_ERROR);
+            }
+            lock (devices)
+            {
+                voiceComs.Add(++nextHandle);
+                return nextHandle;
+            }
         }
 
         public static bool NET_DVR_StopVoiceCom(int lVoiceComHandle)
         {
-            return true;
+            lock (devices)
+            {
+                return voiceComs.Remove(lVoiceComHandle) || fail(NET_DVR_PARAMETER_ERROR);
+            }
         }
 
         public static bool NET_DVR_SaveRealData_V30(int lRealHandle, uint dwTransType, string sFileName)
@@ -311,6 +323,14 @@ namespace Elremex.Camera.Hik
                 }
                 lpFindData = files.Dequeue();
                 return NET_DVR_FILE_SUCCESS;
+            }
+        }
+
+        public static bool NET_DVR_FindClose_V30(int lFindHandle)
+        {
+            lock (devices)
+            {
+                return finds.Remove(lFindHandle) || fail(NET_DVR_PARAMETER_ERROR);
             }
         }
 

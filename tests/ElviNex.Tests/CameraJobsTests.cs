@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Elremex.Camera;
 using Elremex.Camera.UI;
@@ -94,6 +95,27 @@ namespace ElviNex.Tests
             ui = Page.waitForm<PlayBackUI>();
             Page.waitUntil(() => ui.camera.getCurrentPlayPosition() > 0);
             ui.Invoke(new Action(ui.Close));
+            Assert.Empty((System.Collections.IDictionary)typeof(Elremex.Camera.Hik.CHCNetSDK).GetField("finds", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+        }
+
+        [Fact]
+        public void TwoCamerasOfABrandKeepTheirOwnSnapshotsAndVoiceSessions()
+        {
+            string picture = Path.Combine(Path.GetTempPath(), "elvinex-camera-" + Guid.NewGuid().ToString("N") + ".jpg");
+            CameraBase[] dahuas = new[] { 37777, 37778 }.Select(port => new CameaConfig { IP = "127.0.0.1", Port = port, Tunnel = 1, Username = "admin", Password = "12345", Brand = 2 }.getCameraByBrand()).ToArray();
+            Assert.All(dahuas, camera => Assert.True(camera.init()));
+            dahuas[1].savePicture(picture);
+            Assert.True(File.Exists(picture));
+            File.Delete(picture);
+
+            var voices = (System.Collections.Generic.HashSet<int>)typeof(Elremex.Camera.Hik.CHCNetSDK).GetField("voiceComs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            int open = voices.Count;
+            CameraBase[] hiks = new[] { 8000, 8001 }.Select(port => new CameaConfig { IP = "127.0.0.1", Port = port, Tunnel = 1, Username = "admin", Password = "12345", Brand = 1 }.getCameraByBrand()).ToArray();
+            Assert.All(hiks, camera => Assert.True(camera.startRealPlay(IntPtr.Zero)));
+            Assert.Equal(open + 2, voices.Count);
+            hiks[0].logOut();
+            hiks[1].logOut();
+            Assert.Equal(open, voices.Count);
         }
 
         [Fact]

@@ -40,11 +40,11 @@ namespace Elremex.Camera.Dahua
 
         public override bool init()
         {
+            snapCallBACK = new fSnapRevCallBack(SnapRevCallBack);
+            videocallback = new fRealDataCallBackEx2(fRealDataCallBackEx);
             if (!m_bInitSDK)
             {
                 disConnect = new fDisConnectCallBack(DisConnectEvent);
-                snapCallBACK = new fSnapRevCallBack(SnapRevCallBack);
-                videocallback = new fRealDataCallBackEx2(fRealDataCallBackEx);
                 // 初始化SDK库
                 if (NETClient.Init(disConnect, IntPtr.Zero)) {
                     m_bInitSDK = true;
@@ -108,7 +108,7 @@ namespace Elremex.Camera.Dahua
             bool success = NETClient.SnapPictureEx(m_LoginID, asyncSnap, System.IntPtr.Zero);
             m_SnapSerialNum++;
             if(!success) return;
-            signle.WaitOne();
+            signle.WaitOne(5000);
         }
 
         private void SnapRevCallBack(IntPtr lLoginID, IntPtr pBuf, UInt32 RevLen, UInt32 EncodeType, UInt32 CmdSerial, IntPtr dwUser)

@@ -16,8 +16,8 @@ namespace Elremex.Camera.Hik
         private static bool m_bInitSDK = false;
 
         private int hPlayback = -1;
-        private static int startChannel = 0;
-        private static int openVoiceHandle = -1;
+        private int startChannel = 0;
+        private int openVoiceHandle = -1;
 
         private List<string> files = new List<string>();
 
@@ -39,7 +39,7 @@ namespace Elremex.Camera.Hik
                         flag = false;
                     }
                     if (nET_DVR_DEVICEINFO_V30.byChanNum == 0 && nET_DVR_DEVICEINFO_V30.byStartDChan > 0) {
-                        HikCamera.startChannel = nET_DVR_DEVICEINFO_V30.byStartDChan - 1;
+                        this.startChannel = nET_DVR_DEVICEINFO_V30.byStartDChan - 1;
                     }
                 }
             } else {
@@ -55,9 +55,9 @@ namespace Elremex.Camera.Hik
                 CH.NET_DVR_Logout(this.m_lUserID);
                 this.m_lUserID = -1;
             }
-            if (HikCamera.openVoiceHandle >= 0) {
-                CH.NET_DVR_StopVoiceCom(HikCamera.openVoiceHandle);
-                HikCamera.openVoiceHandle = -1;
+            if (this.openVoiceHandle >= 0) {
+                CH.NET_DVR_StopVoiceCom(this.openVoiceHandle);
+                this.openVoiceHandle = -1;
             }
         }
 
@@ -75,7 +75,7 @@ namespace Elremex.Camera.Hik
         public override void savePicture(string filePath) {
             if (this.logIn() && this.m_lUserID >= 0) {
                 CH.NET_DVR_JPEGPARA nET_DVR_JPEGPARA = default(CH.NET_DVR_JPEGPARA);
-                if (!CH.NET_DVR_CaptureJPEGPicture(this.m_lUserID, this.config.Tunnel + HikCamera.startChannel, ref nET_DVR_JPEGPARA, filePath)) {
+                if (!CH.NET_DVR_CaptureJPEGPicture(this.m_lUserID, this.config.Tunnel + this.startChannel, ref nET_DVR_JPEGPARA, filePath)) {
                     this.recordError("截图失败");
                 }
             }
@@ -91,7 +91,7 @@ namespace Elremex.Camera.Hik
                 if (this.m_lRealHandle < 0) {
                     CH.NET_DVR_PREVIEWINFO lpPreviewInfo = default(CH.NET_DVR_PREVIEWINFO);
                     lpPreviewInfo.hPlayWnd = handle;
-                    lpPreviewInfo.lChannel = this.config.Tunnel + HikCamera.startChannel;
+                    lpPreviewInfo.lChannel = this.config.Tunnel + this.startChannel;
                     lpPreviewInfo.dwStreamType = 1u;
                     lpPreviewInfo.dwLinkMode = 0u;
                     lpPreviewInfo.bBlocked = true;
@@ -101,7 +101,7 @@ namespace Elremex.Camera.Hik
                         this.recordError("实时播放失败");
                     } else {
                         flag = true;
-                        HikCamera.openVoiceHandle = CH.NET_DVR_StartVoiceCom_V30(this.m_lUserID, 1u, false, null, IntPtr.Zero);
+                        this.openVoiceHandle = CH.NET_DVR_StartVoiceCom_V30(this.m_lUserID, 1u, false, null, IntPtr.Zero);
                     }
                 } else {
                     flag = true;
@@ -146,7 +146,7 @@ namespace Elremex.Camera.Hik
                 CH.NET_DVR_VOD_PARA nET_DVR_VOD_PARA = default(CH.NET_DVR_VOD_PARA);
                 nET_DVR_VOD_PARA.dwSize = (uint)Marshal.SizeOf(nET_DVR_VOD_PARA);
                 nET_DVR_VOD_PARA.struIDInfo.dwSize = (uint)Marshal.SizeOf(default(CH.NET_DVR_STREAM_INFO));
-                nET_DVR_VOD_PARA.struIDInfo.dwChannel = (uint)(this.config.Tunnel + HikCamera.startChannel);
+                nET_DVR_VOD_PARA.struIDInfo.dwChannel = (uint)(this.config.Tunnel + this.startChannel);
                 nET_DVR_VOD_PARA.hWnd = handle;
                 nET_DVR_VOD_PARA.struBeginTime.dwYear = (uint)startTime.Year;
                 nET_DVR_VOD_PARA.struBeginTime.dwMonth = (uint)startTime.Month;
@@ -180,7 +180,7 @@ namespace Elremex.Camera.Hik
             if (this.logIn()) {
                 this.stopPlayBack();
                 this.files.Clear();
-                net_dvr_FILECOND_V.lChannel = this.config.Tunnel + HikCamera.startChannel;
+                net_dvr_FILECOND_V.lChannel = this.config.Tunnel + this.startChannel;
                 net_dvr_FILECOND_V.dwFileType = 0xFFu;
                 net_dvr_FILECOND_V.dwIsLocked = 0xFFu;
                 CH.NET_DVR_TIME net_dvr_TIME = new CH.NET_DVR_TIME();
@@ -227,6 +227,7 @@ namespace Elremex.Camera.Hik
                             Convert.ToString(net_dvr_FINDDATA_V.struStopTime.dwSecond)
                         });
                     }
+                    CH.NET_DVR_FindClose_V30(num);
                 }
                 if (this.files.Count > 0) {
                     this.hPlayback = CH.NET_DVR_PlayBackByName(this.m_lUserID, this.files[0], handle);
