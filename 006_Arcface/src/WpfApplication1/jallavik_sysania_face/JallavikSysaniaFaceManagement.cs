@@ -262,9 +262,10 @@ namespace Arcface
             }
             else
             {
+                Marshal.FreeHGlobal(featurePtr);
                 return null;
             }
-
+            Marshal.FreeHGlobal(featurePtr);
             return feature;
         }
 
@@ -284,9 +285,11 @@ namespace Arcface
             ASFFaceFeature tmpFeature = new ASFFaceFeature();
 
             tmpFeature.feature = System.Runtime.InteropServices.Marshal.AllocHGlobal(featureBytes.Length);
+            tmpFeature.featureSize = featureBytes.Length;
             Marshal.Copy(featureBytes, 0, tmpFeature.feature, featureBytes.Length);
 
             int ret = ArcFaceEngine.FacePairMatching(arcFaceEngine.arcEngineHandle, ref score, tmpFeature, feature, ASFCompareModel.ASF_LIFE_PHOTO);
+            Marshal.FreeHGlobal(tmpFeature.feature);
 
             Logger.Debug(string.Format("人脸比对结果：{0}， 返回值：{1}", score, ret));
             return score;

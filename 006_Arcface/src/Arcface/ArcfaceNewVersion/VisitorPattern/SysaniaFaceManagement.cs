@@ -114,7 +114,7 @@ namespace Arcface
             livingBodyDetectionEngine = arcFaceEngine.createArcEngine(mode, ASFOrientPriority.ASF_OP_0_ONLY, ArcPublicParams.NSCALE,
                 ArcPublicParams.FACENUM, ASFEngineProperty.ASF_IR_LIVENESS);
             extractFeatureEngine = arcFaceEngine.createArcEngine(mode, ASFOrientPriority.ASF_OP_0_ONLY, ArcPublicParams.NSCALE,
-                ArcPublicParams.FACENUM, ASFEngineProperty.ASF_IR_LIVENESS);
+                ArcPublicParams.FACENUM, ASFEngineProperty.ASF_FACERECOGNITION);
             return commissionedForArc;
         }
 
@@ -336,7 +336,7 @@ namespace Arcface
             }
 
             ASFLivenessInfo livenessInfo = new ASFLivenessInfo();
-            int livenessResult = ArcFaceEngine.FaceASFProcessDetectingInVivoIR(arcFaceEngine.arcEngineHandle, singleFaceInfo, matIntPtr, livenessInfo);
+            int livenessResult = ArcFaceEngine.FaceASFProcessDetectingInVivoIR(m_hEngine, singleFaceInfo, matIntPtr, livenessInfo);
             Logger.Debug($"活体检测返回结果：{livenessResult}");
             return livenessInfo;
         }
@@ -358,7 +358,7 @@ namespace Arcface
                 }
 
                 ASFLivenessInfo livenessInfo = new ASFLivenessInfo();
-                int livenessResult = ArcFaceEngine.FaceASFProcessDetectingInVivoIR(arcFaceEngine.arcEngineHandle, singleFaceInfo, matIntPtr, livenessInfo);
+                int livenessResult = ArcFaceEngine.FaceASFProcessDetectingInVivoIR(m_hEngine, singleFaceInfo, matIntPtr, livenessInfo);
 
                 Logger.Debug($"活体检测返回结果：{livenessResult}");
 
@@ -565,6 +565,10 @@ namespace Arcface
             {
                 var engine = arcFaceEngine.arcEngineHandle;
                 ArcFaceEngine.UnInitEngine(ref engine);
+                if (extractFeatureEngine == arcFaceEngine.arcEngineHandle)
+                {
+                    extractFeatureEngine = IntPtr.Zero;
+                }
                 arcFaceEngine.arcEngineHandle = IntPtr.Zero;
             }
 

@@ -99,12 +99,15 @@ namespace Arcface.VisitorPattern
                     this.Capture.Dispose();
                     this.Capture = null;
                 }
-                System.Threading.Monitor.Exit(this);
             }
             catch(AccessViolationException ex)
             {
                 Logger.Exception("OPENCVSharp Stop的异常", ex);
                 
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(this);
             }
         }
         #endregion

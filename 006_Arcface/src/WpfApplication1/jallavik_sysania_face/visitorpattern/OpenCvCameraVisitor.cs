@@ -19,7 +19,10 @@ namespace Arcface.VisitorPattern
                 {
                     while (elm.isOpened)
                     {
-                        elm.Capture.Read(readMat);
+                        lock (elm)
+                        {
+                            elm.Capture?.Read(readMat);
+                        }
 
                         if (!readMat.Empty())
                         {

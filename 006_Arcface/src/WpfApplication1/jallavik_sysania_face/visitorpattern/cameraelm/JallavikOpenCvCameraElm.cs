@@ -128,12 +128,15 @@ namespace Arcface.VisitorPattern.CameraElm
                     }
 
                 }
-                System.Threading.Monitor.Exit(this);
             }
             catch (AccessViolationException ex)
             {
                 Logger.Exception("OPENCVSharp Stop的异常", ex);
 
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(this);
             }
         }
 

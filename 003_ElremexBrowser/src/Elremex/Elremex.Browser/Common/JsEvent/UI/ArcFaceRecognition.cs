@@ -245,7 +245,8 @@ namespace Elremex.Browser.Common.JsEvent.UI
                         float score = 0f;
                         ASFFaceFeature faceFeature = new ASFFaceFeature
                         {
-                            feature = Marshal.AllocHGlobal(ArcPublicParams.FACE_FEATURE_SIZE)
+                            feature = Marshal.AllocHGlobal(ArcPublicParams.FACE_FEATURE_SIZE),
+                            featureSize = ArcPublicParams.FACE_FEATURE_SIZE
                         };
                         Marshal.Copy(currentRegFaceFeature, 0, faceFeature.feature, currentRegFaceFeature.Length);
 
@@ -269,6 +270,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                                 break;
                             }
                         }
+                        Marshal.FreeHGlobal(faceFeature.feature);
                         //是否已经注册
                         if (this.currentIdentificationThreshold >= faceMatrix && faceMatrix > 0)
                         {
