@@ -48,6 +48,39 @@ namespace ElviNex.Tests
         }
 
         [Fact]
+        public void AnHttpStreamPartThatIsNoPictureIsSkipped()
+        {
+            System.Net.HttpListener listener = new System.Net.HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:18097/");
+            listener.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                System.Net.HttpListenerContext context = listener.GetContext();
+                context.Response.ContentType = "multipart/x-mixed-replace; boundary=frame";
+                MemoryStream jpeg = new MemoryStream();
+                using (System.Drawing.Bitmap picture = new System.Drawing.Bitmap(8, 8))
+                {
+                    picture.Save(jpeg, System.Drawing.Imaging.ImageFormat.Jpeg);
+                }
+                foreach (byte[] part in new[] { new byte[] { 1, 2, 3 }, jpeg.ToArray() })
+                {
+                    byte[] head = System.Text.Encoding.ASCII.GetBytes("--frame\r\nContent-Type: image/jpeg\r\nContent-Length: " + part.Length + "\r\n\r\n");
+                    context.Response.OutputStream.Write(head, 0, head.Length);
+                    context.Response.OutputStream.Write(part, 0, part.Length);
+                }
+                context.Response.Close();
+            });
+            Elremex.Video.Zffmpeg.VideoPlayer player = new Elremex.Video.Zffmpeg.VideoPlayer();
+            System.Drawing.Bitmap frame = null;
+            player.newFrame += f => frame = f;
+            Assert.True(player.play(new System.Windows.Forms.Panel(), "http://127.0.0.1:18097/", false));
+            Page.waitUntil(() => frame != null, 5000);
+            Assert.Equal(8, frame.Width);
+            player.Stop();
+            listener.Stop();
+        }
+
+        [Fact]
         public void LandeviaConfigLoadsItsSettingsAndDeviceFiles()
         {
             string ini = tempIni("[landevia]\nserverUrl=http://127.0.0.1:8080\nautoMonitor=0\nserverPassword=" + EncodeAndDecode.ConfigEncrypt("s3cret") + "\n");
@@ -59,6 +92,7 @@ namespace ElviNex.Tests
 
             Assert.Equal("http://127.0.0.1:8080", LandeviaConfig.Instance.serverUrl);
             Assert.Equal("s3cret", LandeviaConfig.Instance.serverPassword);
+            Assert.NotEqual(EncodeAndDecode.ConfigEncrypt("s3cret"), EncodeAndDecode.ConfigEncrypt("s3cret"));
             Assert.False(LandeviaConfig.Instance.autoMonitor);
             Assert.True(LandeviaConfig.Instance.audioMentionUser);
             Assert.Equal("door", LandeviaConfig.Instance.accDevDic["d1"].deviceName);

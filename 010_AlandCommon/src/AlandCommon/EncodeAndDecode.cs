@@ -6,10 +6,13 @@ using System.Text;
 namespace AlandCommon
 {
     /// <summary>
-    /// 数据编码：uuencode 传输二进制数据，配置中的密码加密保存
+    /// 数据编码：uuencode 传输二进制数据，配置中的密码加密保存（当前用户的数据保护）
     /// </summary>
     public static class EncodeAndDecode
     {
+        /// <summary>
+        /// 旧版本保存密码所用的密钥，只用于读取旧的配置
+        /// </summary>
         private static readonly byte[] configKey = Encoding.ASCII.GetBytes("ElviNex#Config#K");
 
         private static char uuChar(int v)
@@ -67,12 +70,7 @@ namespace AlandCommon
             {
                 return plain;
             }
-            using (Aes aes = Aes.Create())
-            using (ICryptoTransform t = aes.CreateEncryptor(configKey, new byte[16]))
-            {
-                byte[] data = Encoding.UTF8.GetBytes(plain);
-                return Convert.ToBase64String(t.TransformFinalBlock(data, 0, data.Length));
-            }
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(plain), null, DataProtectionScope.CurrentUser));
         }
 
         public static string ConfigDecrypt(string cipher)
@@ -81,10 +79,17 @@ namespace AlandCommon
             {
                 return cipher;
             }
+            byte[] data = Convert.FromBase64String(cipher);
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(data, null, DataProtectionScope.CurrentUser));
+            }
+            catch (CryptographicException)
+            {
+            }
             using (Aes aes = Aes.Create())
             using (ICryptoTransform t = aes.CreateDecryptor(configKey, new byte[16]))
             {
-                byte[] data = Convert.FromBase64String(cipher);
                 return Encoding.UTF8.GetString(t.TransformFinalBlock(data, 0, data.Length));
             }
         }

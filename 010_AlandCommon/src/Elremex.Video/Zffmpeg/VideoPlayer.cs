@@ -88,21 +88,36 @@ namespace Elremex.Video.Zffmpeg
             playing = true;
             playThread = new Thread(() =>
             {
-                using (response)
-                using (Stream stream = response.GetResponseStream())
+                try
                 {
-                    while (playing)
+                    using (response)
+                    using (Stream stream = response.GetResponseStream())
                     {
-                        byte[] jpeg = nextPart(stream);
-                        if (jpeg == null)
+                        while (playing)
                         {
-                            break;
+                            byte[] jpeg = nextPart(stream);
+                            if (jpeg == null)
+                            {
+                                break;
+                            }
+                            Bitmap frame, shown;
+                            try
+                            {
+                                frame = new Bitmap(new MemoryStream(jpeg));
+                                shown = new Bitmap(frame);
+                            }
+                            catch (ArgumentException)
+                            {
+                                continue; // 无法解码的一帧
+                            }
+                            newFrame?.Invoke(frame);
+                            show(panel, shown);
                         }
-                        Bitmap frame = new Bitmap(new MemoryStream(jpeg));
-                        Bitmap shown = new Bitmap(frame);
-                        newFrame?.Invoke(frame);
-                        show(panel, shown);
                     }
+                }
+                catch (IOException ex)
+                {
+                    AlandCommon.Logger.Error("视频流中断：" + url.Host + " " + ex.Message);
                 }
             }) { IsBackground = true, Name = "VideoPlayer" };
             playThread.Start();
