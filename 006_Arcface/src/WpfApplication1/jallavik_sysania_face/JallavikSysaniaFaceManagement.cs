@@ -262,8 +262,7 @@ namespace Arcface
             }
             else
             {
-                Marshal.FreeHGlobal(featurePtr);
-                return null;
+                feature = null;
             }
             Marshal.FreeHGlobal(featurePtr);
             return feature;

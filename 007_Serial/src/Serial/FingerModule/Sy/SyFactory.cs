@@ -195,7 +195,6 @@ namespace Zallaro.Serial.FingerModule.Sy
 
                 if (!beginSend(k, sign))
                 {
-                    timer.Change(-1, -1);
                     semaphore.Release();
                     return rs;
                 }
@@ -233,6 +232,7 @@ namespace Zallaro.Serial.FingerModule.Sy
             catch (Exception ex)
             {
                 Logger.Error(ex);
+                timer.Change(-1, -1);
                 return false;
             }
             return true;
