@@ -81,9 +81,10 @@ namespace Devices
                     {
                         byte state = relayOn ? (byte)0x01 : (byte)0x00;
                         byte[] answer = { 0xA0, frame[1], state, (byte)(0xA0 + frame[1] + state) };
-                        for (int part = 0; part < 4; part += splitsAnswers ? 2 : 4)
+                        int size = splitsAnswers ? 2 : 4;
+                        for (int part = 0; part < 4; part += size)
                         {
-                            output.Write(answer, part, splitsAnswers ? 2 : 4);
+                            output.Write(answer, part, size);
                             output.Flush();
                             System.Threading.Thread.Sleep(splitsAnswers ? 200 : 0);
                         }

@@ -143,14 +143,15 @@ namespace OnvifCamera
             {
                 return null;
             }
-            DateTime created;
-            if (!DateTime.TryParseExact((string)token.Element(wsu + "Created"), "yyyy-MM-ddTHH:mm:ss.FFFFFFFK", System.Globalization.CultureInfo.InvariantCulture,
-                System.Globalization.DateTimeStyles.AdjustToUniversal, out created) || Math.Abs((DateTime.UtcNow - created).TotalMinutes) > 5)
+            string created = (string)token.Element(wsu + "Created");
+            DateTime createdTime;
+            if (!DateTime.TryParseExact(created, "yyyy-MM-ddTHH:mm:ss.FFFFFFFK", System.Globalization.CultureInfo.InvariantCulture,
+                System.Globalization.DateTimeStyles.AdjustToUniversal, out createdTime) || Math.Abs((DateTime.UtcNow - createdTime).TotalMinutes) > 5)
             {
                 return null;
             }
             byte[] nonce = Convert.FromBase64String((string)token.Element(wsse + "Nonce") ?? "");
-            byte[] rest = Encoding.UTF8.GetBytes((string)token.Element(wsu + "Created") + known.Item1);
+            byte[] rest = Encoding.UTF8.GetBytes(created + known.Item1);
             using (SHA1 sha1 = SHA1.Create())
             {
                 return Convert.ToBase64String(sha1.ComputeHash(nonce.Concat(rest).ToArray())) == (string)token.Element(wsse + "Password") ? known.Item2 : null;
@@ -226,7 +227,7 @@ namespace OnvifCamera
                         timeZone = zone;
                         if (dateTimeType == "Manual")
                         {
-                            XElement date = request.Element(tds + "UTCDateTime").Element(tt + "Date"), time = request.Element(tds + "UTCDateTime").Element(tt + "Time");
+                            XElement set = request.Element(tds + "UTCDateTime"), date = set.Element(tt + "Date"), time = set.Element(tt + "Time");
                             if (date == null || time == null)
                             {
                                 soapReply(context.Response, 500, fault("Invalid date and time"));
