@@ -63,7 +63,7 @@ case "${1:-test}" in
             /^\[/ { section = $0 }
             section == "[SerialPortConfig]" && /^PortName=/ { $0 = "PortName=" sy }
             section == "[YkusSerialPortConfig]" && /^PortName=/ { $0 = "PortName=" lcus }
-            { print }' 004_ElviNex/src/ElviNex/config/config.ini > build/config/config.ini
+            { print }' src/ElviNex/config/config.ini > build/config/config.ini
         export FINGER_READER_FILE="$PWD/$run/finger.bin"
         display=()
         [ -n "${DISPLAY:-}" ] || display=(xvfb-run -a)
