@@ -66,9 +66,9 @@ namespace V3DFaceSDK
        
        private YoloWrapper yoloWrapper;
         
-        public V3DFace(string LibraryFlie)
+        public V3DFace(string libraryFile)
         {
-            this.hModule = LoadLibraryEx(LibraryFlie, IntPtr.Zero, 0x00000008);
+            this.hModule = LoadLibraryEx(libraryFile, IntPtr.Zero, 0x00000008);
         }
         ~V3DFace()
         {
