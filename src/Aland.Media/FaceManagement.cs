@@ -68,9 +68,9 @@ namespace Aland.Media
         /// <summary>
         /// 打开两路摄像头开始采集：0 成功，1 红外摄像头打开失败，2 可见光摄像头打开失败
         /// </summary>
-        public int startCaputreWithLiveness(CameraModel show, CameraModel hongwai, RotateType rotateType)
+        public int startCaptureWithLiveness(CameraModel show, CameraModel hongwai, RotateType rotateType)
         {
-            stopCaputre();
+            stopCapture();
             List<string> cameras = VideoUtils.getLocalCameras();
             irCamera = new VideoCamera(hongwai.index < cameras.Count ? cameras[hongwai.index] : null, hongwai, rotateType);
             if (!irCamera.initSuccess)
@@ -194,7 +194,7 @@ namespace Aland.Media
             return allowed.Contains(face);
         }
 
-        public void stopCaputre()
+        public void stopCapture()
         {
             capturing = false;
             if (captureThread != null && captureThread != Thread.CurrentThread)

@@ -9,7 +9,7 @@ namespace Aland.Media
         Rotate_270,
         Rotate_90,
         Rotate_180,
-        FilpVertical,
+        FlipVertical,
         FlipHorizontal
     }
 }

@@ -111,8 +111,8 @@ namespace VTSFace
             location_y = AlandCommon.IniFileHelper.GetInt("vtsfacebase", "location_y", 50, configFileName);
             location_height = AlandCommon.IniFileHelper.GetInt("vtsfacebase", "location_height", 50, configFileName);
             location_width = AlandCommon.IniFileHelper.GetInt("vtsfacebase", "location_width", 50, configFileName);
-            hongwaiEnable = AlandCommon.IniFileHelper.GetInt("vtsfacebase", "hongwaiEnable", 0, configFileName) == 1 ? true : false;
-            huotiCheckEnable = AlandCommon.IniFileHelper.GetInt("vtsfacebase", "huotiCheckEnable", 1, configFileName) == 1 ? true : false;
+            hongwaiEnable = AlandCommon.IniFileHelper.GetInt("vtsfacebase", "hongwaiEnable", 0, configFileName) == 1;
+            huotiCheckEnable = AlandCommon.IniFileHelper.GetInt("vtsfacebase", "huotiCheckEnable", 1, configFileName) == 1;
         }
         public void setInit(string iniFile)
         {
@@ -128,8 +128,8 @@ namespace VTSFace
             AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "location_y", location_y, configFileName);
             AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "location_height", location_height, configFileName);
             AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "location_width", location_width, configFileName);
-            AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "hongwaiEnable", hongwaiEnable == true ? 1 : 0, configFileName);
-            AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "huotiCheckEnable", huotiCheckEnable == true ? 1 : 0, configFileName);
+            AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "hongwaiEnable", hongwaiEnable ? 1 : 0, configFileName);
+            AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "huotiCheckEnable", huotiCheckEnable ? 1 : 0, configFileName);
             AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "rotateType", this._rotateType_x, configFileName);
         }
 
@@ -154,7 +154,7 @@ namespace VTSFace
             }
         }
 
-        public bool honeWaiCheck()
+        public bool hongWaiCheck()
         {
             refreshMsg("开始检测红外！阀值：" + (hongwaifazhi / 100f));
             if (FaceManagement.Instance.liveness(hongwaifazhi))
@@ -173,21 +173,21 @@ namespace VTSFace
         {
         }
 
-        public void Instance_faceDataGeted(float[] face, Bitmap arg2, Rectangle rectanle, Rectangle liveRect)
+        public void Instance_faceDataGeted(float[] face, Bitmap arg2, Rectangle rectangle, Rectangle liveRect)
         {
             Rectangle rectangleDefine = new Rectangle();
             rectangleDefine.Height = height;
             rectangleDefine.Width = width;
             rectangleDefine.X = x;
             rectangleDefine.Y = y;
-            if (!FaceManagement.Instance.sameRectangle(rectanle, liveRect, rectangleDefine))
+            if (!FaceManagement.Instance.sameRectangle(rectangle, liveRect, rectangleDefine))
             {
                 refreshMsg(string.Format("红外：{0}、{1}、{2}、{3}", liveRect.X, liveRect.Y, liveRect.Width, liveRect.Height));
-                refreshMsg(string.Format("人脸：{0}、{1}、{2}、{3}", rectanle.X, rectanle.Y, rectanle.Width, rectanle.Height));
+                refreshMsg(string.Format("人脸：{0}、{1}、{2}、{3}", rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height));
             }
             else
             {
-                refreshMsg(string.Format("位置没有问题，位置：{0}、{1}、{2}、{3}", rectanle.X, rectanle.Y, rectanle.Width, rectanle.Height));
+                refreshMsg(string.Format("位置没有问题，位置：{0}、{1}、{2}、{3}", rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height));
             }
             if (addNew)
             {
@@ -195,7 +195,7 @@ namespace VTSFace
             }
             else if (compare)
             {
-                var bb = compareFace(face);
+                compareFace(face);
             }
         }
         public Dictionary<string, float> compareFace(float[] face)
@@ -205,36 +205,36 @@ namespace VTSFace
                 return null;
             }
             Dictionary<string, float> res = new Dictionary<string, float>();
-            List<float> good = new List<float>();
+            List<float> scores = new List<float>();
             foreach (var e in FacesData)
             {
                 foreach (var e1 in e.Value)
                 {
-                    float goods = FaceManagement.Instance.compare(face, e1.Value);
-                    good.Add(goods);
-                    if (goods >= floatFazhi)
+                    float score = FaceManagement.Instance.compare(face, e1.Value);
+                    scores.Add(score);
+                    if (score >= floatFazhi)
                     {
                         if (res.ContainsKey(e.Key))
                         {
-                            var goodss = res[e.Key];
-                            if (goods > goodss)
+                            var bestScore = res[e.Key];
+                            if (score > bestScore)
                             {
-                                res[e.Key] = goods;
+                                res[e.Key] = score;
                             }
                         }
                         else
                         {
-                            res.Add(e.Key, goods);
+                            res.Add(e.Key, score);
                         }
                     }
                 }
             }
 
-            refreshMsgDebug(string.Format("跟所有人脸对比得分：{0}  , 人脸对比通过人员：{1}", string.Join(" - ", good), res.Count));
+            refreshMsgDebug(string.Format("跟所有人脸对比得分：{0}  , 人脸对比通过人员：{1}", string.Join(" - ", scores), res.Count));
             refreshMsgDebug(string.Format("人脸对比通过人员：{0}", res.Count));
             if (res != null)
             {
-                if (res.Count > 0 && huotiCheckEnable && !honeWaiCheck())
+                if (res.Count > 0 && huotiCheckEnable && !hongWaiCheck())
                 {
                     refreshMsgDebug("活体检测不通过");
                     return null;
@@ -257,39 +257,39 @@ namespace VTSFace
                 return null;
             }
             Dictionary<string, float> res = new Dictionary<string, float>();
-            List<float> good = new List<float>();
+            List<float> scores = new List<float>();
             foreach (var e in FacesData)
             {
                 foreach (var e1 in e.Value)
                 {
-                    float goods = FaceManagement.Instance.compare(rgbFace.data, e1.Value);
-                    good.Add(goods);
-                    if (goods >= floatFazhi)
+                    float score = FaceManagement.Instance.compare(rgbFace.data, e1.Value);
+                    scores.Add(score);
+                    if (score >= floatFazhi)
                     {
                         if (res.ContainsKey(e.Key))
                         {
-                            var goodss = res[e.Key];
-                            if (goods > goodss)
+                            var bestScore = res[e.Key];
+                            if (score > bestScore)
                             {
-                                res[e.Key] = goods;
+                                res[e.Key] = score;
                             }
                         }
                         else
                         {
-                            res.Add(e.Key, goods);
+                            res.Add(e.Key, score);
                         }
                     }
                 }
             }
 
-            refreshMsgDebug(string.Format("跟所有人脸对比得分：{0}  , 人脸对比通过人员：{1}", string.Join(" - ", good), res.Count));
+            refreshMsgDebug(string.Format("跟所有人脸对比得分：{0}  , 人脸对比通过人员：{1}", string.Join(" - ", scores), res.Count));
             if (res != null)
             {
                 if (res.Count != 1)
                 {
                     refreshMsgDebug(string.Format("人脸对比通过人员：{0}", res.Count));
                 }
-                if (res.Count > 0 && huotiCheckEnable && !honeWaiCheck())
+                if (res.Count > 0 && huotiCheckEnable && !hongWaiCheck())
                 {
                     return null;
                 }
@@ -311,20 +311,20 @@ namespace VTSFace
                 {
                     foreach (var e1 in e.Value)
                     {
-                        float good = FaceManagement.Instance.compare(face, e1.Value);
-                        if (good >= floatFazhi)
+                        float score = FaceManagement.Instance.compare(face, e1.Value);
+                        if (score >= floatFazhi)
                         {
                             if (res.ContainsKey(e.Key))
                             {
-                                var goods = res[e.Key];
-                                if (good > goods)
+                                var bestScore = res[e.Key];
+                                if (score > bestScore)
                                 {
-                                    res[e.Key] = good;
+                                    res[e.Key] = score;
                                 }
                             }
                             else
                             {
-                                res.Add(e.Key, good);
+                                res.Add(e.Key, score);
                             }
                         }
                     }
@@ -336,20 +336,20 @@ namespace VTSFace
                 {
                     foreach (var e1 in a.Value)
                     {
-                        float good = FaceManagement.Instance.compare(face, e1.Value);
-                        if (good >= floatFazhi)
+                        float score = FaceManagement.Instance.compare(face, e1.Value);
+                        if (score >= floatFazhi)
                         {
                             if (res.ContainsKey(a.Key))
                             {
-                                var goods = res[a.Key];
-                                if (good > goods)
+                                var bestScore = res[a.Key];
+                                if (score > bestScore)
                                 {
-                                    res[a.Key] = good;
+                                    res[a.Key] = score;
                                 }
                             }
                             else
                             {
-                                res.Add(a.Key, good);
+                                res.Add(a.Key, score);
                             }
                         }
                     }
@@ -361,7 +361,7 @@ namespace VTSFace
             {
                 if (res.Count == 1)
                 {
-                    if (huotiCheckEnable && !honeWaiCheck())
+                    if (huotiCheckEnable && !hongWaiCheck())
                     {
                         return null;
                     }
@@ -390,9 +390,9 @@ namespace VTSFace
             }
             else if (tempData.Count == 1)
             {
-                float a = FaceManagement.Instance.compare(tempData[0], face);
-                refreshMsg(string.Format("{0},第二次获取人脸,与第一次人脸对比得分：{1}", newId, a));
-                if (a > floatFazhi)
+                float score = FaceManagement.Instance.compare(tempData[0], face);
+                refreshMsg(string.Format("{0},第二次获取人脸,与第一次人脸对比得分：{1}", newId, score));
+                if (score > floatFazhi)
                 {
                     tempData.Add(face);
                 }
@@ -403,11 +403,11 @@ namespace VTSFace
             }
             else if (tempData.Count == 2)
             {
-                float a = FaceManagement.Instance.compare(tempData[0], face);
-                refreshMsg(string.Format("{0},第三次获取人脸,与第一次人脸对比得分：{1}", newId, a));
-                if (a > floatFazhi)
+                float score = FaceManagement.Instance.compare(tempData[0], face);
+                refreshMsg(string.Format("{0},第三次获取人脸,与第一次人脸对比得分：{1}", newId, score));
+                if (score > floatFazhi)
                 {
-                    if (huotiCheckEnable && !honeWaiCheck())
+                    if (huotiCheckEnable && !hongWaiCheck())
                     {
                         refreshMsg(string.Format("活体检测失败", newId));
                     }
@@ -427,7 +427,7 @@ namespace VTSFace
                 }
                 else
                 {
-                    refreshMsgDebug(string.Format("最后一次对比得分：{0}", a));
+                    refreshMsgDebug(string.Format("最后一次对比得分：{0}", score));
                 }
                 addNew = false;
                 tempData.Clear();
@@ -437,7 +437,7 @@ namespace VTSFace
         /// <summary>
         /// 启动带活体识别的人脸识别
         /// </summary>
-        public int startCaputreWithLiveness(Control pictureBox1, int showCamera, int honeCamera)
+        public int startCaptureWithLiveness(Control pictureBox1, int showCamera, int hongwaiCamera)
         {
 
 
@@ -446,29 +446,29 @@ namespace VTSFace
             {
                 showCameraModel.index = showCamera;
             }
-            if (honeCamera >= 0)
+            if (hongwaiCamera >= 0)
             {
-                hongwaiCameraModel.index = honeCamera;
+                hongwaiCameraModel.index = hongwaiCamera;
             }
             switch (RotateType_x)
             {
                 case 0:
-                    return FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.NoneType);
+                    return FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.NoneType);
                 case 1:
-                    return FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_270);
+                    return FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_270);
                 case 2:
-                    return FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_90);
+                    return FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_90);
                 case 3:
-                    return FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_180);
+                    return FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_180);
                 case 4:
-                    return FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.FilpVertical);
+                    return FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.FlipVertical);
                 case 5:
-                    return FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.FlipHorizontal);
+                    return FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.FlipHorizontal);
                 default:
-                    return FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.NoneType);
+                    return FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.NoneType);
             }
         }
-        public int startCaputreWithLiveness(Control pictureBox1, int showCamera, int honeCamera, int width, int height)
+        public int startCaptureWithLiveness(Control pictureBox1, int showCamera, int hongwaiCamera, int width, int height)
         {
             try
             {
@@ -481,9 +481,9 @@ namespace VTSFace
                 {
                     showCameraModel.index = showCamera;
                 }
-                if (honeCamera >= 0)
+                if (hongwaiCamera >= 0)
                 {
-                    hongwaiCameraModel.index = honeCamera;
+                    hongwaiCameraModel.index = hongwaiCamera;
                 }
                 if (width > 0)
                 {
@@ -493,32 +493,32 @@ namespace VTSFace
                 {
                     showCameraModel.height = height;
                 }
-                int a = 0;
+                int result = 0;
                 switch (RotateType_x)
                 {
                     case 0:
-                        a = FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.NoneType);
+                        result = FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.NoneType);
                         break;
                     case 1:
-                        a = FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_270);
+                        result = FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_270);
                         break;
                     case 2:
-                        a = FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_90);
+                        result = FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_90);
                         break;
                     case 3:
-                        a = FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_180);
+                        result = FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.Rotate_180);
                         break;
                     case 4:
-                        a = FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.FilpVertical);
+                        result = FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.FlipVertical);
                         break;
                     case 5:
-                        a = FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.FlipHorizontal);
+                        result = FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.FlipHorizontal);
                         break;
                     default:
-                        a = FaceManagement.Instance.startCaputreWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.NoneType);
+                        result = FaceManagement.Instance.startCaptureWithLiveness(showCameraModel, hongwaiCameraModel, RotateType.NoneType);
                         break;
                 }
-                return a;
+                return result;
             }
             catch (Exception ex)
             {
@@ -526,9 +526,9 @@ namespace VTSFace
                 return -5;
             }
         }
-        public void stopCaputre()
+        public void stopCapture()
         {
-            FaceManagement.Instance.stopCaputre();
+            FaceManagement.Instance.stopCapture();
         }
         private void refreshMsg(string msg)
         {
@@ -539,7 +539,7 @@ namespace VTSFace
             Logger.Debug(msg);
         }
 
-        public bool sameRectangle(Rectangle rectanle, Rectangle liveRect)
+        public bool sameRectangle(Rectangle rectangle, Rectangle liveRect)
         {
             if (hongwaiEnable)
             {
@@ -548,15 +548,15 @@ namespace VTSFace
                 rectangleDefine.Width = location_width;
                 rectangleDefine.X = location_x;
                 rectangleDefine.Y = location_y;
-                if (!FaceManagement.Instance.sameRectangle(rectanle, liveRect, rectangleDefine))
+                if (!FaceManagement.Instance.sameRectangle(rectangle, liveRect, rectangleDefine))
                 {
                     refreshMsg(string.Format("红外：{0}、{1}、{2}、{3}", liveRect.X, liveRect.Y, liveRect.Width, liveRect.Height));
-                    refreshMsg(string.Format("人脸：{0}、{1}、{2}、{3}", rectanle.X, rectanle.Y, rectanle.Width, rectanle.Height));
+                    refreshMsg(string.Format("人脸：{0}、{1}、{2}、{3}", rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height));
                     return false;
                 }
                 else
                 {
-                    refreshMsg(string.Format("已通过位置检测", liveRect.X, liveRect.Y, liveRect.Width, liveRect.Height, rectanle.X, rectanle.Y, rectanle.Width, rectanle.Height));
+                    refreshMsg(string.Format("已通过位置检测", liveRect.X, liveRect.Y, liveRect.Width, liveRect.Height, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height));
                     return true;
                 }
             }

@@ -54,7 +54,7 @@ namespace ElviNex.Tests
                 using (PictureBox box = new PictureBox { Width = 240, Height = 320 })
                 {
                     Assert.NotEqual(IntPtr.Zero, box.Handle);
-                    Assert.Equal(0, VTSFaceCenter.Instance.startCaputreWithLiveness(box, -1, -1, box.Width, box.Height));
+                    Assert.Equal(0, VTSFaceCenter.Instance.startCaptureWithLiveness(box, -1, -1, box.Width, box.Height));
                     // the visible-light frames are shown in the control given, on its thread
                     Page.waitUntil(() => { Application.DoEvents(); return box.BackgroundImage != null; }, 5000);
                     Assert.Equal(StandInCamera.Width, box.BackgroundImage.Width);
@@ -83,7 +83,7 @@ namespace ElviNex.Tests
             }
             finally
             {
-                VTSFaceCenter.Instance.stopCaputre();
+                VTSFaceCenter.Instance.stopCapture();
                 FaceManagement.Instance.faceDataGeted -= onFace;
                 FaceManagement.Instance.hongwaiImageGeted -= onIr;
             }
@@ -97,10 +97,10 @@ namespace ElviNex.Tests
             using (PictureBox box = new PictureBox())
             {
                 VTSFaceCenter.Instance.init();
-                Assert.Equal(1, VTSFaceCenter.Instance.startCaputreWithLiveness(box, 0, 9));
-                Assert.Equal(2, VTSFaceCenter.Instance.startCaputreWithLiveness(box, 9, 1));
+                Assert.Equal(1, VTSFaceCenter.Instance.startCaptureWithLiveness(box, 0, 9));
+                Assert.Equal(2, VTSFaceCenter.Instance.startCaptureWithLiveness(box, 9, 1));
             }
-            VTSFaceCenter.Instance.stopCaputre();
+            VTSFaceCenter.Instance.stopCapture();
             VTSFaceCenter.Instance.init();
         }
 

@@ -54,7 +54,7 @@ namespace Aland.Media.Camera
                 case RotateType.Rotate_270:
                     Cv2.Rotate(frame, frame, RotateFlags.Rotate90Counterclockwise);
                     break;
-                case RotateType.FilpVertical:
+                case RotateType.FlipVertical:
                     Cv2.Flip(frame, frame, FlipMode.X);
                     break;
                 case RotateType.FlipHorizontal:

@@ -89,7 +89,7 @@ namespace Arcface.VisitorPattern
 
         [HandleProcessCorruptedStateExceptions]
         [SecurityCritical]
-        public void stopCaputre()
+        public void stopCapture()
         {
             try
             {

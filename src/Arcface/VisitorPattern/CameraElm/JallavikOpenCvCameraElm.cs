@@ -109,7 +109,7 @@ namespace Arcface.VisitorPattern.CameraElm
 
         [HandleProcessCorruptedStateExceptions]
         [SecurityCritical]
-        public void stopCaputre()
+        public void stopCapture()
         {
             try
             {

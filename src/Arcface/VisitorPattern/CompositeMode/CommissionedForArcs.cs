@@ -48,7 +48,7 @@ namespace Arcface.VisitorPattern.CompositeMode
             if (this.cameraElm != null)
             {
                 //停止摄像头
-                this.cameraElm.stopCaputre();
+                this.cameraElm.stopCapture();
                 this.cameraElm = null;
             }
 

@@ -49,7 +49,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         private void FaceRecognition_Load(object sender, EventArgs e)
         {
             currentFace = null;
-            int iret = VTSFaceCenter.Instance.startCaputreWithLiveness(pictureBoxShow, -1, -1, pictureBoxShow.Width, pictureBoxShow.Height);
+            int iret = VTSFaceCenter.Instance.startCaptureWithLiveness(pictureBoxShow, -1, -1, pictureBoxShow.Width, pictureBoxShow.Height);
             if (iret != 0)
             {
                 Logger.Info("人脸注册打开摄像头失败：" + iret);
@@ -101,7 +101,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 playVoice("未检测到人脸");
                 return;
             }
-            if (VTSFaceCenter.Instance.huotiCheckEnable && !VTSFaceCenter.Instance.honeWaiCheck())
+            if (VTSFaceCenter.Instance.huotiCheckEnable && !VTSFaceCenter.Instance.hongWaiCheck())
             {
                 playVoice("活体检测失败");
                 return;
@@ -129,7 +129,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
         private void FaceRecognition_FormClosed(object sender, FormClosedEventArgs e)
         {
-            VTSFaceCenter.Instance.stopCaputre();
+            VTSFaceCenter.Instance.stopCapture();
             FaceManagement.Instance.faceDataGeted -= Instance_faceDataGeted;
             if (FaceManagement.Instance.camera != null)
             {

@@ -341,7 +341,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 					return;
 				}
 				Logger.Info("开始打开识别设备");
-				iret = VTSFaceCenter.Instance.startCaputreWithLiveness(pictureBoxShow, -1, -1, pictureBoxShow.Width, pictureBoxShow.Height);
+				iret = VTSFaceCenter.Instance.startCaptureWithLiveness(pictureBoxShow, -1, -1, pictureBoxShow.Width, pictureBoxShow.Height);
 				Logger.Info("打印识别设备返回值：" + iret);
 				if (iret == 0)
 				{
@@ -486,7 +486,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 			}
 			else
 			{
-				VTSFaceCenter.Instance.stopCaputre();
+				VTSFaceCenter.Instance.stopCapture();
 				if (iret == 9)
 				{
 					FaceManagement.Instance.faceDataGeted -= Instance_faceDataGeted;
