@@ -42,11 +42,11 @@ namespace Arcface
         public JallavikSysaniaFaceManagement()
         {
             //初始化参数
-            ArcFaceEngineHandle.appId = arcConfig.t.appId;
+            ArcFaceEngineHandle.appId = arcConfig.config.appId;
 
-            ArcFaceEngineHandle.sdkKey = arcConfig.t.sdkKey;
+            ArcFaceEngineHandle.sdkKey = arcConfig.config.sdkKey;
 
-            ArcFaceEngineHandle.activeKey = arcConfig.t.activeKey;
+            ArcFaceEngineHandle.activeKey = arcConfig.config.activeKey;
 
         }
 
@@ -187,7 +187,7 @@ namespace Arcface
             {
                 if (singleFaceInfo != null)
                 {
-                    drawRetancle(matRGB, new Rectangle(singleFaceInfo.faceRect.left, singleFaceInfo.faceRect.top,
+                    drawRectangle(matRGB, new Rectangle(singleFaceInfo.faceRect.left, singleFaceInfo.faceRect.top,
                         singleFaceInfo.faceRect.right - singleFaceInfo.faceRect.left, singleFaceInfo.faceRect.bottom - singleFaceInfo.faceRect.top));
                 }
                 videoCaptureCall(matRGB, matIR);
@@ -307,7 +307,7 @@ namespace Arcface
             Logger.Debug(string.Format("人脸比对结果：{0}， 返回值：{1}", score, ret));
             return score;
         }
-        public void drawRetancle(Mat lastImage, Rectangle rectangle)
+        public void drawRectangle(Mat lastImage, Rectangle rectangle)
         {
             OpenCvSharp.Rect rect = new Rect(rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
             Cv2.Rectangle(lastImage, rect, OpenCvSharp.Scalar.FromRgb(0, 157, 255), 1);

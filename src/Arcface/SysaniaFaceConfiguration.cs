@@ -27,7 +27,7 @@ namespace Arcface
         /// <summary>
         /// 首次加载
         /// </summary>
-        public T t { get; set; } = new T();
+        public T config { get; set; } = new T();
 
         /// <summary>
         /// 初始化
@@ -42,7 +42,7 @@ namespace Arcface
             hongwaifazhi = IniFileHelper.GetInt("SysaniaFaceConfiguration", "hongwaifazhi", 80, filePath);
             showNumerical = IniFileHelper.GetInt("SysaniaFaceConfiguration", "showNumerical", 1, filePath);
             hongWaiNumerical = IniFileHelper.GetInt("SysaniaFaceConfiguration", "hongWaiNumerical", 0, filePath);
-            t.init(filePath);
+            config.init(filePath);
         }
     }
 }

@@ -42,9 +42,9 @@ namespace Arcface
 
         public SysaniaFaceManagement()
         {
-            ArcFaceEngineHandle.appId = arcConfig.t.appId;
-            ArcFaceEngineHandle.sdkKey = arcConfig.t.sdkKey;
-            ArcFaceEngineHandle.activeKey = arcConfig.t.activeKey;
+            ArcFaceEngineHandle.appId = arcConfig.config.appId;
+            ArcFaceEngineHandle.sdkKey = arcConfig.config.sdkKey;
+            ArcFaceEngineHandle.activeKey = arcConfig.config.activeKey;
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace Arcface
             if (result == 0 && faceInfo != null && faceInfo.faceRect != null)
             {
                 //上次开始捕获画绿色框框
-                drawRetancle(mat,
+                drawRectangle(mat,
                     new System.Drawing.Rectangle(faceInfo.faceRect.left,
                     faceInfo.faceRect.top,
                     faceInfo.faceRect.right - faceInfo.faceRect.left,
@@ -199,24 +199,21 @@ namespace Arcface
                     int islive = Marshal.PtrToStructure<int>(livenessInfo.isLive);
 
                     Console.WriteLine(String.Format("活体检测结果：{0} 是否为真人：{1} 活体分值：{2}",
-                        livenessResult, (islive == 0 ? false : true), livenessInfo.num));
+                        livenessResult, islive != 0, livenessInfo.num));
 
                     if (tempFaceFeature == null)
                     {
                         ASFFaceFeature faceFeature = new ASFFaceFeature();
                         //内存分配与虹软的人脸特征结构大小一致，用来接收引擎返回的内存。
-                        IntPtr detectedFaceFeature1 = Marshal.AllocHGlobal(Marshal.SizeOf<ASFFaceFeature>());
-                        Marshal.StructureToPtr<ASFFaceFeature>(faceFeature, detectedFaceFeature1, false);
+                        IntPtr detectedFaceFeature = Marshal.AllocHGlobal(Marshal.SizeOf<ASFFaceFeature>());
+                        Marshal.StructureToPtr<ASFFaceFeature>(faceFeature, detectedFaceFeature, false);
 
-                        int preResult = ArcFaceEngine.PreExtractFeatureBui(arcFaceEngine.arcEngineHandle, matIntPtr, detectedFaceFeature1, faceInfo);
+                        int preResult = ArcFaceEngine.PreExtractFeatureBui(arcFaceEngine.arcEngineHandle, matIntPtr, detectedFaceFeature, faceInfo);
 
                         if (preResult == 0)
                         {
                             //这是获取到的第一张人脸特征
-                            faceFeature = Marshal.PtrToStructure<ASFFaceFeature>(detectedFaceFeature1);
-
-                            byte[] DetectedFaceFeatureBytes = new byte[faceFeature.featureSize];
-                            Marshal.Copy(faceFeature.feature, DetectedFaceFeatureBytes, 0, faceFeature.featureSize);
+                            faceFeature = Marshal.PtrToStructure<ASFFaceFeature>(detectedFaceFeature);
 
                             tempFaceFeature = faceFeature;
                         }
@@ -375,20 +372,20 @@ namespace Arcface
 
             ASFFaceFeature faceFeature = new ASFFaceFeature();
             //内存分配与虹软的人脸特征结构大小一致，用来接收引擎返回的内存。
-            IntPtr detectedFaceFeature1 = Marshal.AllocHGlobal(Marshal.SizeOf<ASFFaceFeature>());
-            Marshal.StructureToPtr<ASFFaceFeature>(faceFeature, detectedFaceFeature1, false);
+            IntPtr detectedFaceFeature = Marshal.AllocHGlobal(Marshal.SizeOf<ASFFaceFeature>());
+            Marshal.StructureToPtr<ASFFaceFeature>(faceFeature, detectedFaceFeature, false);
 
-            int preResult = ArcFaceEngine.PreExtractFeatureBui(m_hEngine, matIntPtr, detectedFaceFeature1, singleFaceInfo);
-            if (preResult == 0 && detectedFaceFeature1 != IntPtr.Zero)
+            int preResult = ArcFaceEngine.PreExtractFeatureBui(m_hEngine, matIntPtr, detectedFaceFeature, singleFaceInfo);
+            if (preResult == 0 && detectedFaceFeature != IntPtr.Zero)
             {
                 //这是获取到的第一张人脸特征
-                faceFeature = Marshal.PtrToStructure<ASFFaceFeature>(detectedFaceFeature1);
+                faceFeature = Marshal.PtrToStructure<ASFFaceFeature>(detectedFaceFeature);
             }
             else
             {
                 faceFeature = null;
             }
-            Marshal.FreeHGlobal(detectedFaceFeature1);
+            Marshal.FreeHGlobal(detectedFaceFeature);
             return faceFeature;
         }
 
@@ -409,10 +406,10 @@ namespace Arcface
 
                 ASFFaceFeature faceFeature = new ASFFaceFeature();
                 //内存分配与虹软的人脸特征结构大小一致，用来接收引擎返回的内存。
-                IntPtr detectedFaceFeature1 = Marshal.AllocHGlobal(Marshal.SizeOf<ASFFaceFeature>());
-                Marshal.StructureToPtr<ASFFaceFeature>(faceFeature, detectedFaceFeature1, false);
+                IntPtr detectedFaceFeature = Marshal.AllocHGlobal(Marshal.SizeOf<ASFFaceFeature>());
+                Marshal.StructureToPtr<ASFFaceFeature>(faceFeature, detectedFaceFeature, false);
 
-                ArcFaceEngine.PreExtractFeatureBui(m_hEngine, matIntPtr, detectedFaceFeature1, singleFaceInfo);
+                ArcFaceEngine.PreExtractFeatureBui(m_hEngine, matIntPtr, detectedFaceFeature, singleFaceInfo);
                 return faceFeature;
             }));
         }
@@ -516,10 +513,10 @@ namespace Arcface
             }
         }
 
-        private static object BytesToStruct(Byte[] bytes, Type strcutType)
+        private static object BytesToStruct(Byte[] bytes, Type structType)
         {
             //得到结构体的大小
-            int size = Marshal.SizeOf(strcutType);
+            int size = Marshal.SizeOf(structType);
             //分配结构体大小的内存空间
             IntPtr buffer = Marshal.AllocHGlobal(size);
             try
@@ -527,7 +524,7 @@ namespace Arcface
                 //将byte数组拷到分配好的内存空间
                 Marshal.Copy(bytes, 0, buffer, size);
                 //将内存空间转换为目标结构体
-                return Marshal.PtrToStructure(buffer, strcutType);
+                return Marshal.PtrToStructure(buffer, structType);
             }
             finally
             {
@@ -541,7 +538,7 @@ namespace Arcface
         /// </summary>
         /// <param name="rectangle"></param>
         /// <param name="image"></param>
-        public void drawRetancle(Rectangle rectangle, Bitmap image)
+        public void drawRectangle(Rectangle rectangle, Bitmap image)
         {
             if (image != null)
             {
@@ -553,7 +550,7 @@ namespace Arcface
             }
         }
 
-        public void drawRetancle(Mat lastImage, Rectangle rectangle)
+        public void drawRectangle(Mat lastImage, Rectangle rectangle)
         {
             OpenCvSharp.Rect openRect = new Rect(rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
             Cv2.Rectangle(lastImage, openRect, Scalar.FromRgb(0, 157, 255), 1, LineTypes.Link8, 0);

@@ -9,10 +9,10 @@ namespace Arcface
 
         }
 
-        public SysaniaFaceModel(float[] data, Rectangle retangle, int count)
+        public SysaniaFaceModel(float[] data, Rectangle rectangle, int count)
         {
             this.data = data;
-            rectangle = retangle;
+            this.rectangle = rectangle;
             faceCount = count;
         }
         /// <summary>

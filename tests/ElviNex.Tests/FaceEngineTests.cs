@@ -107,7 +107,7 @@ namespace ElviNex.Tests
         [Fact]
         public void ArcSoftActivationIsRefusedAndReportedAsTheCodeDoes()
         {
-            Assert.Equal("", JallavikSysaniaFaceManagement.arcConfig.t.sdkKey);
+            Assert.Equal("", JallavikSysaniaFaceManagement.arcConfig.config.sdkKey);
             JallavikSysaniaFaceManagement arc = new JallavikSysaniaFaceManagement();
             CvCameraModel rgb = new CvCameraModel { index = 0 }, ir = new CvCameraModel { index = 1 };
             Exception refused = Assert.ThrowsAny<Exception>(() => { arc.createCommissionedForArc(rgb, ir, ASFDetectMode.ASF_DETECT_MODE_VIDEO, (a, b) => { }, l => { }, f => { }, m => { }); });

@@ -111,7 +111,7 @@ namespace ElviNex.Tests
         [Fact]
         public void WithAnArcSoftKeyTheRegistrationReportsTheRefusedActivation()
         {
-            JallavikSysaniaFaceManagement.arcConfig.t.sdkKey = "any-key";
+            JallavikSysaniaFaceManagement.arcConfig.config.sdkKey = "any-key";
             try
             {
                 page.run("faceop.regesterTsUserFace({ user: 'carol', ret: function (r) { window.arc = r; } })");
@@ -125,7 +125,7 @@ namespace ElviNex.Tests
             }
             finally
             {
-                JallavikSysaniaFaceManagement.arcConfig.t.sdkKey = "";
+                JallavikSysaniaFaceManagement.arcConfig.config.sdkKey = "";
             }
         }
     }

@@ -7,8 +7,8 @@ namespace Arcface.Config
     {
         public bool init(string filePath)
         {
-            hongwaiEnable = IniFileHelper.GetInt("ArcConfig", "hongwaiEnable", 0, filePath) == 1 ? true : false;
-            huotiCheckEnable = IniFileHelper.GetInt("ArcConfig", "huotiCheckEnable", 1, filePath) == 1 ? true : false;
+            hongwaiEnable = IniFileHelper.GetInt("ArcConfig", "hongwaiEnable", 0, filePath) == 1;
+            huotiCheckEnable = IniFileHelper.GetInt("ArcConfig", "huotiCheckEnable", 1, filePath) == 1;
             appId = IniFileHelper.GetString("ArcConfig", "appId", "", filePath);
             sdkKey = IniFileHelper.GetString("ArcConfig", "sdkKey", "", filePath);
             activeKey = IniFileHelper.GetString("ArcConfig", "activeKey", "", filePath);

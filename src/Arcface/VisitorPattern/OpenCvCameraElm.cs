@@ -20,7 +20,7 @@ namespace Arcface.VisitorPattern
         //rotate flip
         public RotateTypeEnum rotateType;
 
-        public void drawRetancle(Rectangle rectangle, System.Drawing.Bitmap image)
+        public void drawRectangle(Rectangle rectangle, System.Drawing.Bitmap image)
         {
             if (image != null)
             {

@@ -94,7 +94,7 @@ namespace Arcface.VisitorPattern.CameraElm
                         isOk = this.CaptureRGB.IsOpened();
                     }
 
-                    if (isOk == true && this.CaptureIR != null)
+                    if (isOk && this.CaptureIR != null)
                     {
                         isOk = this.CaptureIR.IsOpened();
                     }
@@ -159,7 +159,7 @@ namespace Arcface.VisitorPattern.CameraElm
         }
 
 
-        public void drawRetancle(Rectangle rectangle, System.Drawing.Bitmap image)
+        public void drawRectangle(Rectangle rectangle, System.Drawing.Bitmap image)
         {
             if (image != null)
             {

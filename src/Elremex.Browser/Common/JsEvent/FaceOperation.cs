@@ -31,7 +31,7 @@ namespace Elremex.Browser.Common.JsEvent
                 }
                 System.Collections.Generic.List<string> list = Video.VideoUtils.getLocalCameras();
                 if (Arcface.JallavikSysaniaFaceManagement.arcConfig != null &&
-                    !string.IsNullOrWhiteSpace(Arcface.JallavikSysaniaFaceManagement.arcConfig.t.sdkKey))
+                    !string.IsNullOrWhiteSpace(Arcface.JallavikSysaniaFaceManagement.arcConfig.config.sdkKey))
                 {
                     var ArcFaceRegesterNoLossUI = ArcFaceRecognition.Instance;
                     if (list == null || list.Count < 1)

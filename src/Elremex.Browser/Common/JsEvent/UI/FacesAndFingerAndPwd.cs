@@ -201,7 +201,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 				pt4.Y -= 20;
 				lb_wrong_number.Location = pt4;
 			}
-			if (JallavikSysaniaFaceManagement.arcConfig != null && !string.IsNullOrWhiteSpace(JallavikSysaniaFaceManagement.arcConfig.t.sdkKey))
+			if (JallavikSysaniaFaceManagement.arcConfig != null && !string.IsNullOrWhiteSpace(JallavikSysaniaFaceManagement.arcConfig.config.sdkKey))
 			{
 				capturePro(camerasInfo);
 			}
@@ -365,7 +365,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
 		private void btBeginProcess_Click(object sender, EventArgs e)
 		{
-			if (JallavikSysaniaFaceManagement.arcConfig != null && !string.IsNullOrWhiteSpace(JallavikSysaniaFaceManagement.arcConfig.t.sdkKey))
+			if (JallavikSysaniaFaceManagement.arcConfig != null && !string.IsNullOrWhiteSpace(JallavikSysaniaFaceManagement.arcConfig.config.sdkKey))
 			{
 				lock (theMutex)
 				{
@@ -480,7 +480,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 				validationControl = false;
 				cts.Cancel();
 			}
-			if (JallavikSysaniaFaceManagement.arcConfig != null && JallavikSysaniaFaceManagement.arcConfig.t != null && !string.IsNullOrWhiteSpace(JallavikSysaniaFaceManagement.arcConfig.t.sdkKey))
+			if (JallavikSysaniaFaceManagement.arcConfig != null && JallavikSysaniaFaceManagement.arcConfig.config != null && !string.IsNullOrWhiteSpace(JallavikSysaniaFaceManagement.arcConfig.config.sdkKey))
 			{
 				releaseUnmanagedRes();
 			}
@@ -566,7 +566,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 			verifyTheNumber++;
 			isValidationError = true;
 			lb_wrong_number.Text = "验证错误次数：" + verifyTheNumber;
-			if (JallavikSysaniaFaceManagement.arcConfig != null && JallavikSysaniaFaceManagement.arcConfig.t != null && string.IsNullOrWhiteSpace(JallavikSysaniaFaceManagement.arcConfig.t.sdkKey))
+			if (JallavikSysaniaFaceManagement.arcConfig != null && JallavikSysaniaFaceManagement.arcConfig.config != null && string.IsNullOrWhiteSpace(JallavikSysaniaFaceManagement.arcConfig.config.sdkKey))
 			{
 				if (verifyTheNumber >= BrowserConfig.Instance.VerifyTheNumber)
 				{
