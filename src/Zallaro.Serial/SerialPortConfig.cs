@@ -14,7 +14,7 @@ namespace Zallaro.Serial
         /// </summary>
         public static SerialPortConfig instance = new SerialPortConfig();
 
-        private string _postName;
+        private string _portName;
 
         private SerialPortConfig() { }
 
@@ -72,15 +72,15 @@ namespace Zallaro.Serial
             get
             {
 
-                if (string.IsNullOrWhiteSpace(_postName))
+                if (string.IsNullOrWhiteSpace(_portName))
                 {
                     return IniFileHelper.GetString("SerialPortConfig", "PortName", "", iniPath);
                 }
-                return _postName;
+                return _portName;
             }
             set
             {
-                _postName = value;
+                _portName = value;
             }
 
         }

@@ -107,7 +107,7 @@ namespace ElviNex.Tests
         /// </summary>
         private bool downloaded()
         {
-            return DeviceCenter.Instance.syFinger != null && !DeviceCenter.Instance.syFinger.iFingerFactory.seriaPort.IsOpen;
+            return DeviceCenter.Instance.syFinger != null && !DeviceCenter.Instance.syFinger.iFingerFactory.serialPort.IsOpen;
         }
 
         /// <summary>

@@ -138,10 +138,10 @@ namespace ElviNex.Tests
             storeTemplate(30, known);
             chip.loadChar(1, 30);
             Assert.Equal(0, lines.nextAck(SyOrderEnum.LoadChar)[0]);
-            chip.controlSerach(1, 0, 100);
-            Assert.Equal(new byte[] { 0, 0, 30, 0, 0x64 }, lines.nextAck(SyOrderEnum.Serach));
-            chip.controlSerach(1, 31, 100);
-            Assert.Equal(new byte[] { 9 }, lines.nextAck(SyOrderEnum.Serach));
+            chip.controlSearch(1, 0, 100);
+            Assert.Equal(new byte[] { 0, 0, 30, 0, 0x64 }, lines.nextAck(SyOrderEnum.Search));
+            chip.controlSearch(1, 31, 100);
+            Assert.Equal(new byte[] { 9 }, lines.nextAck(SyOrderEnum.Search));
 
             chip.setPwd(0x0A0B0C0D);
             Assert.Equal(0, lines.nextAck(SyOrderEnum.SetPwd)[0]);
@@ -157,7 +157,7 @@ namespace ElviNex.Tests
             lines.sy.answers = true;
             DeviceCenter.Instance.syFinger.iFingerFactory.node();
 
-            SerialPort port = DeviceCenter.Instance.syFinger.iFingerFactory.seriaPort;
+            SerialPort port = DeviceCenter.Instance.syFinger.iFingerFactory.serialPort;
             string name = port.PortName;
             port.Close();
             port.PortName = name + "-missing";
@@ -171,7 +171,7 @@ namespace ElviNex.Tests
         public void ThePortTakesTheStopBitsOfConfigIni()
         {
             Assert.Equal(2, SerialPortConfig.instance.StopBits);
-            Assert.Equal(StopBits.Two, DeviceCenter.Instance.syFinger.iFingerFactory.seriaPort.StopBits);
+            Assert.Equal(StopBits.Two, DeviceCenter.Instance.syFinger.iFingerFactory.serialPort.StopBits);
         }
     }
 

@@ -66,7 +66,7 @@ namespace ElviNex.Tests
         /// </summary>
         public void quiet()
         {
-            System.IO.Ports.SerialPort port = DeviceCenter.Instance.syFinger?.iFingerFactory.seriaPort;
+            System.IO.Ports.SerialPort port = DeviceCenter.Instance.syFinger?.iFingerFactory.serialPort;
             if (port != null && !port.IsOpen)
             {
                 port.Open();

@@ -47,7 +47,7 @@ namespace Zallaro.Serial.FingerModule
         /// <summary>
         /// 以bufferId缓冲区中的特征文件搜索整个或部分指纹库
         /// </summary>
-        void serach();
+        void search();
 
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Zallaro.Serial.Lcus
         /// <returns></returns>
         public bool init(string pathConfig)
         {
-            if (result == true)
+            if (result)
             {
                 return result;
             }

@@ -154,7 +154,7 @@ namespace Zallaro.Serial.FingerModule.Sy
         {
             List<byte> v = new List<byte>();
             v.Add((byte)syColor);
-            v.Add((byte)on_off);
+            v.Add(on_off);
             v.Add(0);
             v.Add(0);
             subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.FlashLED, v), SySignCode.orderSign);
@@ -297,18 +297,18 @@ namespace Zallaro.Serial.FingerModule.Sy
             subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.SearchResBack, null), SySignCode.orderSign);
         }
 
-        public void controlSerach(byte bufferId, ushort startId, ushort count)
+        public void controlSearch(byte bufferId, ushort startId, ushort count)
         {
             List<byte> v = new List<byte>();
             v.Add(bufferId);
             v.AddRange(BitConverter.GetBytes(startId).Reverse());
             v.AddRange(BitConverter.GetBytes(count).Reverse());
-            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.Serach, v), SySignCode.orderSign);
+            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.Search, v), SySignCode.orderSign);
         }
 
-        public void serach()
+        public void search()
         {
-            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.Serach, null), SySignCode.orderSign);
+            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.Search, null), SySignCode.orderSign);
         }
 
         public void setAddr()

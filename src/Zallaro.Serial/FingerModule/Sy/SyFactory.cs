@@ -14,12 +14,12 @@ namespace Zallaro.Serial.FingerModule.Sy
     {
 
         public static Semaphore semaphore = new Semaphore(1, 1);
-        public SerialPort seriaPort { get; set; }
+        public SerialPort serialPort { get; set; }
 
         public static event ReceiveInfoDelegate receiveCompleteEvent;
         public Queue<KeyValuePair<SyOrderEnum, List<byte>>> ordQueue { get; set; }
         public Dictionary<SySignCode, List<byte>> response { get; set; }
-        public List<byte> gloabReceived { get; set; }
+        public List<byte> globalReceived { get; set; }
         private static SyOrderEnum curntComds { get; set; }
         private static bool canReceived { get; set; } = true;
         private static bool canSendCmd { get; set; } = true;
@@ -39,7 +39,7 @@ namespace Zallaro.Serial.FingerModule.Sy
         public List<byte> address { get; set; } = new List<byte> { 0xff, 0xff, 0xff, 0xff };
         public List<byte> pwd { get; set; } = new List<byte> { 0x00, 0x00, 0x00, 0x00 };
 
-        public int second { get; set; } = 010;
+        public int second { get; set; } = 10;
 
         /// <summary>
         /// 标记校验是否通过
@@ -52,28 +52,28 @@ namespace Zallaro.Serial.FingerModule.Sy
             {
                 if (SerialPortConfig.instance.result)
                 {
-                    seriaPort = new SerialPort();
-                    initSerialPort(seriaPort, SerialPortConfig.instance);
-                    if (seriaPort.IsOpen)
+                    serialPort = new SerialPort();
+                    initSerialPort(serialPort, SerialPortConfig.instance);
+                    if (serialPort.IsOpen)
                     {
                         Logger.Info("SyFactory: 初始化串口时，该串口已经打开");
-                        seriaPort = null;
+                        serialPort = null;
                     }
                     else
                     {
-                        seriaPort.Open();
+                        serialPort.Open();
                         ordQueue = new Queue<KeyValuePair<SyOrderEnum, List<byte>>>();
-                        gloabReceived = new List<byte>();
-                        seriaPort.DataReceived += (send, args) =>
+                        globalReceived = new List<byte>();
+                        serialPort.DataReceived += (send, args) =>
                         {
-                            int num = seriaPort.BytesToRead;
+                            int num = serialPort.BytesToRead;
                             byte[] bytes = new byte[num];
-                            seriaPort.Read(bytes, 0, num);
+                            serialPort.Read(bytes, 0, num);
                             packageLength += num;
-                            gloabReceived.AddRange(bytes);
-                            handleRecv(gloabReceived);
+                            globalReceived.AddRange(bytes);
+                            handleRecv(globalReceived);
                         }; //自动接收数据
-                        seriaPort.ErrorReceived += (send, args) =>
+                        serialPort.ErrorReceived += (send, args) =>
                         {
                             Logger.Error("串口接收数据失败" + args.ToString());
                         };
@@ -95,9 +95,9 @@ namespace Zallaro.Serial.FingerModule.Sy
         {
             try
             {
-                if (!seriaPort.IsOpen)
+                if (!serialPort.IsOpen)
                 {
-                    seriaPort.Open();
+                    serialPort.Open();
                 }
             }
             catch (Exception ex)
@@ -110,49 +110,49 @@ namespace Zallaro.Serial.FingerModule.Sy
         {
             if (Parity.None.ToString().Equals(portConfig.Parity))
             {
-                seriaPort.Parity = Parity.None;
+                serialPort.Parity = Parity.None;
             }
             else if (Parity.Odd.ToString().Equals(portConfig.Parity))
             {
-                seriaPort.Parity = Parity.Odd;
+                serialPort.Parity = Parity.Odd;
             }
             else if (Parity.Even.ToString().Equals(portConfig.Parity))
             {
-                seriaPort.Parity = Parity.Even;
+                serialPort.Parity = Parity.Even;
             }
             else if (Parity.Mark.ToString().Equals(portConfig.Parity))
             {
-                seriaPort.Parity = Parity.Mark;
+                serialPort.Parity = Parity.Mark;
             }
             else if (Parity.Space.ToString().Equals(portConfig.Parity))
             {
-                seriaPort.Parity = Parity.Space;
+                serialPort.Parity = Parity.Space;
             }
             if (StopBits.None.Equals((StopBits)portConfig.StopBits))
             {
-                seriaPort.StopBits = StopBits.None;
+                serialPort.StopBits = StopBits.None;
             }
             else if (StopBits.One.Equals((StopBits)portConfig.StopBits))
             {
-                seriaPort.StopBits = StopBits.One;
+                serialPort.StopBits = StopBits.One;
             }
             else if (StopBits.OnePointFive.Equals((StopBits)portConfig.StopBits))
             {
-                seriaPort.StopBits = StopBits.OnePointFive;
+                serialPort.StopBits = StopBits.OnePointFive;
             }
             else if (StopBits.Two.Equals((StopBits)portConfig.StopBits))
             {
-                seriaPort.StopBits = StopBits.Two;
+                serialPort.StopBits = StopBits.Two;
             }
 
-            seriaPort.PortName = portConfig.PortName;
-            seriaPort.BaudRate = portConfig.BaudRate;
-            seriaPort.DataBits = portConfig.DataBits;
-            seriaPort.WriteTimeout = portConfig.WriteTimeout;
-            seriaPort.ReadTimeout = portConfig.ReadTimeout;
+            serialPort.PortName = portConfig.PortName;
+            serialPort.BaudRate = portConfig.BaudRate;
+            serialPort.DataBits = portConfig.DataBits;
+            serialPort.WriteTimeout = portConfig.WriteTimeout;
+            serialPort.ReadTimeout = portConfig.ReadTimeout;
 
             serialPort.ReadBufferSize = portConfig.ReadBufferSize;
-            return seriaPort;
+            return serialPort;
         }
 
         public void node()
@@ -167,7 +167,7 @@ namespace Zallaro.Serial.FingerModule.Sy
             }
             if (timer != null)
             {
-                timer.Change(-1, -1);
+                timer.Change(Timeout.Infinite, Timeout.Infinite);
             }
             canSendCmd = true;
             response = null;
@@ -181,16 +181,16 @@ namespace Zallaro.Serial.FingerModule.Sy
         public async Task<int> send(KeyValuePair<SyOrderEnum, List<byte>> k, SySignCode sign = SySignCode.orderSign)
         {
             int rs = 0;
-            if (!seriaPort.IsOpen)
+            if (!serialPort.IsOpen)
             {
                 openSerialPort();
             }
             if (canSendCmd)
             {
-                semaphore.WaitOne(-1);
+                semaphore.WaitOne(Timeout.Infinite);
                 response = null;
                 packageLength = 0;
-                gloabReceived.Clear();
+                globalReceived.Clear();
                 status = true;
 
                 if (!beginSend(k, sign))
@@ -221,18 +221,18 @@ namespace Zallaro.Serial.FingerModule.Sy
             }
             if (timer == null)
             {
-                timer = new Timer(timerMethod, null, -1, 1000);
+                timer = new Timer(timerMethod, null, Timeout.Infinite, 1000);
             }
             resetRuntime();
             timer.Change(1000, 1000);
             try
             {
-                seriaPort.Write(ordByte.ToArray(), 0, ordByte.Count);
+                serialPort.Write(ordByte.ToArray(), 0, ordByte.Count);
             }
             catch (Exception ex)
             {
                 Logger.Error(ex);
-                timer.Change(-1, -1);
+                timer.Change(Timeout.Infinite, Timeout.Infinite);
                 return false;
             }
             return true;
@@ -247,7 +247,7 @@ namespace Zallaro.Serial.FingerModule.Sy
             {
                 // 发送取消命令
                 Console.WriteLine("命令已执行10秒 发送取消指令");
-                timer.Change(-1, -1);
+                timer.Change(Timeout.Infinite, Timeout.Infinite);
                 resetRuntime();
                 if (curntComds == SyOrderEnum.Cancel)
                 {
@@ -264,7 +264,7 @@ namespace Zallaro.Serial.FingerModule.Sy
         public void sendCancel(SyOrderEnum ord, List<byte> paramByte)
         {
             List<byte> k = buildOrd(new KeyValuePair<SyOrderEnum, List<byte>>(ord, paramByte));
-            seriaPort.Write(k.ToArray(), 0, k.Count);
+            serialPort.Write(k.ToArray(), 0, k.Count);
         }
 
 
@@ -348,24 +348,24 @@ namespace Zallaro.Serial.FingerModule.Sy
 
 
 
-        private List<byte> PackageTesting(List<byte> gloabReceived)
+        private List<byte> PackageTesting(List<byte> globalReceived)
         {
             int lastIndex = 0x00, length = 0x00;
             List<byte> result = null;
-            if (gloabReceived.Find(elem =>
+            if (globalReceived.Find(elem =>
                 {
                     if (dataHead.Contains(elem))
                     {
-                        lastIndex = gloabReceived.IndexOf(elem);
-                        if (((lastIndex + 0x01) < gloabReceived.Count) && (dataHead.Contains(gloabReceived[lastIndex + 0x01])))
+                        lastIndex = globalReceived.IndexOf(elem);
+                        if (((lastIndex + 0x01) < globalReceived.Count) && (dataHead.Contains(globalReceived[lastIndex + 0x01])))
                         {
-                            if ((gloabReceived.Count - (lastIndex + 0x01)) >= 0x0b)//是否超过指令的长度
+                            if ((globalReceived.Count - (lastIndex + 0x01)) >= 0x0b)//是否超过指令的长度
                             {
-                                length = BitConverter.ToUInt16(gloabReceived.GetRange(lastIndex + 0x07, 0x02).ToArray().Reverse().ToArray(), 0x00);
-                                if ((gloabReceived.Count - (lastIndex + 0x09)) >= length)
+                                length = BitConverter.ToUInt16(globalReceived.GetRange(lastIndex + 0x07, 0x02).ToArray().Reverse().ToArray(), 0x00);
+                                if ((globalReceived.Count - (lastIndex + 0x09)) >= length)
                                 {
                                     result = new List<byte>();
-                                    result.AddRange(gloabReceived.GetRange(lastIndex, 0x09 + length));
+                                    result.AddRange(globalReceived.GetRange(lastIndex, 0x09 + length));
                                     return true;
                                 }
                                 return false;
@@ -377,9 +377,9 @@ namespace Zallaro.Serial.FingerModule.Sy
                     return false;
                 }) > 0)
             {
-                if (gloabReceived != null && gloabReceived.Count > 0x00)
+                if (globalReceived != null && globalReceived.Count > 0x00)
                 {
-                    gloabReceived.RemoveRange(lastIndex, 0x09 + length);
+                    globalReceived.RemoveRange(lastIndex, 0x09 + length);
                 }
                 if (result != null && result.Count > 0x00)//校验包的和是否正确
                 {
@@ -428,9 +428,9 @@ namespace Zallaro.Serial.FingerModule.Sy
         #region 内存回收
         public void Dispose()
         {
-            if (seriaPort != null && seriaPort.IsOpen)
+            if (serialPort != null && serialPort.IsOpen)
             {
-                seriaPort.Close();
+                serialPort.Close();
             }
             if (ordQueue != null && ordQueue.Count > 0)
             {

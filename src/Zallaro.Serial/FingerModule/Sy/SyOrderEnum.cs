@@ -22,7 +22,7 @@ namespace Zallaro.Serial.FingerModule.Sy
         /// <summary>
         /// 以bufferId缓冲区中的特征文件搜索整个或部分指纹库
         /// </summary>
-        Serach = 0x04,
+        Search = 0x04,
 
         /// <summary>
         /// 将bufferId1 bufferId2缓冲区中的特征文件合并特征模板存于bufferId1、bufferId2
@@ -214,7 +214,7 @@ namespace Zallaro.Serial.FingerModule.Sy
 
         GetImage = GenImg, SCAN = GenImg, GetImg = GenImg, 录入图像 = GenImg, 生成图像 = GenImg,
         Generate = Img2Tz, 生成特征 = Img2Tz,
-        CLENT_CMD_SEARCH = Serach,
+        CLENT_CMD_SEARCH = Search,
         Enroll = RegModel, 指纹登记 = RegModel, 无特征文件下的生成模板 = RegModel,
         CLENT_CMD_STORE_CHAR = Store, 增加用户 = Store, 无特征文件下的储存模板 = Store,
         CLENT_CMD_LOAD_CHAR = LoadChar, LoadCache = LoadChar, 储存模板 = LoadChar, 储存特征 = LoadChar,

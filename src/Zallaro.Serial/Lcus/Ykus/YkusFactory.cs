@@ -17,13 +17,13 @@ namespace Zallaro.Serial.Lcus.Ykus
         private static event ReceiveInfoDelegate receiveCompleteEvent;
 
 
-        public SerialPort seriaPort { get; set; }
+        public SerialPort serialPort { get; set; }
 
         private LkusOrderEnum curntComd { get; set; }
 
         public byte dataHead { get; set; } = 0xA0;
 
-        public List<byte> gloabReceived { get; set; }
+        public List<byte> globalReceived { get; set; }
 
         public int packageLength { get; set; }
 
@@ -34,36 +34,36 @@ namespace Zallaro.Serial.Lcus.Ykus
             {
                 if (YkusSerialPortConfig.instance.result)
                 {
-                    seriaPort = new SerialPort();
-                    initSerialPort(seriaPort, YkusSerialPortConfig.instance);
-                    if (seriaPort.IsOpen)
+                    serialPort = new SerialPort();
+                    initSerialPort(serialPort, YkusSerialPortConfig.instance);
+                    if (serialPort.IsOpen)
                     {
                         Logger.Info("YkusFactory: 初始化串口时，该串口已经打开");
-                        seriaPort = null;
+                        serialPort = null;
                     }
                     else
                     {
-                        gloabReceived = new List<byte>();
-                        seriaPort.Open();
-                        seriaPort.DataReceived += new SerialDataReceivedEventHandler((object send, SerialDataReceivedEventArgs args) =>
+                        globalReceived = new List<byte>();
+                        serialPort.Open();
+                        serialPort.DataReceived += new SerialDataReceivedEventHandler((object send, SerialDataReceivedEventArgs args) =>
                         {
-                            int num = seriaPort.BytesToRead;
+                            int num = serialPort.BytesToRead;
                             byte[] rs = new byte[num];
-                            seriaPort.Read(rs, 0, num);
+                            serialPort.Read(rs, 0, num);
                             packageLength += num;
-                            gloabReceived.AddRange(rs);
+                            globalReceived.AddRange(rs);
                             if (curntComd > LkusOrderEnum.close)
                             {
-                                handleReceived(gloabReceived);
+                                handleReceived(globalReceived);
                             }
-                            if (PackageTesting(gloabReceived) != null)
+                            if (PackageTesting(globalReceived) != null)
                             {
                                 curntComd = LkusOrderEnum.close;
                             }
 
 
                         });
-                        seriaPort.ErrorReceived += new SerialErrorReceivedEventHandler((object send, SerialErrorReceivedEventArgs args) =>
+                        serialPort.ErrorReceived += new SerialErrorReceivedEventHandler((object send, SerialErrorReceivedEventArgs args) =>
                         {
                             AlandCommon.Logger.Error("串口接收数据失败" + args.ToString());
                         });
@@ -83,8 +83,7 @@ namespace Zallaro.Serial.Lcus.Ykus
 
         private void handleReceived(List<byte> received)
         {
-            var u = PackageTesting(received);
-            if (u != null)
+            if (PackageTesting(received) != null)
             {
                 YkusFactory<V>.receiveCompleteEvent?.Invoke(curntComd, received);
             }
@@ -93,22 +92,22 @@ namespace Zallaro.Serial.Lcus.Ykus
         /// <summary>
         /// 包完整性验证
         /// </summary>
-        /// <param name="gloabReceived"></param>
+        /// <param name="globalReceived"></param>
         /// <returns></returns>
-        private List<byte> PackageTesting(List<byte> gloabReceived)
+        private List<byte> PackageTesting(List<byte> globalReceived)
         {
-            return gloabReceived.Count >= 4 ? gloabReceived : null;
+            return globalReceived.Count >= 4 ? globalReceived : null;
         }
 
 
         public async Task<int> send(KeyValuePair<LkusOrderEnum, List<byte>> t, LkusAddressEnum sign)
         {
-            if (!seriaPort.IsOpen)
+            if (!serialPort.IsOpen)
             {
                 openSerialPort();
             }
             packageLength = 0;
-            gloabReceived.Clear();
+            globalReceived.Clear();
             curntComd = t.Key;
 
             beginSend(t, sign);
@@ -126,7 +125,7 @@ namespace Zallaro.Serial.Lcus.Ykus
                        )
 
                     );
-                seriaPort.Write(ordJoint.ToArray(), 0, ordJoint.Count);
+                serialPort.Write(ordJoint.ToArray(), 0, ordJoint.Count);
             }
             catch (Exception ex)
             {
@@ -155,9 +154,9 @@ namespace Zallaro.Serial.Lcus.Ykus
         {
             try
             {
-                if (!seriaPort.IsOpen)
+                if (!serialPort.IsOpen)
                 {
-                    seriaPort.Open();
+                    serialPort.Open();
                 }
             }
             catch (Exception ex)
@@ -171,50 +170,50 @@ namespace Zallaro.Serial.Lcus.Ykus
         {
             if (Parity.None.ToString().Equals(portConfig.Parity))
             {
-                seriaPort.Parity = Parity.None;
+                serialPort.Parity = Parity.None;
             }
             else if (Parity.Odd.ToString().Equals(portConfig.Parity))
             {
-                seriaPort.Parity = Parity.Odd;
+                serialPort.Parity = Parity.Odd;
             }
             else if (Parity.Even.ToString().Equals(portConfig.Parity))
             {
-                seriaPort.Parity = Parity.Even;
+                serialPort.Parity = Parity.Even;
             }
             else if (Parity.Mark.ToString().Equals(portConfig.Parity))
             {
-                seriaPort.Parity = Parity.Mark;
+                serialPort.Parity = Parity.Mark;
             }
             else if (Parity.Space.ToString().Equals(portConfig.Parity))
             {
-                seriaPort.Parity = Parity.Space;
+                serialPort.Parity = Parity.Space;
             }
 
             //上面的写法是为了 设置值发生改变处发异常
             //初始化 StopBits
             if (StopBits.None.Equals((StopBits)portConfig.StopBits))
             {
-                seriaPort.StopBits = StopBits.None;
+                serialPort.StopBits = StopBits.None;
             }
             else if (StopBits.One.Equals((StopBits)portConfig.StopBits))
             {
-                seriaPort.StopBits = StopBits.One;
+                serialPort.StopBits = StopBits.One;
             }
             else if (StopBits.OnePointFive.Equals((StopBits)portConfig.StopBits))
             {
-                seriaPort.StopBits = StopBits.OnePointFive;
+                serialPort.StopBits = StopBits.OnePointFive;
             }
             else if (StopBits.Two.Equals((StopBits)portConfig.StopBits))
             {
-                seriaPort.StopBits = StopBits.Two;
+                serialPort.StopBits = StopBits.Two;
             }
-            seriaPort.PortName = portConfig.PortName;
-            seriaPort.BaudRate = portConfig.BaudRate;
-            seriaPort.DataBits = portConfig.DataBits;
-            seriaPort.WriteTimeout = portConfig.WriteTimeout;
-            seriaPort.ReadTimeout = portConfig.ReadTimeout;
+            serialPort.PortName = portConfig.PortName;
+            serialPort.BaudRate = portConfig.BaudRate;
+            serialPort.DataBits = portConfig.DataBits;
+            serialPort.WriteTimeout = portConfig.WriteTimeout;
+            serialPort.ReadTimeout = portConfig.ReadTimeout;
             serialPort.ReadBufferSize = portConfig.ReadBufferSize;
-            return seriaPort;
+            return serialPort;
         }
 
         public IYkusSerial<IAbstractFactory<KeyValuePair<LkusOrderEnum, List<byte>>, LkusAddressEnum>> createIYkusSerial()
@@ -231,11 +230,11 @@ namespace Zallaro.Serial.Lcus.Ykus
 
         public void Dispose()
         {
-            gloabReceived.Clear();
+            globalReceived.Clear();
             packageLength = 0;
-            if (seriaPort != null && seriaPort.IsOpen)
+            if (serialPort != null && serialPort.IsOpen)
             {
-                seriaPort.Close();
+                serialPort.Close();
             }
         }
     }
