@@ -6,7 +6,7 @@ namespace Elremex.Camera
     /// <summary>
     /// 摄像机基类
     /// </summary>
-    public abstract class CameraBase : ICaerma
+    public abstract class CameraBase : ICamera
     {
         public Action<string> recordMsg;
 
@@ -61,9 +61,9 @@ namespace Elremex.Camera
         /// <summary>
         /// 摄像机参数
         /// </summary>
-        public CameaConfig config { get; private set; }
+        public CameraConfig config { get; private set; }
 
-        public void initConfig(CameaConfig config)
+        public void initConfig(CameraConfig config)
         {
             this.config = config;
         }

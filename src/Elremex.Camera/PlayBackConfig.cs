@@ -4,7 +4,7 @@ namespace Elremex.Camera
 {
     public class PlayBackConfig
     {
-        public CameaConfig camera { get; set; }
+        public CameraConfig camera { get; set; }
 
         public string startTime { get; set; }
 

@@ -102,7 +102,7 @@ namespace ElviNex.Tests
         public void TwoCamerasOfABrandKeepTheirOwnSnapshotsAndVoiceSessions()
         {
             string picture = Path.Combine(Path.GetTempPath(), "elvinex-camera-" + Guid.NewGuid().ToString("N") + ".jpg");
-            CameraBase[] dahuas = new[] { 37777, 37778 }.Select(port => new CameaConfig { IP = "127.0.0.1", Port = port, Tunnel = 1, Username = "admin", Password = "12345", Brand = 2 }.getCameraByBrand()).ToArray();
+            CameraBase[] dahuas = new[] { 37777, 37778 }.Select(port => new CameraConfig { IP = "127.0.0.1", Port = port, Tunnel = 1, Username = "admin", Password = "12345", Brand = 2 }.getCameraByBrand()).ToArray();
             Assert.All(dahuas, camera => Assert.True(camera.init()));
             dahuas[1].savePicture(picture);
             Assert.True(File.Exists(picture));
@@ -110,7 +110,7 @@ namespace ElviNex.Tests
 
             var voices = (System.Collections.Generic.HashSet<int>)typeof(Elremex.Camera.Hik.CHCNetSDK).GetField("voiceComs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             int open = voices.Count;
-            CameraBase[] hiks = new[] { 8000, 8001 }.Select(port => new CameaConfig { IP = "127.0.0.1", Port = port, Tunnel = 1, Username = "admin", Password = "12345", Brand = 1 }.getCameraByBrand()).ToArray();
+            CameraBase[] hiks = new[] { 8000, 8001 }.Select(port => new CameraConfig { IP = "127.0.0.1", Port = port, Tunnel = 1, Username = "admin", Password = "12345", Brand = 1 }.getCameraByBrand()).ToArray();
             Assert.All(hiks, camera => Assert.True(camera.startRealPlay(IntPtr.Zero)));
             Assert.Equal(open + 2, voices.Count);
             hiks[0].logOut();
@@ -138,7 +138,7 @@ namespace ElviNex.Tests
             Directory.CreateDirectory(dir);
             foreach (int brand in new[] { 1, 2, 3 })
             {
-                CameraBase camera = new CameaConfig { name = "c" + brand, IP = "127.0.0.1", Port = brand == 3 ? 18094 : 8000, Tunnel = 1, Username = "admin", Password = brand == 3 ? "onvif-pass" : "12345", Brand = brand }.getCameraByBrand();
+                CameraBase camera = new CameraConfig { name = "c" + brand, IP = "127.0.0.1", Port = brand == 3 ? 18094 : 8000, Tunnel = 1, Username = "admin", Password = brand == 3 ? "onvif-pass" : "12345", Brand = brand }.getCameraByBrand();
                 Assert.True(camera.init());
                 string picture = Path.Combine(dir, brand + ".jpg");
                 camera.savePicture(picture);
@@ -153,7 +153,7 @@ namespace ElviNex.Tests
                 }
                 camera.logOut();
             }
-            CameraBase refused = new CameaConfig { IP = "127.0.0.1", Port = 18094, Username = "admin", Password = "wrong", Brand = 3 }.getCameraByBrand();
+            CameraBase refused = new CameraConfig { IP = "127.0.0.1", Port = 18094, Username = "admin", Password = "wrong", Brand = 3 }.getCameraByBrand();
             refused.savePicture(Path.Combine(dir, "refused.jpg"));
             Assert.StartsWith("Onvif:", refused.config.Message);
             Assert.False(File.Exists(Path.Combine(dir, "refused.jpg")));

@@ -14,12 +14,12 @@ namespace Elremex.Camera.Dahua
         uint m_SnapSerialNum = 1;
         static bool m_bInitSDK = false;
         private fDisConnectCallBack disConnect = null;
-        private fSnapRevCallBack snapCallBACK = null;
+        private fSnapRevCallBack snapCallBack = null;
         private NET_SNAP_PARAMS asyncSnap;
         private fRealDataCallBackEx2 videocallback = null;
 
         private ConcurrentDictionary<UInt32, String> cmdsDic = new ConcurrentDictionary<UInt32, string>();
-        private AutoResetEvent signle = new AutoResetEvent(false);
+        private AutoResetEvent signal = new AutoResetEvent(false);
 
 
         public DahuaCamera()
@@ -40,7 +40,7 @@ namespace Elremex.Camera.Dahua
 
         public override bool init()
         {
-            snapCallBACK = new fSnapRevCallBack(SnapRevCallBack);
+            snapCallBack = new fSnapRevCallBack(SnapRevCallBack);
             videocallback = new fRealDataCallBackEx2(fRealDataCallBackEx);
             if (!m_bInitSDK)
             {
@@ -68,7 +68,7 @@ namespace Elremex.Camera.Dahua
             asyncSnap.ImageSize = 2;
             asyncSnap.mode = 0;
             asyncSnap.InterSnap = 0;
-            NETClient.SetSnapRevCallBack(snapCallBACK, System.IntPtr.Zero);
+            NETClient.SetSnapRevCallBack(snapCallBack, System.IntPtr.Zero);
         }
 
         public override bool logIn()
@@ -108,7 +108,7 @@ namespace Elremex.Camera.Dahua
             bool success = NETClient.SnapPictureEx(m_LoginID, asyncSnap, System.IntPtr.Zero);
             m_SnapSerialNum++;
             if(!success) return;
-            signle.WaitOne(5000);
+            signal.WaitOne(5000);
         }
 
         private void SnapRevCallBack(IntPtr lLoginID, IntPtr pBuf, UInt32 RevLen, UInt32 EncodeType, UInt32 CmdSerial, IntPtr dwUser)
@@ -126,7 +126,7 @@ namespace Elremex.Camera.Dahua
                 }
                 String tmp;
                 cmdsDic.TryRemove(CmdSerial, out tmp);
-                signle.Set();
+                signal.Set();
             }
         }
 

@@ -29,24 +29,24 @@ namespace Elremex.Camera.Hik
         }
 
         public override bool logIn() {
-            bool flag = true;
+            bool loggedIn = true;
             if (this.init()) {
                 if (this.m_lUserID < 0) {
-                    CH.NET_DVR_DEVICEINFO_V30 nET_DVR_DEVICEINFO_V30 = default(CH.NET_DVR_DEVICEINFO_V30);
-                    this.m_lUserID = CH.NET_DVR_Login_V30(this.config.IP, this.config.Port, this.config.Username, this.config.Password, ref nET_DVR_DEVICEINFO_V30);
+                    CH.NET_DVR_DEVICEINFO_V30 deviceInfo = default(CH.NET_DVR_DEVICEINFO_V30);
+                    this.m_lUserID = CH.NET_DVR_Login_V30(this.config.IP, this.config.Port, this.config.Username, this.config.Password, ref deviceInfo);
                     if (this.m_lUserID < 0) {
                         this.recordError("海康登录失败");
-                        flag = false;
+                        loggedIn = false;
                     }
-                    if (nET_DVR_DEVICEINFO_V30.byChanNum == 0 && nET_DVR_DEVICEINFO_V30.byStartDChan > 0) {
-                        this.startChannel = nET_DVR_DEVICEINFO_V30.byStartDChan - 1;
+                    if (deviceInfo.byChanNum == 0 && deviceInfo.byStartDChan > 0) {
+                        this.startChannel = deviceInfo.byStartDChan - 1;
                     }
                 }
             } else {
                 this.recordError("初始化SDK失败");
-                flag = false;
+                loggedIn = false;
             }
-            return flag;
+            return loggedIn;
         }
 
         public override void logOut() {
@@ -65,17 +65,17 @@ namespace Elremex.Camera.Hik
             if (string.IsNullOrWhiteSpace(msg)) {
                 this.msgInvoke("");
             } else {
-                uint num = CH.NET_DVR_GetLastError();
-                AlandCommon.Logger.Error((object)(msg + ",代码：" + num));
-                this.config.Message = msg + ",代码：" + num;
+                uint errorCode = CH.NET_DVR_GetLastError();
+                AlandCommon.Logger.Error(msg + ",代码：" + errorCode);
+                this.config.Message = msg + ",代码：" + errorCode;
                 this.msgInvoke(this.config.Message);
             }
         }
 
         public override void savePicture(string filePath) {
             if (this.logIn() && this.m_lUserID >= 0) {
-                CH.NET_DVR_JPEGPARA nET_DVR_JPEGPARA = default(CH.NET_DVR_JPEGPARA);
-                if (!CH.NET_DVR_CaptureJPEGPicture(this.m_lUserID, this.config.Tunnel + this.startChannel, ref nET_DVR_JPEGPARA, filePath)) {
+                CH.NET_DVR_JPEGPARA jpegPara = default(CH.NET_DVR_JPEGPARA);
+                if (!CH.NET_DVR_CaptureJPEGPicture(this.m_lUserID, this.config.Tunnel + this.startChannel, ref jpegPara, filePath)) {
                     this.recordError("截图失败");
                 }
             }
@@ -86,7 +86,7 @@ namespace Elremex.Camera.Hik
         }
 
         public override bool startRealPlay(IntPtr handle) {
-            bool flag = false;
+            bool playing = false;
             if (this.logIn()) {
                 if (this.m_lRealHandle < 0) {
                     CH.NET_DVR_PREVIEWINFO lpPreviewInfo = default(CH.NET_DVR_PREVIEWINFO);
@@ -100,14 +100,14 @@ namespace Elremex.Camera.Hik
                     if (this.m_lRealHandle < 0) {
                         this.recordError("实时播放失败");
                     } else {
-                        flag = true;
+                        playing = true;
                         this.openVoiceHandle = CH.NET_DVR_StartVoiceCom_V30(this.m_lUserID, 1u, false, null, IntPtr.Zero);
                     }
                 } else {
-                    flag = true;
+                    playing = true;
                 }
             }
-            return flag;
+            return playing;
         }
 
         public override CameraBrand Brand {
@@ -142,30 +142,30 @@ namespace Elremex.Camera.Hik
             this.recordError("");
             if (this.logIn()) {
                 this.stopPlayBack();
-                AlandCommon.Logger.Info((object)("开始 时间：" + startTime + "结束时间" + endTime));
-                CH.NET_DVR_VOD_PARA nET_DVR_VOD_PARA = default(CH.NET_DVR_VOD_PARA);
-                nET_DVR_VOD_PARA.dwSize = (uint)Marshal.SizeOf(nET_DVR_VOD_PARA);
-                nET_DVR_VOD_PARA.struIDInfo.dwSize = (uint)Marshal.SizeOf(default(CH.NET_DVR_STREAM_INFO));
-                nET_DVR_VOD_PARA.struIDInfo.dwChannel = (uint)(this.config.Tunnel + this.startChannel);
-                nET_DVR_VOD_PARA.hWnd = handle;
-                nET_DVR_VOD_PARA.struBeginTime.dwYear = (uint)startTime.Year;
-                nET_DVR_VOD_PARA.struBeginTime.dwMonth = (uint)startTime.Month;
-                nET_DVR_VOD_PARA.struBeginTime.dwDay = (uint)startTime.Day;
-                nET_DVR_VOD_PARA.struBeginTime.dwHour = (uint)startTime.Hour;
-                nET_DVR_VOD_PARA.struBeginTime.dwMinute = (uint)startTime.Minute;
-                nET_DVR_VOD_PARA.struBeginTime.dwSecond = (uint)startTime.Second;
-                nET_DVR_VOD_PARA.struEndTime.dwYear = (uint)endTime.Year;
-                nET_DVR_VOD_PARA.struEndTime.dwMonth = (uint)endTime.Month;
-                nET_DVR_VOD_PARA.struEndTime.dwDay = (uint)endTime.Day;
-                nET_DVR_VOD_PARA.struEndTime.dwHour = (uint)endTime.Hour;
-                nET_DVR_VOD_PARA.struEndTime.dwMinute = (uint)endTime.Minute;
-                nET_DVR_VOD_PARA.struEndTime.dwSecond = (uint)endTime.Second;
-                this.hPlayback = CH.NET_DVR_PlayBackByTime_V40(this.m_lUserID, ref nET_DVR_VOD_PARA);
+                AlandCommon.Logger.Info("开始 时间：" + startTime + "结束时间" + endTime);
+                CH.NET_DVR_VOD_PARA vodPara = default(CH.NET_DVR_VOD_PARA);
+                vodPara.dwSize = (uint)Marshal.SizeOf(vodPara);
+                vodPara.struIDInfo.dwSize = (uint)Marshal.SizeOf(default(CH.NET_DVR_STREAM_INFO));
+                vodPara.struIDInfo.dwChannel = (uint)(this.config.Tunnel + this.startChannel);
+                vodPara.hWnd = handle;
+                vodPara.struBeginTime.dwYear = (uint)startTime.Year;
+                vodPara.struBeginTime.dwMonth = (uint)startTime.Month;
+                vodPara.struBeginTime.dwDay = (uint)startTime.Day;
+                vodPara.struBeginTime.dwHour = (uint)startTime.Hour;
+                vodPara.struBeginTime.dwMinute = (uint)startTime.Minute;
+                vodPara.struBeginTime.dwSecond = (uint)startTime.Second;
+                vodPara.struEndTime.dwYear = (uint)endTime.Year;
+                vodPara.struEndTime.dwMonth = (uint)endTime.Month;
+                vodPara.struEndTime.dwDay = (uint)endTime.Day;
+                vodPara.struEndTime.dwHour = (uint)endTime.Hour;
+                vodPara.struEndTime.dwMinute = (uint)endTime.Minute;
+                vodPara.struEndTime.dwSecond = (uint)endTime.Second;
+                this.hPlayback = CH.NET_DVR_PlayBackByTime_V40(this.m_lUserID, ref vodPara);
                 if (this.hPlayback < 0) {
                     this.recordError("按时间查找回放失败!");
                 }
-                uint num = 0u;
-                if (!CH.NET_DVR_PlayBackControl_V40(this.hPlayback, 1u, IntPtr.Zero, 0u, IntPtr.Zero, ref num)) {
+                uint outLength = 0u;
+                if (!CH.NET_DVR_PlayBackControl_V40(this.hPlayback, CH.NET_DVR_PLAYSTART, IntPtr.Zero, 0u, IntPtr.Zero, ref outLength)) {
                     this.recordError("回放出错!");
                 }
             }
@@ -173,61 +173,61 @@ namespace Elremex.Camera.Hik
         }
 
         public override bool playBackByFile(IntPtr handle, DateTime dateTimeStart, DateTime dateTimeEnd) {
-            CH.NET_DVR_FILECOND_V40 net_dvr_FILECOND_V = new CH.NET_DVR_FILECOND_V40();
-            int num = -1;
-            CH.NET_DVR_FINDDATA_V30 net_dvr_FINDDATA_V = default(CH.NET_DVR_FINDDATA_V30);
+            CH.NET_DVR_FILECOND_V40 fileCond = new CH.NET_DVR_FILECOND_V40();
+            int findHandle = -1;
+            CH.NET_DVR_FINDDATA_V30 findData = default(CH.NET_DVR_FINDDATA_V30);
             this.recordError("");
             if (this.logIn()) {
                 this.stopPlayBack();
                 this.files.Clear();
-                net_dvr_FILECOND_V.lChannel = this.config.Tunnel + this.startChannel;
-                net_dvr_FILECOND_V.dwFileType = 0xFFu;
-                net_dvr_FILECOND_V.dwIsLocked = 0xFFu;
-                CH.NET_DVR_TIME net_dvr_TIME = new CH.NET_DVR_TIME();
-                net_dvr_TIME.dwYear = (uint)dateTimeStart.Year;
-                net_dvr_TIME.dwMonth = (uint)dateTimeStart.Month;
-                net_dvr_TIME.dwDay = (uint)dateTimeStart.Day;
-                net_dvr_TIME.dwHour = (uint)dateTimeStart.Hour;
-                net_dvr_TIME.dwMinute = (uint)dateTimeStart.Minute;
-                net_dvr_TIME.dwSecond = (uint)dateTimeStart.Second;
-                net_dvr_FILECOND_V.struStartTime = net_dvr_TIME;
-                net_dvr_TIME.dwYear = (uint)dateTimeEnd.Year;
-                net_dvr_TIME.dwMonth = (uint)dateTimeEnd.Month;
-                net_dvr_TIME.dwDay = (uint)dateTimeEnd.Day;
-                net_dvr_TIME.dwHour = (uint)dateTimeEnd.Hour;
-                net_dvr_TIME.dwMinute = (uint)dateTimeEnd.Minute;
-                net_dvr_TIME.dwSecond = (uint)dateTimeEnd.Second;
-                net_dvr_FILECOND_V.struStopTime = net_dvr_TIME;
-                num = CH.NET_DVR_FindFile_V40(this.m_lUserID, ref net_dvr_FILECOND_V);
-                if (num < 0) {
+                fileCond.lChannel = this.config.Tunnel + this.startChannel;
+                fileCond.dwFileType = 0xFFu;
+                fileCond.dwIsLocked = 0xFFu;
+                CH.NET_DVR_TIME fileTime = new CH.NET_DVR_TIME();
+                fileTime.dwYear = (uint)dateTimeStart.Year;
+                fileTime.dwMonth = (uint)dateTimeStart.Month;
+                fileTime.dwDay = (uint)dateTimeStart.Day;
+                fileTime.dwHour = (uint)dateTimeStart.Hour;
+                fileTime.dwMinute = (uint)dateTimeStart.Minute;
+                fileTime.dwSecond = (uint)dateTimeStart.Second;
+                fileCond.struStartTime = fileTime;
+                fileTime.dwYear = (uint)dateTimeEnd.Year;
+                fileTime.dwMonth = (uint)dateTimeEnd.Month;
+                fileTime.dwDay = (uint)dateTimeEnd.Day;
+                fileTime.dwHour = (uint)dateTimeEnd.Hour;
+                fileTime.dwMinute = (uint)dateTimeEnd.Minute;
+                fileTime.dwSecond = (uint)dateTimeEnd.Second;
+                fileCond.struStopTime = fileTime;
+                findHandle = CH.NET_DVR_FindFile_V40(this.m_lUserID, ref fileCond);
+                if (findHandle < 0) {
                     this.recordError("NET_DVR_FindFile_V40 failed, error code= ");
                 } else {
                     while (true) {
-                        int num3 = CH.NET_DVR_FindNextFile_V30(num, ref net_dvr_FINDDATA_V);
-                        if (num3 == 1002) {
+                        int findResult = CH.NET_DVR_FindNextFile_V30(findHandle, ref findData);
+                        if (findResult == CH.NET_DVR_ISFINDING) {
                             continue;
                         }
-                        if (num3 != 1000) {
+                        if (findResult != CH.NET_DVR_FILE_SUCCESS) {
                             break;
                         }
-                        this.files.Add(net_dvr_FINDDATA_V.sFileName);
-                        AlandCommon.Logger.Debug((object)"文件：{0},{1}-{2}", new object[] {
-                            net_dvr_FINDDATA_V.sFileName,
-                            Convert.ToString(net_dvr_FINDDATA_V.struStartTime.dwYear) + "-" +
-                            Convert.ToString(net_dvr_FINDDATA_V.struStartTime.dwMonth) + "-" +
-                            Convert.ToString(net_dvr_FINDDATA_V.struStartTime.dwDay) + " " +
-                            Convert.ToString(net_dvr_FINDDATA_V.struStartTime.dwHour) + ":" +
-                            Convert.ToString(net_dvr_FINDDATA_V.struStartTime.dwMinute) + ":" +
-                            Convert.ToString(net_dvr_FINDDATA_V.struStartTime.dwSecond),
-                            Convert.ToString(net_dvr_FINDDATA_V.struStopTime.dwYear) + "-" +
-                            Convert.ToString(net_dvr_FINDDATA_V.struStopTime.dwMonth) + "-" +
-                            Convert.ToString(net_dvr_FINDDATA_V.struStopTime.dwDay) + " " +
-                            Convert.ToString(net_dvr_FINDDATA_V.struStopTime.dwHour) + ":" +
-                            Convert.ToString(net_dvr_FINDDATA_V.struStopTime.dwMinute) + ":" +
-                            Convert.ToString(net_dvr_FINDDATA_V.struStopTime.dwSecond)
+                        this.files.Add(findData.sFileName);
+                        AlandCommon.Logger.Debug("文件：{0},{1}-{2}", new object[] {
+                            findData.sFileName,
+                            Convert.ToString(findData.struStartTime.dwYear) + "-" +
+                            Convert.ToString(findData.struStartTime.dwMonth) + "-" +
+                            Convert.ToString(findData.struStartTime.dwDay) + " " +
+                            Convert.ToString(findData.struStartTime.dwHour) + ":" +
+                            Convert.ToString(findData.struStartTime.dwMinute) + ":" +
+                            Convert.ToString(findData.struStartTime.dwSecond),
+                            Convert.ToString(findData.struStopTime.dwYear) + "-" +
+                            Convert.ToString(findData.struStopTime.dwMonth) + "-" +
+                            Convert.ToString(findData.struStopTime.dwDay) + " " +
+                            Convert.ToString(findData.struStopTime.dwHour) + ":" +
+                            Convert.ToString(findData.struStopTime.dwMinute) + ":" +
+                            Convert.ToString(findData.struStopTime.dwSecond)
                         });
                     }
-                    CH.NET_DVR_FindClose_V30(num);
+                    CH.NET_DVR_FindClose_V30(findHandle);
                 }
                 if (this.files.Count > 0) {
                     this.hPlayback = CH.NET_DVR_PlayBackByName(this.m_lUserID, this.files[0], handle);
@@ -235,8 +235,8 @@ namespace Elremex.Camera.Hik
                         this.recordError("按文件放播放回放失败!");
                         return this.hPlayback >= 0;
                     }
-                    uint num4 = 0u;
-                    if (!CH.NET_DVR_PlayBackControl_V40(this.hPlayback, 1u, IntPtr.Zero, 0u, IntPtr.Zero, ref num4)) {
+                    uint outLength = 0u;
+                    if (!CH.NET_DVR_PlayBackControl_V40(this.hPlayback, CH.NET_DVR_PLAYSTART, IntPtr.Zero, 0u, IntPtr.Zero, ref outLength)) {
                         this.recordError("回放出错!");
                     }
                 } else {
@@ -248,7 +248,7 @@ namespace Elremex.Camera.Hik
 
         public override void stopPlayBack() {
             if (this.hPlayback >= 0) {
-                AlandCommon.Logger.Debug((object)"停止回放");
+                AlandCommon.Logger.Debug("停止回放");
                 if (!CH.NET_DVR_StopPlayBack(this.hPlayback)) {
                     this.recordError("回放关闭失败");
                 }
@@ -262,8 +262,8 @@ namespace Elremex.Camera.Hik
                 this.recordError("请先开启回放");
                 return false;
             }
-            uint num = 0u;
-            if (!CH.NET_DVR_PlayBackControl_V40(this.hPlayback, controlType, IntPtr.Zero, 0u, IntPtr.Zero, ref num)) {
+            uint outLength = 0u;
+            if (!CH.NET_DVR_PlayBackControl_V40(this.hPlayback, controlType, IntPtr.Zero, 0u, IntPtr.Zero, ref outLength)) {
                 this.recordError("回放控制出错");
                 return false;
             }
@@ -276,19 +276,19 @@ namespace Elremex.Camera.Hik
                 this.recordError("请先开启回放"); 
                 return 0;
             }
-            uint num = 0u;
-            IntPtr zero = Marshal.AllocHGlobal(4);
-            CH.NET_DVR_PlayBackControl_V40(this.hPlayback, 13u, IntPtr.Zero, 0u, zero, ref num);
-            int num2 = (int)Marshal.PtrToStructure(zero, typeof(int));
-            AlandCommon.Logger.Debug((object)("进度：" + num2 + ":" + num));
-            if (num2 == 100) {
+            uint outLength = 0u;
+            IntPtr positionBuffer = Marshal.AllocHGlobal(4);
+            CH.NET_DVR_PlayBackControl_V40(this.hPlayback, CH.NET_DVR_PLAYGETPOS, IntPtr.Zero, 0u, positionBuffer, ref outLength);
+            int position = (int)Marshal.PtrToStructure(positionBuffer, typeof(int));
+            AlandCommon.Logger.Debug("进度：" + position + ":" + outLength);
+            if (position == 100) {
                 this.stopPlayBack();
             }
-            if (num2 == 200) {
+            if (position == 200) {
                 this.recordError("网络异常，回放中断");
             }
-            Marshal.FreeHGlobal(zero);
-            return num2;
+            Marshal.FreeHGlobal(positionBuffer);
+            return position;
         }
 
         public override bool setCurrentPlayPosition(int position) {
@@ -297,11 +297,11 @@ namespace Elremex.Camera.Hik
                 this.recordError("请先开启回放");
                 return false;
             }
-            uint num = 0;
-            IntPtr intPtr = Marshal.AllocHGlobal(4);
-            Marshal.WriteInt32(intPtr, position);
-            bool ok = CH.NET_DVR_PlayBackControl_V40(this.hPlayback, 12u, intPtr, 4u, IntPtr.Zero, ref num);
-            Marshal.FreeHGlobal(intPtr);
+            uint outLength = 0;
+            IntPtr positionBuffer = Marshal.AllocHGlobal(4);
+            Marshal.WriteInt32(positionBuffer, position);
+            bool ok = CH.NET_DVR_PlayBackControl_V40(this.hPlayback, CH.NET_DVR_PLAYSETPOS, positionBuffer, 4u, IntPtr.Zero, ref outLength);
+            Marshal.FreeHGlobal(positionBuffer);
             if (!ok) {
                 this.recordError("设置回放进度失败");
                 return false;

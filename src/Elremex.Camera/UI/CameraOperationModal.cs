@@ -13,7 +13,7 @@ namespace Elremex.Camera.UI
 
         public CameraView view { get; }
 
-        public CameraOperationModal(string title, CameaConfig camera, List<CameraOperationModel> opList)
+        public CameraOperationModal(string title, CameraConfig camera, List<CameraOperationModel> opList)
         {
             Text = title;
             Width = 720;

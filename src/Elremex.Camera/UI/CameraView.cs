@@ -16,7 +16,7 @@ namespace Elremex.Camera.UI
 
         private readonly Label message = new Label { Dock = DockStyle.Bottom, Height = 20 };
 
-        public CameraView(CameaConfig config)
+        public CameraView(CameraConfig config)
         {
             camera = config.getCameraByBrand();
             camera.recordMsg = msg => BeginInvoke(new Action(() => message.Text = msg));

@@ -13,13 +13,13 @@ namespace Elremex.Camera.UI
 
         public List<CameraView> views { get; } = new List<CameraView>();
 
-        public OpenCameras(List<CameaConfig> cameras, List<string> infos)
+        public OpenCameras(List<CameraConfig> cameras, List<string> infos)
         {
             Text = "监控";
             Width = 1000;
             Height = 640;
             TableLayoutPanel grid = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = Math.Min(cameras.Count, 2) };
-            foreach (CameaConfig config in cameras)
+            foreach (CameraConfig config in cameras)
             {
                 CameraView view = new CameraView(config) { Dock = DockStyle.Fill, Width = 480, Height = 300 };
                 views.Add(view);

@@ -11,7 +11,7 @@ namespace Elremex.Browser.Common.JsEvent.Parm
 		/// <summary>
 		/// 摄像头
 		/// </summary>
-		public CameaConfig camera { get; set; }
+		public CameraConfig camera { get; set; }
 
 		/// <summary>
 		/// 标题

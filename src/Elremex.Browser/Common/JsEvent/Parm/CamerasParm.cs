@@ -12,7 +12,7 @@ namespace Elremex.Browser.Common.JsEvent.Parm
 		/// <summary>
 		/// 需要打开预览的摄像头
 		/// </summary>
-		public List<CameaConfig> cameras;
+		public List<CameraConfig> cameras;
 
 		/// <summary>
 		/// 底部按钮文本

@@ -19,7 +19,7 @@ namespace Elremex.Browser.Common.JsEvent.Parm
 		/// <summary>
 		/// 左侧摄像头
 		/// </summary>
-		public CameaConfig camera { get; set; }
+		public CameraConfig camera { get; set; }
 
 		/// <summary>
 		/// 标题

@@ -12,7 +12,7 @@ namespace Elremex.Browser.Common.JsEvent.Parm
 		/// <summary>
 		/// 回放的摄像头配置
 		/// </summary>
-		public CameaConfig camera { get; set; }
+		public CameraConfig camera { get; set; }
 
 		/// <summary>
 		/// 起始时间

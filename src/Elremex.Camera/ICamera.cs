@@ -5,7 +5,7 @@ namespace Elremex.Camera
     /// <summary>
     /// 摄像头的基本操作
     /// </summary>
-    public interface ICaerma
+    public interface ICamera
     {
         bool init();
         bool logIn();
@@ -18,7 +18,7 @@ namespace Elremex.Camera
     }
 
     /// <summary>
-    /// 摄像头品牌（CameaConfig.Brand）
+    /// 摄像头品牌（CameraConfig.Brand）
     /// </summary>
     public enum CameraBrand
     {

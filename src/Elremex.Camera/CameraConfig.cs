@@ -3,7 +3,7 @@ using System;
 namespace Elremex.Camera
 {
     [Serializable]
-    public class CameaConfig
+    public class CameraConfig
     {
         /// <summary>
         /// 相机名字
@@ -43,24 +43,24 @@ namespace Elremex.Camera
 
         public CameraBase getCameraByBrand(CameraBrand brand)
         {
-            CameraBase camerbase = null;
+            CameraBase cameraBase = null;
 
             switch (brand)
             {
                 case CameraBrand.Hik:
-                    camerbase = new Hik.HikCamera();
+                    cameraBase = new Hik.HikCamera();
                     break;
                 case CameraBrand.Dahua:
-                    camerbase = new Dahua.DahuaCamera();
+                    cameraBase = new Dahua.DahuaCamera();
                     break;
                 default:
-                    camerbase = new Onvif.OnvifCamera();
+                    cameraBase = new Onvif.OnvifCamera();
                     break;
             }
 
-            camerbase.initConfig(this);
+            cameraBase.initConfig(this);
 
-            return camerbase;
+            return cameraBase;
         }
     }
 }
