@@ -13,6 +13,6 @@ namespace AlandCommon
 
         public static string audioFilePath { get; } = Path.Combine(excutePath, "audio");
 
-        public static string finggerPath { get; } = Directory.CreateDirectory(Path.Combine(excutePath, "finger")).FullName;
+        public static string fingerPath { get; } = Directory.CreateDirectory(Path.Combine(excutePath, "finger")).FullName;
     }
 }

@@ -8,7 +8,7 @@ namespace Elremex.UI
     /// </summary>
     public class Cutter : Form
     {
-        public bool catOk { get; private set; }
+        public bool cutOk { get; private set; }
 
         public Bitmap saveBitMap { get; private set; }
 
@@ -79,7 +79,7 @@ namespace Elremex.UI
             if (area.Width > 0 && area.Height > 0)
             {
                 saveBitMap = ((Bitmap)BackgroundImage).Clone(area, BackgroundImage.PixelFormat);
-                catOk = true;
+                cutOk = true;
                 Close();
             }
         }

@@ -672,7 +672,7 @@ namespace ElviNex
 
         private void 关闭联动报警ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Elremex.Browser.Common.JsEvent.Lkus.LkusBesiness.Instance.turnOffAlerts();
+            Elremex.Browser.Common.JsEvent.Lkus.LkusBusiness.Instance.turnOffAlerts();
         }
     }
 }

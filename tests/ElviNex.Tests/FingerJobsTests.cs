@@ -201,8 +201,8 @@ namespace ElviNex.Tests
             Assert.True((bool)result("plainOpen")["success"]);
             Page.waitUntil(() => lines.board.relayOn);
 
-            LkusBesiness board = LkusBesiness.Instance;
-            LkusBesiness.Instance = null;
+            LkusBusiness board = LkusBusiness.Instance;
+            LkusBusiness.Instance = null;
             try
             {
                 page.run("finger.closeYkus({ openType: 0, ret: function (r) { window.noBoard = r; } })");
@@ -210,7 +210,7 @@ namespace ElviNex.Tests
             }
             finally
             {
-                LkusBesiness.Instance = board;
+                LkusBusiness.Instance = board;
             }
         }
 

@@ -201,9 +201,9 @@ namespace ElviNex.Tests
         [Fact]
         public void OpensAndClosesTheRelay()
         {
-            LkusBesiness.Instance.open();
+            LkusBusiness.Instance.open();
             Page.waitUntil(() => lines.board.relayOn, 2000);
-            LkusBesiness.Instance.close();
+            LkusBusiness.Instance.close();
             Page.waitUntil(() => !lines.board.relayOn, 2000);
         }
 
@@ -211,17 +211,17 @@ namespace ElviNex.Tests
         public void CoupleBackReturnsTheBoardsAnswerOrZeroWithoutOne()
         {
             lines.board.answers = true;
-            Assert.Equal(1, LkusBesiness.Instance.openCoupleBack());
+            Assert.Equal(1, LkusBusiness.Instance.openCoupleBack());
             Assert.True(lines.board.relayOn);
-            Assert.Equal(1, LkusBesiness.Instance.closeCoupleBack());
+            Assert.Equal(1, LkusBusiness.Instance.closeCoupleBack());
             Assert.False(lines.board.relayOn);
 
             lines.board.answers = false;
-            Assert.Equal(0, LkusBesiness.Instance.openCoupleBack());
+            Assert.Equal(0, LkusBusiness.Instance.openCoupleBack());
             lines.board.answers = true;
 
             lines.board.splitsAnswers = true;
-            Assert.Equal(1, LkusBesiness.Instance.openCoupleBack());
+            Assert.Equal(1, LkusBusiness.Instance.openCoupleBack());
             lines.board.splitsAnswers = false;
         }
 
@@ -245,7 +245,7 @@ namespace ElviNex.Tests
         [Fact]
         public void TurningOffAlertsSendsTheStopCommand()
         {
-            LkusBesiness.Instance.turnOffAlerts();
+            LkusBusiness.Instance.turnOffAlerts();
             waitFor(0x04);
         }
     }

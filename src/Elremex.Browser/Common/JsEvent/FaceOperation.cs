@@ -33,7 +33,7 @@ namespace Elremex.Browser.Common.JsEvent
                 if (Arcface.JallavikSysaniaFaceManagement.arcConfig != null &&
                     !string.IsNullOrWhiteSpace(Arcface.JallavikSysaniaFaceManagement.arcConfig.config.sdkKey))
                 {
-                    var ArcFaceRegesterNoLossUI = ArcFaceRecognition.Instance;
+                    var arcFaceRecognitionUI = ArcFaceRecognition.Instance;
                     if (list == null || list.Count < 1)
                     {
                         ret.success = false;
@@ -43,23 +43,23 @@ namespace Elremex.Browser.Common.JsEvent
                     }
                     else
                     {
-                        if (ArcFaceRegesterNoLossUI == null)
+                        if (arcFaceRecognitionUI == null)
                         {
-                            ArcFaceRegesterNoLossUI = new ArcFaceRecognition(list, parm.user, parm.ret);
+                            arcFaceRecognitionUI = new ArcFaceRecognition(list, parm.user, parm.ret);
                         }
-                        else if (ArcFaceRegesterNoLossUI != null)
+                        else if (arcFaceRecognitionUI != null)
                         {
-                            ArcFaceRegesterNoLossUI.ret = parm.ret;
-                            ArcFaceRegesterNoLossUI.registeredId = parm.user;
+                            arcFaceRecognitionUI.ret = parm.ret;
+                            arcFaceRecognitionUI.registeredId = parm.user;
                         }
-                        ArcFaceRegesterNoLossUI.ShowDialog();
-                        ArcFaceRegesterNoLossUI.registeredId = ""; //释放资源
-                        ArcFaceRegesterNoLossUI.ret = null;
+                        arcFaceRecognitionUI.ShowDialog();
+                        arcFaceRecognitionUI.registeredId = ""; //释放资源
+                        arcFaceRecognitionUI.ret = null;
                     }
                 }
                 else
                 {
-                    var wgxlossUI = FaceRecognition.Instance;
+                    var faceRecognitionUI = FaceRecognition.Instance;
                     if (list == null || list.Count < 1)
                     {
                         ret.success = false;
@@ -69,19 +69,19 @@ namespace Elremex.Browser.Common.JsEvent
                     }
                     else
                     {
-                        if (wgxlossUI == null)
+                        if (faceRecognitionUI == null)
                         {
-                            wgxlossUI = new FaceRecognition(list, parm.user, parm.ret);
+                            faceRecognitionUI = new FaceRecognition(list, parm.user, parm.ret);
                         }
-                        else if (wgxlossUI != null)
+                        else if (faceRecognitionUI != null)
                         {
-                            wgxlossUI.ret = parm.ret;
-                            wgxlossUI.registeredId = parm.user;
+                            faceRecognitionUI.ret = parm.ret;
+                            faceRecognitionUI.registeredId = parm.user;
                         }
 
-                        wgxlossUI.ShowDialog();
-                        wgxlossUI.registeredId = ""; //释放资源
-                        wgxlossUI.ret = null;
+                        faceRecognitionUI.ShowDialog();
+                        faceRecognitionUI.registeredId = ""; //释放资源
+                        faceRecognitionUI.ret = null;
                     }
                 }
             }

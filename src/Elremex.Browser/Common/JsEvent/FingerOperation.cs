@@ -73,7 +73,7 @@ namespace Elremex.Browser.Common.JsEvent
                 }
                 else
                 {
-                    VerifyFingerOrPwdByUser verifyUserPwdUI = VerifyFingerOrPwdByUser.Insdance;
+                    VerifyFingerOrPwdByUser verifyUserPwdUI = VerifyFingerOrPwdByUser.Instance;
                     if (verifyUserPwdUI == null)
                     {
                         verifyUserPwdUI = new VerifyFingerOrPwdByUser(parm.userlist, Convert.ToInt32(parm.opType));
@@ -106,7 +106,7 @@ namespace Elremex.Browser.Common.JsEvent
 
 
             UI.FingerOperation fingerOperation = UI.FingerOperation.Instance;
-            UI.FingerOperation.finggerIndex = fingerIndex ;
+            UI.FingerOperation.fingerIndex = fingerIndex ;
             if (fingerOperation == null)
             {
                 fingerOperation = new UI.FingerOperation(user, ret);
@@ -161,7 +161,6 @@ namespace Elremex.Browser.Common.JsEvent
                 {
                     if (BrowserConfig.Instance.FingerprintModule == 1)
                     {
-                        SyFinger iFinger = DeviceCenter.Instance.syFinger;
                         if (DeviceCenter.Instance.syFinger==null)
                         {
                             if (!DeviceCenter.Instance.createSyFingerModule(null))
@@ -170,7 +169,7 @@ namespace Elremex.Browser.Common.JsEvent
                                 return ;
                             }
                         }
-                        DeviceCenter.Instance.syFinger.syChipSerial.deletChar((UInt16)parm.fingerIndex, (UInt16)1);
+                        DeviceCenter.Instance.syFinger.syChipSerial.deletChar(parm.fingerIndex, 1);
                         System.Threading.Thread.Sleep(200);
                         DeviceCenter.Instance.syFinger.iFingerFactory.node();
                         DeviceCenter.Instance.syFinger.iFingerFactory.Dispose();
@@ -200,17 +199,17 @@ namespace Elremex.Browser.Common.JsEvent
         public void openYkus(LkusParm parm)
         {
             int res = 0;
-            if (LkusBesiness.Instance != null)
+            if (LkusBusiness.Instance != null)
             {
                 if (parm.openType==1)
                 {
                     //双人机构开锁
-                    res = LkusBesiness.Instance.openCoupleBack() ;
+                    res = LkusBusiness.Instance.openCoupleBack() ;
                 }
                 else
                 {
                     //普通开锁
-                    LkusBesiness.Instance.open();
+                    LkusBusiness.Instance.open();
                     res = 1 ;
                 }
             }
@@ -233,19 +232,19 @@ namespace Elremex.Browser.Common.JsEvent
         public void closeYkus(LkusParm parm)
         {
             int res = -1;
-            if (LkusBesiness.Instance != null)
+            if (LkusBusiness.Instance != null)
             {
-                if ( LkusBesiness.Instance != null )
+                if ( LkusBusiness.Instance != null )
                 {
                     if (parm.openType == 1)
                     {
                         //双人机构关锁
-                        res = LkusBesiness.Instance.closeCoupleBack() ;
+                        res = LkusBusiness.Instance.closeCoupleBack() ;
                     }
                     else
                     {
                         //普通关锁
-                        LkusBesiness.Instance.close();
+                        LkusBusiness.Instance.close();
                         res = 1 ;
                     }
                 }

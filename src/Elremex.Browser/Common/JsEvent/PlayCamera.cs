@@ -72,7 +72,7 @@ namespace Elremex.Browser.Common.JsEvent
             }
         }
 
-        public void playWithOperation(CaermaOperationParm callback)
+        public void playWithOperation(CameraOperationParm callback)
         {
             CameraOperationModal cameraOperationModal = new CameraOperationModal(callback.title,callback.camera,callback.opList);
             cameraOperationModal.buttonCallBack += (string s) =>

@@ -9,7 +9,7 @@ using System.Timers;
 
 namespace Elremex.Browser.Common.JsEvent.Lkus
 {
-    public class LkusBesiness
+    public class LkusBusiness
     {
 		/// <summary>
 		/// 是否需要发送
@@ -17,7 +17,7 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 		public static bool WhetherToSend { get; set; } = false;
 
 
-		public static LkusBesiness Instance = createLkusBesiness();
+		public static LkusBusiness Instance = createLkusBusiness();
 
 		Semaphore semaphore = new Semaphore(1, 1);
 
@@ -30,9 +30,9 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 		/// <summary>
 		/// 超时定时器
 		/// </summary>
-		public System.Timers.Timer time;
+		public System.Timers.Timer timer;
 
-		private LkusBesiness() {
+		private LkusBusiness() {
 
 			ykusFactory = new YkusFactory<YkusSerial>();
 			//绑定事件
@@ -44,10 +44,10 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 		/// <summary>
 		/// 串口配置成功时创建实例,否则返回null
 		/// </summary>
-		public static LkusBesiness createLkusBesiness() {
+		public static LkusBusiness createLkusBusiness() {
 			//初始化类银口参数
 			if(YkusSerialPortConfig.instance.result) {
-				return new LkusBesiness();
+				return new LkusBusiness();
 			}
 			return null;
 		}
@@ -62,7 +62,7 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 			{
 				semaphore.WaitOne();
 				WhetherToSend = true;
-				time.Start();
+				timer.Start();
 				orderResult = 0;
 				ykusSerial.send(new KeyValuePair<LkusOrderEnum, List<byte>>(LkusOrderEnum.OPEN_COUPLE_BACK, null), LkusAddressEnum.CALL_ZHUJI);
 				semaphore.WaitOne();
@@ -84,7 +84,7 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 					System.Threading.Thread.Sleep(1000);
 					semaphore.WaitOne();
 					WhetherToSend = false;
-					time.Start();
+					timer.Start();
 					orderResult = 0;
 					ykusSerial.send(new KeyValuePair<LkusOrderEnum, List<byte>>(LkusOrderEnum.CLOSE_COUPLE_BACK, null), LkusAddressEnum.CALL_ZHUJI);
 					semaphore.WaitOne();
@@ -119,11 +119,11 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 		public void callBack(LkusOrderEnum curntComd,List<byte> rs) {
 			switch(curntComd) {
 				case LkusOrderEnum.OPEN_COUPLE_BACK:
-					this.time.Stop();
+					this.timer.Stop();
 					this.openCoupleBackHandler(rs);
 					break;
 				case LkusOrderEnum.CLOSE_COUPLE_BACK:
-					this.time.Stop();
+					this.timer.Stop();
 					this.closeCoupleBackHandler(rs);
 					break;
 			}
@@ -149,17 +149,17 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 		}
 
 		public void initTimer () {
-			time = new System.Timers.Timer();
-			time.Interval = 3000;
+			timer = new System.Timers.Timer();
+			timer.Interval = 3000;
 			//是否触发Elapsed事件
-			time.Enabled = false;
-			time.Elapsed += Time_Elapsed;
+			timer.Enabled = false;
+			timer.Elapsed += Timer_Elapsed;
 		}
 
-		private void Time_Elapsed(object sender, ElapsedEventArgs e) {
+		private void Timer_Elapsed(object sender, ElapsedEventArgs e) {
 			Logger.Info("定时器事件释放信号量");
 			semaphore.Release();
-			time.Stop();
+			timer.Stop();
 		}
 	}
 }

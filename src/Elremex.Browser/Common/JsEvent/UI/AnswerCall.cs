@@ -33,7 +33,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         }
         private void Play(string filename)
         {
-            bool ok = PlaySound(filename, System.IntPtr.Zero, PlaySoundFlags.SND_ASYNC | PlaySoundFlags.SND_NODEFAULT | PlaySoundFlags.SND_LOOP | PlaySoundFlags.SND_FILENAME);
+            PlaySound(filename, System.IntPtr.Zero, PlaySoundFlags.SND_ASYNC | PlaySoundFlags.SND_NODEFAULT | PlaySoundFlags.SND_LOOP | PlaySoundFlags.SND_FILENAME);
         }
         private void Stop()
         {

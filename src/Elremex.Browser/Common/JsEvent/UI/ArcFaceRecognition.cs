@@ -95,10 +95,10 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     combine = arcInstance.createCommissionedForArc(
                         rgbModel, irModel,
                         ASFDetectMode.ASF_DETECT_MODE_VIDEO,
-                        new Action<Mat, Mat>(this.captureTheCallback),
-                        new Action<ASFLivenessInfo>(this.livingBodyDetectionResultTaskCall),
-                        new Action<byte[]>(this.preExtractFeatureResultTaskCall),
-                        new Action<ASFFaceFeature>(this.facePairMatchingTaskCall));
+                        this.captureTheCallback,
+                        this.livingBodyDetectionResultTaskCall,
+                        this.preExtractFeatureResultTaskCall,
+                        this.facePairMatchingTaskCall);
                     if (this.combine == null)
                     {
                         this.playVoice("设备打开失败");
@@ -119,9 +119,9 @@ namespace Elremex.Browser.Common.JsEvent.UI
             this.currentRegFaceFeature = null;
         }
 
-        private void playVoice(string fingerRecordFaild)
+        private void playVoice(string voiceName)
         {
-            VoiceManagement.Instance.play(fingerRecordFaild, true);
+            VoiceManagement.Instance.play(voiceName, true);
         }
 
         /// <summary>
@@ -141,10 +141,10 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 return;
             }
 
-            Bitmap processedMatIR = ImageUtils.matToBitmap(matRGB);
+            Bitmap frame = ImageUtils.matToBitmap(matRGB);
             Image old = this.pictureBoxShow.BackgroundImage;
             this.pictureBoxShow.BackgroundImageLayout = ImageLayout.Zoom;
-            this.pictureBoxShow.BackgroundImage = processedMatIR;
+            this.pictureBoxShow.BackgroundImage = frame;
             old?.Dispose();
         }
 
@@ -155,7 +155,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 if (result != null && result.isLive != IntPtr.Zero)
                 {
                     int isLive = Marshal.PtrToStructure<int>(result.isLive);//0:非真人,1:真人,-1:不确定,-2:传入人脸数>1,-3:人脸过小,-4:角度过大,-5:人脸超出边界
-                    this.isAlive = isLive == 1 ? true : false;
+                    this.isAlive = isLive == 1;
                     Logger.Debug($"活体检测线程：{Thread.CurrentThread.ManagedThreadId} ret (callback): 检测结果：{result.num} 是否为活人：{this.isAlive}");
                 }
                 else

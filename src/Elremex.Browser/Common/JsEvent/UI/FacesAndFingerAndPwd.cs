@@ -55,7 +55,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
 		public ushort param1 = 5;
 
-		public static ushort finggerIndex = 1;
+		public static ushort fingerIndex = 1;
 
 		public static byte num = 2;
 
@@ -94,7 +94,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
 		private bool isValidationError { get; set; }
 
-		private Task temp = null;
+		private Task comparisonTask = null;
 
 		private ICommissioned<Action<Mat, Mat>> jallavikCombine = null;
 
@@ -507,8 +507,8 @@ namespace Elremex.Browser.Common.JsEvent.UI
 				verifying = true;
 				while (verifying)
 				{
-					byte[] match2 = DeviceCenter.Instance.fingerDevice.getFingerData();
-					if (match2 != null)
+					byte[] fingerData = DeviceCenter.Instance.fingerDevice.getFingerData();
+					if (fingerData != null)
 					{
 						TimeSpan timeModel = new TimeSpan(DateTime.Now.Ticks - readTime.Ticks);
 						if (timeModel.TotalSeconds < 1.0)
@@ -519,8 +519,8 @@ namespace Elremex.Browser.Common.JsEvent.UI
 						{
 							Invoke(new Action(delegate
 							{
-								picFPImg.BackgroundImage = DeviceCenter.Instance.fingerDevice.bytesToImage(match2);
-								handleVerify(match2);
+								picFPImg.BackgroundImage = DeviceCenter.Instance.fingerDevice.bytesToImage(fingerData);
+								handleVerify(fingerData);
 							}));
 						}
 					}
@@ -603,8 +603,8 @@ namespace Elremex.Browser.Common.JsEvent.UI
 					subTitle = businessTypeInfo + " 错误！",
 					photoData = EncodeAndDecode.uuencode(data)
 				});
-				var uploadImagerResult = ServiceCenter.Instance.upImageListAndSave(info);
-				if (uploadImagerResult == null || !uploadImagerResult.success)
+				var uploadImageResult = ServiceCenter.Instance.upImageListAndSave(info);
+				if (uploadImageResult == null || !uploadImageResult.success)
 				{
 					Console.WriteLine("上传截图失败！");
 				}
@@ -665,11 +665,11 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
 		private async void comparison(byte grades, ushort idNum, ushort ctl_params)
 		{
-			temp = Task.Run(delegate
+			comparisonTask = Task.Run(delegate
 			{
 				DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, ctl_params);
 			}, cts.Token);
-			await temp.ContinueWith(delegate
+			await comparisonTask.ContinueWith(delegate
 			{
 				Console.WriteLine("指纹密码验证界面结束任务执行完成并关闭");
 			});
@@ -682,9 +682,9 @@ namespace Elremex.Browser.Common.JsEvent.UI
 			comparison(grades, idNum, param1);
 		}
 
-		private void loadChar(byte bufferIndex, ushort finggerIndex)
+		private void loadChar(byte bufferIndex, ushort fingerIndex)
 		{
-			DeviceCenter.Instance.syFinger.syChipSerial.loadChar(bufferIndex, finggerIndex);
+			DeviceCenter.Instance.syFinger.syChipSerial.loadChar(bufferIndex, fingerIndex);
 		}
 
 		private void upChar(byte bufferIndex)
@@ -911,10 +911,10 @@ namespace Elremex.Browser.Common.JsEvent.UI
 			{
 				return;
 			}
-			Bitmap a = Arcface.ImageUtils.matToBitmap(matRGB);
+			Bitmap frame = Arcface.ImageUtils.matToBitmap(matRGB);
 			Image old = pictureBoxShow.BackgroundImage;
 			pictureBoxShow.BackgroundImageLayout = ImageLayout.Zoom;
-			pictureBoxShow.BackgroundImage = a;
+			pictureBoxShow.BackgroundImage = frame;
 			old?.Dispose();
 		}
 
@@ -925,7 +925,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 				if (result != null && result.isLive != IntPtr.Zero)
 				{
 					int isLive = Marshal.PtrToStructure<int>(result.isLive);
-					isAlive = ((isLive == 1) ? true : false);
+					isAlive = isLive == 1;
 					Logger.Debug($"活体检测线程：{Thread.CurrentThread.ManagedThreadId} ret (callback): 检测结果：{isLive} 是否为活人：{isAlive}");
 				}
 				else
@@ -960,18 +960,18 @@ namespace Elremex.Browser.Common.JsEvent.UI
 		{
 			lock (theMutex)
 			{
-				double identificationThreshold = (double)JallavikSysaniaFaceManagement.arcConfig.hongwaifazhi / 100.0;
+				double identificationThreshold = JallavikSysaniaFaceManagement.arcConfig.hongwaifazhi / 100.0;
 				if (JallavikSysaniaFaceManagement.arcConfig.hongwaifazhi >= 80)
 				{
 					float res = 0f;
-					foreach (KeyValuePair<string, Dictionary<string, ASFFaceFeature>> userAfi in DeviceCenter.Instance.userMapASFFaceFeatureInfo)
+					foreach (KeyValuePair<string, Dictionary<string, ASFFaceFeature>> userFeatures in DeviceCenter.Instance.userMapASFFaceFeatureInfo)
 					{
-						foreach (KeyValuePair<string, ASFFaceFeature> currentASFFaceFeature in userAfi.Value)
+						foreach (KeyValuePair<string, ASFFaceFeature> currentASFFaceFeature in userFeatures.Value)
 						{
 							if (currentASFFaceFeature.Value != null)
 							{
 								res = jallavikArcInstance.facePairMatching(currentASFFaceFeature.Value, faceFeature);
-								if (isAlive && (double)res >= identificationThreshold)
+								if (isAlive && res >= identificationThreshold)
 								{
 									Logger.Debug($"对比结果：{res} 当前设置阈值2：{identificationThreshold}");
 									currentIdentificationThreshold = res;
@@ -979,13 +979,13 @@ namespace Elremex.Browser.Common.JsEvent.UI
 									{
 										if (verifyList != null && verifyList.Count > 0)
 										{
-											if (!verifyList.Contains(userAfi.Key))
+											if (!verifyList.Contains(userFeatures.Key))
 											{
 												playVoice("请验证指定人员信息");
 												Thread.Sleep(200);
 												return;
 											}
-											havePri(userAfi.Key);
+											havePri(userFeatures.Key);
 										}
 										else
 										{
@@ -995,7 +995,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 									}
 									else
 									{
-										havePri(userAfi.Key);
+										havePri(userFeatures.Key);
 									}
 									Logger.Debug("人脸特征比对 完开始释放引擎");
 									releaseUnmanagedRes();
@@ -1004,7 +1004,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 								}
 							}
 						}
-						if ((double)currentIdentificationThreshold >= identificationThreshold)
+						if (currentIdentificationThreshold >= identificationThreshold)
 						{
 							break;
 						}

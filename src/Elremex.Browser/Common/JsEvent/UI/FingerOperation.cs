@@ -25,7 +25,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
     public partial class FingerOperation : ZForm
     {
 
-        public static ushort finggerIndex = 1;//用于保存当前采集的指纹模板保存至的指纹ID位置
+        public static ushort fingerIndex = 1;//用于保存当前采集的指纹模板保存至的指纹ID位置
         public byte bufferIndex = 1;
         public static byte num = 3;
 
@@ -281,18 +281,18 @@ namespace Elremex.Browser.Common.JsEvent.UI
             if (currentCount >= 3)
             {
 
-                byte[] oldfingerData = DeviceCenter.Instance.fingerDevice.comboFingerData(regTemp);
+                byte[] combinedFingerData = DeviceCenter.Instance.fingerDevice.comboFingerData(regTemp);
                 resetRegisterInfo();
-                if (oldfingerData != null)
+                if (combinedFingerData != null)
                 {
 
-                    if (string.IsNullOrWhiteSpace(DeviceCenter.Instance.getUserByFinger(oldfingerData, 80)))
+                    if (string.IsNullOrWhiteSpace(DeviceCenter.Instance.getUserByFinger(combinedFingerData, 80)))
                     {
                         playVoice("指纹采集成功");
-                        DeviceCenter.Instance.addFinger(oldfingerData, addUser);
+                        DeviceCenter.Instance.addFinger(combinedFingerData, addUser);
                         OperationResult result = new OperationResult();
                         result.user = addUser;
-                        result.data = EncodeAndDecode.uuencode(oldfingerData);
+                        result.data = EncodeAndDecode.uuencode(combinedFingerData);
                         callback(true, result, "指纹采集成功");
 
                     }
@@ -420,21 +420,21 @@ namespace Elremex.Browser.Common.JsEvent.UI
         {
 
             List<byte> paramCache = new List<byte>();
-            paramCache.Add((byte)4);
+            paramCache.Add(4);
             byte baudRate = BitConverter.GetBytes(SerialPortConfig.instance.BaudRate / 9600)[0];
             paramCache.Add(baudRate);
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(paramCache);
 
             paramCache.Clear();
             Thread.Sleep(200);
-            paramCache.Add((byte)6);
+            paramCache.Add(6);
 
             paramCache.Add(BitConverter.GetBytes(SerialPortConfig.instance.DataPackageLength / 64)[0]);
 
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(paramCache);
             paramCache.Clear();
             Thread.Sleep(200);
-            paramCache.Add((byte)5);
+            paramCache.Add(5);
             paramCache.Add(BitConverter.GetBytes(SerialPortConfig.instance.SafetyLevel)[0]);
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(paramCache);
             Thread.Sleep(200);
@@ -444,10 +444,10 @@ namespace Elremex.Browser.Common.JsEvent.UI
         /// 加载指定指纹模板内容到缓冲区
         /// </summary>
         /// <param name="bufferIndex"></param>
-        /// <param name="finggerIndex"></param>
-        private void loadChar(byte bufferIndex, ushort finggerIndex)//装载已知模板
+        /// <param name="fingerIndex"></param>
+        private void loadChar(byte bufferIndex, ushort fingerIndex)//装载已知模板
         {
-            DeviceCenter.Instance.syFinger.syChipSerial.loadChar(bufferIndex, finggerIndex);
+            DeviceCenter.Instance.syFinger.syChipSerial.loadChar(bufferIndex, fingerIndex);
         }
 
         /// <summary>
@@ -473,7 +473,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
             {
                 Console.WriteLine("任务执行完成并关闭");
 
-            }); ; ;
+            });
         }
 
         /// <summary>
@@ -489,7 +489,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
             }
             else
             {
-                autoLogin(finggerIndex, num, ctl_params);
+                autoLogin(fingerIndex, num, ctl_params);
             }
         }
         #endregion
@@ -694,7 +694,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
                 if (rs[SySignCode.PkgConfrim].Count == 3 && rs[SySignCode.PkgConfrim][1] == 6 && rs[SySignCode.PkgConfrim][2] == 0xf2 && !fingerExist)
                 {
-                    loadChar(bufferIndex, finggerIndex);
+                    loadChar(bufferIndex, fingerIndex);
                 }
                 #endregion
             }
@@ -827,7 +827,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                         DeviceCenter.Instance.syFinger.iFingerFactory.node();
 
                         Bitmap fingerImg = ImageHelper.CreateBitmap(this.fingerImg.ToArray());
-                        fingerImg.Save(Path.Combine(ApplicationFilePath.finggerPath, DateTime.Now.ToString("yyyy-MM-dd HH mm ss") + ".bmp"));
+                        fingerImg.Save(Path.Combine(ApplicationFilePath.fingerPath, DateTime.Now.ToString("yyyy-MM-dd HH mm ss") + ".bmp"));
                         return;
                     }
                 }

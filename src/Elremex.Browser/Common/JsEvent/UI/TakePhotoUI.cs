@@ -162,10 +162,9 @@ namespace Elremex.Browser.Common.JsEvent.UI {
             this.cutter.BackgroundImage = b;
             this.cutter.ShowDialog();
             //取得剪切后的图像
-            if(cutter.catOk && cutter.saveBitMap != null) {
+            if(cutter.cutOk && cutter.saveBitMap != null) {
                 this.cuted = true;
-                Bitmap daImage = (Bitmap)cutter.saveBitMap.Clone();
-                this.currentBitMap = daImage;
+                this.currentBitMap = (Bitmap)cutter.saveBitMap.Clone();
                 this.pictureBox1.Image = currentBitMap;
             }
         }

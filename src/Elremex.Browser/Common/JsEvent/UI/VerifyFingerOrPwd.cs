@@ -24,16 +24,16 @@ namespace Elremex.Browser.Common.JsEvent.UI
 {
     public class VerifyFingerOrPwd : ZForm
     {
-        public static string veriPwd = string.Empty;
+        public static string verifyPwd = string.Empty;
         public static bool rememberPwd = false;
-        public static ushort finggerIndex = 1;
+        public static ushort fingerIndex = 1;
         public static byte num = 2;
         public static ushort ctl_params = 22;
         public byte bufferIndex = 1;
         public bool validationControl = true;
         public CancellationTokenSource cts = new CancellationTokenSource();
         public byte grades = 3;
-        public static VerifyFingerOrPwd Insdance { get; set; } = null;
+        public static VerifyFingerOrPwd Instance { get; set; } = null;
         public List<string> verifyList;
         private int opType;
         public ushort idNum = 65535;
@@ -43,7 +43,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         private List<byte> fingerChar { get; set; } = new List<byte>();
 
         private bool verifying;
-        private Task temp;
+        private Task comparisonTask;
         private DateTime lastRefreshTime = DateTime.Now.AddDays(-1);
 
         private IContainer components = null;
@@ -72,18 +72,18 @@ namespace Elremex.Browser.Common.JsEvent.UI
             playVoice("请验证指定人员信息");
             if (!VerifyFingerOrPwd.rememberPwd)
             {
-                VerifyFingerOrPwd.veriPwd = string.Empty;
+                VerifyFingerOrPwd.verifyPwd = string.Empty;
             }
-            txtPwd.Text = VerifyFingerOrPwd.veriPwd;
+            txtPwd.Text = VerifyFingerOrPwd.verifyPwd;
             txtPwd.Focus();
             txtPwd.SelectAll();
             verifyTheNumber = 0;
             if (BrowserConfig.Instance.FingerprintModule == 1)
             {
                 DeviceCenter.addCallBackOfRes(CallBackOfRes);
-                if (Insdance == null)
+                if (Instance == null)
                 {
-                    Insdance = this;
+                    Instance = this;
                 }
                 if (DeviceCenter.Instance.syFinger == null)
                 {
@@ -127,7 +127,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         {
             ThreadPool.QueueUserWorkItem(s =>
             {
-                DateTime cutime = DateTime.Now;
+                DateTime start = DateTime.Now;
                 verifying = true;
                 while (verifying)
                 {
@@ -136,7 +136,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     {
 
                     }
-                    else if (new TimeSpan(DateTime.Now.Ticks - cutime.Ticks).TotalSeconds < 1) //验证时间不能小于1秒
+                    else if (new TimeSpan(DateTime.Now.Ticks - start.Ticks).TotalSeconds < 1) //验证时间不能小于1秒
                     {
                         Thread.Sleep(200);
                     }
@@ -144,7 +144,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     {
                         Invoke(new Action(() =>
                         {
-                            this.picFPImg.BackgroundImage = (Image)DeviceCenter.Instance.fingerDevice.bytesToImage(fingerData);
+                            this.picFPImg.BackgroundImage = DeviceCenter.Instance.fingerDevice.bytesToImage(fingerData);
                             handleVerify(fingerData);
                         }));
                     }
@@ -231,7 +231,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         {
             if (VerifyFingerOrPwd.rememberPwd)
             {
-                VerifyFingerOrPwd.veriPwd = this.txtPwd.Text;      
+                VerifyFingerOrPwd.verifyPwd = this.txtPwd.Text;      
             }
 
             if (!string.IsNullOrWhiteSpace(this.txtPwd.Text))
@@ -262,7 +262,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         {
             List<byte> commArr = new List<byte>();
             commArr.Add(4);
-            byte bt = BitConverter.GetBytes((int)SerialPortConfig.instance.BaudRate / 9600)[0];
+            byte bt = BitConverter.GetBytes(SerialPortConfig.instance.BaudRate / 9600)[0];
             commArr.Add(bt);
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(commArr);
             commArr.Clear();
@@ -289,11 +289,11 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
         private async void comparison(byte grades, ushort idNum, ushort ctl_params)
         {
-            temp = Task.Run(() =>
+            comparisonTask = Task.Run(() =>
             {
                 DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, ctl_params);
             }, cts.Token);
-            await temp.ContinueWith(t =>
+            await comparisonTask.ContinueWith(t =>
             {
                 Console.WriteLine("指纹密码验证界面结束任务执行完成并关闭");
             });
@@ -306,9 +306,9 @@ namespace Elremex.Browser.Common.JsEvent.UI
             comparison(grades, idNum, param1);
         }
 
-        private void loadChar(byte bufferIndex, ushort finggerIndex)
+        private void loadChar(byte bufferIndex, ushort fingerIndex)
         {
-            DeviceCenter.Instance.syFinger.syChipSerial.loadChar(bufferIndex, finggerIndex);
+            DeviceCenter.Instance.syFinger.syChipSerial.loadChar(bufferIndex, fingerIndex);
         }
 
         private void upChar(byte bufferIndex)

@@ -24,7 +24,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         private List<byte> fingerChar { get; set; } = new List<byte>();
 
         public static bool rememberPwd = false;//是否记住密码
-        public static string veriPwd;//密码
+        public static string verifyPwd;//密码
         public ushort startId = 1;
 
         public byte bufferIndex = 1;
@@ -40,7 +40,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         /// <summary>安全级别</summary>
         public byte grades = 3;
 
-        public static ushort finggerIndex = 1;
+        public static ushort fingerIndex = 1;
         public static byte num = 2;
         public static ushort ctl_params = 22;
         /// <summary>起始页码</summary>
@@ -48,8 +48,8 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
         /// <summary>安全级别</summary>
         public ushort param1 = 5;
-        private Task temp;
-        public static VerifyFingerOrPwdByUser Insdance { get; set; } = null;
+        private Task comparisonTask;
+        public static VerifyFingerOrPwdByUser Instance { get; set; } = null;
 
         /// <summary>
         /// 指纹或密码验证表单
@@ -73,9 +73,9 @@ namespace Elremex.Browser.Common.JsEvent.UI
             //读取记住的用户名密码
             if (!rememberPwd)
             {
-                veriPwd = string.Empty;
+                verifyPwd = string.Empty;
             }
-            this.txtPwd.Text = veriPwd;
+            this.txtPwd.Text = verifyPwd;
             txtPwd.Focus();
             txtPwd.SelectAll();//选中所有文本
 
@@ -83,9 +83,9 @@ namespace Elremex.Browser.Common.JsEvent.UI
             {
                 //设置事件
                 DeviceCenter.addCallBackOfRes(CallBackOfRes);
-                if (null == Insdance)
+                if (null == Instance)
                 {
-                    Insdance = this;
+                    Instance = this;
                 }
                 if (null == DeviceCenter.Instance.syFinger)
                 {
@@ -214,7 +214,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
             //记住密码，保存密码到配置中
             if (rememberPwd)
             {
-                veriPwd = this.txtPwd.Text;
+                verifyPwd = this.txtPwd.Text;
             }
 
             if (!string.IsNullOrWhiteSpace(txtPwd.Text))
@@ -244,23 +244,23 @@ namespace Elremex.Browser.Common.JsEvent.UI
         /// </summary>
         public void initSerial()
         {
-            List<byte> baudRate = new List<byte>();
-            baudRate.Add((byte)(ChipParamEnum.波特率));
+            List<byte> sysPara = new List<byte>();
+            sysPara.Add((byte)(ChipParamEnum.波特率));
             byte value = BitConverter.GetBytes(SerialPortConfig.instance.BaudRate / 9600)[0];
-            baudRate.Add(value);
-            DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(baudRate);
+            sysPara.Add(value);
+            DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(sysPara);
 
-            baudRate.Clear();
+            sysPara.Clear();
             Thread.Sleep(200);
-            baudRate.Add((byte)(ChipParamEnum.数据包大小));
-            baudRate.Add(BitConverter.GetBytes(SerialPortConfig.instance.DataPackageLength / 64)[0]);
-            DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(baudRate);
+            sysPara.Add((byte)(ChipParamEnum.数据包大小));
+            sysPara.Add(BitConverter.GetBytes(SerialPortConfig.instance.DataPackageLength / 64)[0]);
+            DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(sysPara);
 
-            baudRate.Clear();
+            sysPara.Clear();
             Thread.Sleep(200);
-            baudRate.Add((byte)(ChipParamEnum.安全等级));
-            baudRate.Add(BitConverter.GetBytes(SerialPortConfig.instance.SafetyLevel)[0]);
-            DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(baudRate);
+            sysPara.Add((byte)(ChipParamEnum.安全等级));
+            sysPara.Add(BitConverter.GetBytes(SerialPortConfig.instance.SafetyLevel)[0]);
+            DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(sysPara);
             Thread.Sleep(200);
         }
 
@@ -282,11 +282,11 @@ namespace Elremex.Browser.Common.JsEvent.UI
         /// </summary>
         private async void comparison(byte theWaitingTime, ushort startId, byte num)
         {
-            temp = Task.Run(() =>
+            comparisonTask = Task.Run(() =>
             {
                 DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(theWaitingTime, startId, num);
             }, cts.Token);
-            await temp.ContinueWith((t) =>
+            await comparisonTask.ContinueWith((t) =>
             {
                 Console.WriteLine("指纹密码验证界面结束任务执行完成并关闭");
             });
@@ -302,9 +302,9 @@ namespace Elremex.Browser.Common.JsEvent.UI
             comparison(theWaitingTime, startId, searchNum);
         }
 
-        private void loadChar(byte bufferIndex, ushort finggerIndex)
+        private void loadChar(byte bufferIndex, ushort fingerIndex)
         {
-            DeviceCenter.Instance.syFinger.syChipSerial.loadChar(bufferIndex, finggerIndex);
+            DeviceCenter.Instance.syFinger.syChipSerial.loadChar(bufferIndex, fingerIndex);
         }
 
         private void upChar(byte bufferIndex)

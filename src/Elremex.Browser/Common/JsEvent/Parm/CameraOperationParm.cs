@@ -6,7 +6,7 @@ namespace Elremex.Browser.Common.JsEvent.Parm
 	/// <summary>
 	/// 摄像头操作参数
 	/// </summary>
-	public class CaermaOperationParm : ParmBase
+	public class CameraOperationParm : ParmBase
 	{
 		/// <summary>
 		/// 摄像头
