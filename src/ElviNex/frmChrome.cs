@@ -45,8 +45,8 @@ namespace ElviNex
         private int colorSchemeIndex;
         private Queue<KeyValuePair<ushort, String>> sysQueue;
         private byte bufferIndex = 0x01;
-        private SyFinger temp = null;
-        public System.Timers.Timer Timers_Timer;
+        private SyFinger fingerModule = null;
+        public System.Timers.Timer timer;
 
         public frmChrome()
         {
@@ -275,7 +275,6 @@ namespace ElviNex
             public bool Visit(CefSharp.Cookie cookie, int count, int total, ref bool deleteCookie)
             {
                 var name = cookie.Name;
-                string value =  cookie.Value;
                 if(name.Equals("JSESSIONID") || name.Equals("ZTOEKN"))
                 {
                     deleteCookie = true;
@@ -358,10 +357,10 @@ namespace ElviNex
                 if (this.sysQueue != null && this.sysQueue.Count > 0)
                 {
                     Logger.Debug("等待下发的指纹个数：" + this.sysQueue.Count);
-                    this.temp = DeviceCenter.Instance.syFinger;
+                    this.fingerModule = DeviceCenter.Instance.syFinger;
                     ///这两个指令很重要，发送之前执行目的就是要指纹模块处于空闲状态
                     System.Threading.Thread.Sleep(200);
-                    this.temp.syChipSerial.empty();
+                    this.fingerModule.syChipSerial.empty();
                     System.Threading.Thread.Sleep(200);
                     Logger.Debug("开始上传指纹数据到模版！");
                     maskLayer();
@@ -378,7 +377,7 @@ namespace ElviNex
 
 
 
-        public void sendDownChar(SyFinger temp, Queue<KeyValuePair<ushort, String>> sysQueue)
+        public void sendDownChar(SyFinger fingerModule, Queue<KeyValuePair<ushort, String>> sysQueue)
         {
             Logger.Debug("begin up 4！");
             semaphore.WaitOne();
@@ -391,8 +390,8 @@ namespace ElviNex
                 Logger.Debug("begin up 6！");
                 System.Threading.Thread.Sleep(1000);
                 VoiceManagement.Instance.play("操作中请稍等", true);
-                temp.syChipSerial.downChr(bufferIndex, null, SySignCode.CLENT_CMD_DOWN_CHAR);
-                sendDownChar(temp, sysQueue);
+                fingerModule.syChipSerial.downChr(bufferIndex, null, SySignCode.CLENT_CMD_DOWN_CHAR);
+                sendDownChar(fingerModule, sysQueue);
             }
         }
 
@@ -411,7 +410,7 @@ namespace ElviNex
                         () =>
                         {
                             Logger.Debug("begin up 3！");
-                            sendDownChar(temp, sysQueue);
+                            sendDownChar(fingerModule, sysQueue);
                             Console.WriteLine("方法执行完成");
                         }, (obj) =>
                         {
@@ -449,13 +448,13 @@ namespace ElviNex
                     {
                         sendBuff.AddRange(fingerBytes.GetRange(0, SerialPortConfig.instance.DataPackageLength));
                         fingerBytes.RemoveRange(0, SerialPortConfig.instance.DataPackageLength);
-                        temp.syChipSerial.downChr(bufferIndex, sendBuff, SySignCode.SLAVE_ACK_CONT_PACK);
+                        fingerModule.syChipSerial.downChr(bufferIndex, sendBuff, SySignCode.SLAVE_ACK_CONT_PACK);
                     }
                     else
                     {
                         sendBuff.AddRange(fingerBytes.GetRange(0, fingerBytes.Count));
                         fingerBytes.Clear();
-                        temp.syChipSerial.downChr(bufferIndex, sendBuff, SySignCode.SLAVE_ACK_END_PACK);
+                        fingerModule.syChipSerial.downChr(bufferIndex, sendBuff, SySignCode.SLAVE_ACK_END_PACK);
                     }
                     //阻塞直到模板数据发送完成
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
@@ -499,7 +498,7 @@ namespace ElviNex
         {
             //存储指纹模板
             Console.WriteLine(DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + " 开始存指定缓：" + this.bufferIndex + "  指纹模板：" + fingerId);
-            this.temp.syChipSerial.store(this.bufferIndex, fingerId);
+            this.fingerModule.syChipSerial.store(this.bufferIndex, fingerId);
 
         }
         /// <summary>
@@ -595,18 +594,18 @@ namespace ElviNex
         }
 
         #region 定时器方法
-        public void initTimers(int _sleepSecends = 3)
+        public void initTimers(int sleepSeconds = 3)
         {
-            if (Timers_Timer != null) return;
+            if (timer != null) return;
             Logger.Debug("初始化定时器！");
-            Timers_Timer = new System.Timers.Timer();
-            _sleepSecends = (_sleepSecends > 15 || _sleepSecends <= 0) ? 3 : _sleepSecends;
+            timer = new System.Timers.Timer();
+            sleepSeconds = (sleepSeconds > 15 || sleepSeconds <= 0) ? 3 : sleepSeconds;
             //指定引发Elapsed事件的间隔。  
-            Timers_Timer.Interval = (_sleepSecends * 1000);
+            timer.Interval = (sleepSeconds * 1000);
             //指示Timer是否应引发Elapsed事件。   
-            Timers_Timer.Enabled = false;
+            timer.Enabled = false;
             //发生Timer.Interval时发生。  
-            Timers_Timer.Elapsed += new ElapsedEventHandler(requestForElapsedHandlerEvent);
+            timer.Elapsed += requestForElapsedHandlerEvent;
         }
         public void requestForElapsedHandlerEvent(object obj, ElapsedEventArgs e)
         {
@@ -625,11 +624,11 @@ namespace ElviNex
 
         public void stopTimer()
         {
-            Timers_Timer.Stop();
+            timer.Stop();
         }
         public void startTimer()
         {
-            Timers_Timer.Start();
+            timer.Start();
         }
         #endregion
 
@@ -656,10 +655,10 @@ namespace ElviNex
                         return;
                     }
                 }
-                this.temp = Aland.Device.DeviceCenter.Instance.syFinger;
+                this.fingerModule = Aland.Device.DeviceCenter.Instance.syFinger;
                 VoiceManagement.Instance.play("操作中请稍等", true);
                 //清空指纹模板
-                this.temp.syChipSerial.empty();
+                this.fingerModule.syChipSerial.empty();
               
                 System.Threading.Thread.Sleep(1000);
                 Aland.Device.DeviceCenter.delCallBackOfRes(CallBackOfRes);
