@@ -14,7 +14,7 @@ namespace Elremex.Onvif.Tests.Engine
 
 			if (conformance)
 			{
-				testsToBeChecked = allTestCases.Where(TI => TI.RequirementLevel == Definitions.Enums.RequirementLevel.Must);
+				testsToBeChecked = allTestCases.Where(test => test.RequirementLevel == Definitions.Enums.RequirementLevel.Must);
 			}
 			else
 			{
@@ -23,17 +23,17 @@ namespace Elremex.Onvif.Tests.Engine
 
 			foreach (TestInfo testInfo in testsToBeChecked)
 			{
-				bool neccessaryFeatureSupport = true;
+				bool necessaryFeatureSupport = true;
 				foreach (Definitions.Enums.Feature feature in testInfo.RequiredFeatures)
 				{
 					if (!Common.CommonUtils.FeatureUtils.ContainsFeature(features, feature))
 					{
-						neccessaryFeatureSupport = false;
+						necessaryFeatureSupport = false;
 						break;
 					}
 				}
 
-				if (neccessaryFeatureSupport)
+				if (necessaryFeatureSupport)
 				{
 					testsByFeature.Add(testInfo);
 				}
