@@ -248,7 +248,7 @@ namespace Zallaro.Serial.FingerModule.Sy
 
         CLENT_CMD_DOWN_CHAR = orderSign,
         DataPackage = dataSign, SLAVE_ACK_CONT_PACK = dataSign,
-        Confirmation = responseSign, PkgConfrim = responseSign, 确认码 = responseSign, 响应状态 = responseSign, SLAVE_ACK_CMD = responseSign,
+        Confirmation = responseSign, PkgConfirm = responseSign, 确认码 = responseSign, 响应状态 = responseSign, SLAVE_ACK_CMD = responseSign,
         FinalPkg = endSign, SLAVE_ACK_END_PACK = endSign
     }
 

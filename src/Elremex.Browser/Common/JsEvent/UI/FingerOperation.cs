@@ -564,14 +564,14 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     break;
                 case SyOrderEnum.GetImage:
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
-                    if (rs[SySignCode.PkgConfrim].First() == 0x00)
+                    if (rs[SySignCode.PkgConfirm].First() == 0x00)
                     {
                         DeviceCenter.Instance.syFinger.syChipSerial.img2Tz(bufferIndex);
                     }
                     break;
                 case SyOrderEnum.Img2Tz:
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
-                    rs[SySignCode.PkgConfrim].First();
+                    rs[SySignCode.PkgConfirm].First();
                     break;
                 case SyOrderEnum.Up:
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
@@ -582,7 +582,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     break;
                 case SyOrderEnum.LoadChar:
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
-                    if (rs[SySignCode.PkgConfrim].First() == 0x00)
+                    if (rs[SySignCode.PkgConfirm].First() == 0x00)
                     {
                         upChar(bufferIndex);
                     }
@@ -618,7 +618,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
         public void proAutoLog(SyOrderEnum curntComd, Dictionary<SySignCode, List<byte>> rs)
         {
-            if (rs[SySignCode.PkgConfrim].First() == 0x26)
+            if (rs[SySignCode.PkgConfirm].First() == 0x26)
             {
                 //超时
                 playVoice("输入超时");
@@ -639,7 +639,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 }
 
             }
-            else if (rs[SySignCode.PkgConfrim].First() == 0x22)
+            else if (rs[SySignCode.PkgConfirm].First() == 0x22)
             {
                 //指纹模板非空
                 if (this.Visible)
@@ -658,7 +658,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                      }));
                 }
             }
-            else if (rs[SySignCode.PkgConfrim].First() == 0x27)
+            else if (rs[SySignCode.PkgConfirm].First() == 0x27)
             {
                 if (this.Visible)
                 {
@@ -678,21 +678,21 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     }));
                 }
             }
-            else if (rs[SySignCode.PkgConfrim].First() == 0x00)
+            else if (rs[SySignCode.PkgConfirm].First() == 0x00)
             {
                 #region 非回调模式
 
 
-                if (rs[SySignCode.PkgConfrim].Count == 3 && rs[SySignCode.PkgConfrim][1] == 3 && rs[SySignCode.PkgConfrim][2] == 1)
+                if (rs[SySignCode.PkgConfirm].Count == 3 && rs[SySignCode.PkgConfirm][1] == 3 && rs[SySignCode.PkgConfirm][2] == 1)
                 {
                     refreshCountInfo(1);
                 }
-                else if (rs[SySignCode.PkgConfrim].Count == 3 && rs[SySignCode.PkgConfrim][1] == 3 && rs[SySignCode.PkgConfrim][2] == 2)
+                else if (rs[SySignCode.PkgConfirm].Count == 3 && rs[SySignCode.PkgConfirm][1] == 3 && rs[SySignCode.PkgConfirm][2] == 2)
                 {
                     refreshCountInfo(2);
                 }
 
-                if (rs[SySignCode.PkgConfrim].Count == 3 && rs[SySignCode.PkgConfrim][1] == 6 && rs[SySignCode.PkgConfrim][2] == 0xf2 && !fingerExist)
+                if (rs[SySignCode.PkgConfirm].Count == 3 && rs[SySignCode.PkgConfirm][1] == 6 && rs[SySignCode.PkgConfirm][2] == 0xf2 && !fingerExist)
                 {
                     loadChar(bufferIndex, fingerIndex);
                 }
@@ -708,7 +708,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         {
             foreach (var item in rs)
             {
-                if (item.Key == SySignCode.PkgConfrim && item.Value.First() == 0x00)
+                if (item.Key == SySignCode.PkgConfirm && item.Value.First() == 0x00)
                 {
                     string user = DeviceCenter.Instance.getUserNameByFingerIndex(BitConverter.ToUInt16(item.Value.GetRange(2, 2).ToArray().Reverse().ToArray(), 0));
 
@@ -840,7 +840,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
             foreach (var item in rs)
             {
 
-                if (item.Key == SySignCode.PkgConfrim)
+                if (item.Key == SySignCode.PkgConfirm)
                 {
                     Console.WriteLine("业务处理 发送指令:" + curntComd + " 响应指令：" + item.Key + "  响应内容：" + string.Join(" ", item.Value.ConvertAll<string>(t => t.ToString("x2"))));
                 }
