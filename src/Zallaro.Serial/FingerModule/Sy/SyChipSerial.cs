@@ -273,9 +273,9 @@ namespace Zallaro.Serial.FingerModule.Sy
 
         public void readSysPara()
         {
-            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.ReadSysPara, BitConverter.GetBytes((short)4).Reverse().ToList()), SySignCode.orderSign);
-            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.ReadSysPara, BitConverter.GetBytes((short)6).Reverse().ToList()), SySignCode.orderSign);
-            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.ReadSysPara, BitConverter.GetBytes((short)5).Reverse().ToList()), SySignCode.orderSign);
+            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.ReadSysPara, BitConverter.GetBytes((short)ChipParamEnum.波特率).Reverse().ToList()), SySignCode.orderSign);
+            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.ReadSysPara, BitConverter.GetBytes((short)ChipParamEnum.数据包大小).Reverse().ToList()), SySignCode.orderSign);
+            subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.ReadSysPara, BitConverter.GetBytes((short)ChipParamEnum.安全等级).Reverse().ToList()), SySignCode.orderSign);
         }
 
         public void regModel()
