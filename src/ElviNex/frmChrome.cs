@@ -478,12 +478,12 @@ namespace ElviNex
         {
             foreach (KeyValuePair<SySignCode, List<byte>> kv in rs)
             {
-                if (kv.Key == SySignCode.SLAVE_ACK_CMD && kv.Value.First() == 0x00)
+                if (kv.Key == SySignCode.SLAVE_ACK_CMD && kv.Value.First() == (byte)SyConfirmationCode.OK)
                 {
                     //发送待存储的指纹模板数据
                     this.sendFingerData();
                 }
-                else if (kv.Key == SySignCode.SLAVE_ACK_CMD && kv.Value.First() == 0x01)
+                else if (kv.Key == SySignCode.SLAVE_ACK_CMD && kv.Value.First() == (byte)SyConfirmationCode.ReceiveError)
                 {
                 }
                 else if (kv.Key == SySignCode.SLAVE_ACK_CMD)
@@ -519,7 +519,7 @@ namespace ElviNex
                     break;
                 case SyOrderEnum.CLENT_CMD_STORE_CHAR:
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
-                    if (rs[SySignCode.SLAVE_ACK_CMD].First() == 0x00)
+                    if (rs[SySignCode.SLAVE_ACK_CMD].First() == (byte)SyConfirmationCode.OK)
                     {
                         Logger.Info("指纹存储成功");
 
@@ -540,7 +540,7 @@ namespace ElviNex
                     break;
                 case SyOrderEnum.CLENT_CMD_DELET_CHAR:
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
-                    if (rs[SySignCode.SLAVE_ACK_CMD].First() == 0x00)
+                    if (rs[SySignCode.SLAVE_ACK_CMD].First() == (byte)SyConfirmationCode.OK)
                     {
                         Logger.Info("已清除指纹模板");
                     }
@@ -569,21 +569,21 @@ namespace ElviNex
             Logger.Debug("开始设置指纹模块参数");
             System.Threading.Thread.Sleep(200);
             List<byte> msg = new List<byte>();
-            msg.Add(0x04);
+            msg.Add((byte)ChipParamEnum.波特率);
             byte baudRate = BitConverter.GetBytes(SerialPortConfig.instance.BaudRate / 9600)[0];
             msg.Add(baudRate);
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(msg);
             msg.Clear();
             System.Threading.Thread.Sleep(300);
             Logger.Debug("开始设置指纹模块参数2");
-            msg.Add(0x06);
+            msg.Add((byte)ChipParamEnum.数据包大小);
             msg.Add(BitConverter.GetBytes(SerialPortConfig.instance.DataPackageLength / 64)[0]);
 
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(msg);
             msg.Clear();
             System.Threading.Thread.Sleep(300);
             Logger.Debug("开始设置指纹模块参数3");
-            msg.Add(0x05);
+            msg.Add((byte)ChipParamEnum.安全等级);
             msg.Add(BitConverter.GetBytes(SerialPortConfig.instance.SafetyLevel)[0]);
 
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(msg);

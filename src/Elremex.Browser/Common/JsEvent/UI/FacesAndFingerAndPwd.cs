@@ -619,18 +619,18 @@ namespace Elremex.Browser.Common.JsEvent.UI
 		public void initSerial8()
 		{
 			List<byte> data = new List<byte>();
-			data.Add(4);
+			data.Add((byte)ChipParamEnum.波特率);
 			byte val = BitConverter.GetBytes(SerialPortConfig.instance.BaudRate / 9600)[0];
 			data.Add(val);
 			DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(data);
 			data.Clear();
 			Thread.Sleep(200);
-			data.Add(6);
+			data.Add((byte)ChipParamEnum.数据包大小);
 			data.Add(BitConverter.GetBytes(SerialPortConfig.instance.DataPackageLength / 64)[0]);
 			DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(data);
 			data.Clear();
 			Thread.Sleep(200);
-			data.Add(5);
+			data.Add((byte)ChipParamEnum.安全等级);
 			data.Add(BitConverter.GetBytes(SerialPortConfig.instance.SafetyLevel)[0]);
 			DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(data);
 			Thread.Sleep(200);
@@ -639,18 +639,18 @@ namespace Elremex.Browser.Common.JsEvent.UI
 		public void initSerial()
 		{
 			List<byte> data = new List<byte>();
-			data.Add(4);
+			data.Add((byte)ChipParamEnum.波特率);
 			byte val = BitConverter.GetBytes(SerialPortConfig.instance.BaudRate / 9600)[0];
 			data.Add(val);
 			DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(data);
 			data.Clear();
 			Thread.Sleep(200);
-			data.Add(6);
+			data.Add((byte)ChipParamEnum.数据包大小);
 			data.Add(BitConverter.GetBytes(SerialPortConfig.instance.DataPackageLength / 64)[0]);
 			DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(data);
 			data.Clear();
 			Thread.Sleep(200);
-			data.Add(5);
+			data.Add((byte)ChipParamEnum.安全等级);
 			data.Add(BitConverter.GetBytes(SerialPortConfig.instance.SafetyLevel)[0]);
 			DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(data);
 			Thread.Sleep(200);
@@ -698,7 +698,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 			{
 				case SyOrderEnum.生成图像:
 					DeviceCenter.Instance.syFinger.iFingerFactory.node();
-					if (rs[SySignCode.响应状态].First() == 0)
+					if (rs[SySignCode.响应状态].First() == (byte)SyConfirmationCode.OK)
 					{
 						DeviceCenter.Instance.syFinger.syChipSerial.img2Tz(bufferIndex);
 					}
@@ -716,7 +716,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 					break;
 				case SyOrderEnum.储存特征:
 					DeviceCenter.Instance.syFinger.iFingerFactory.node();
-					if (rs[SySignCode.响应状态].First() == 0)
+					if (rs[SySignCode.响应状态].First() == (byte)SyConfirmationCode.OK)
 					{
 						upChar(bufferIndex);
 					}
@@ -758,7 +758,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 		{
 			foreach (KeyValuePair<SySignCode, List<byte>> kp in rs)
 			{
-				if (kp.Key == SySignCode.响应状态 && kp.Value[0] == 0)
+				if (kp.Key == SySignCode.响应状态 && kp.Value[0] == (byte)SyConfirmationCode.OK)
 				{
 					Thread.Sleep(3500);
 					if (currentLight)
@@ -779,7 +779,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 		{
 			foreach (KeyValuePair<SySignCode, List<byte>> kp in rs)
 			{
-				if (kp.Key == SySignCode.响应状态 && kp.Value[0] == 0 && kp.Value[1] == 5)
+				if (kp.Key == SySignCode.响应状态 && kp.Value[0] == (byte)SyConfirmationCode.OK && kp.Value[1] == 5)
 				{
 					string user = DeviceCenter.Instance.getUserNameByFingerIndex(BitConverter.ToUInt16(kp.Value.GetRange(2, 2).ToArray().Reverse().ToArray(), 0));
 					if (string.IsNullOrWhiteSpace(user))
@@ -823,27 +823,27 @@ namespace Elremex.Browser.Common.JsEvent.UI
 					}
 					return;
 				}
-				else if (kp.Key == SySignCode.响应状态 && kp.Value[0] == 0 && kp.Value[1] == 0)
+				else if (kp.Key == SySignCode.响应状态 && kp.Value[0] == (byte)SyConfirmationCode.OK && kp.Value[1] == 0)
 				{
 					break;
 				}
-				if (kp.Key == SySignCode.响应状态 && kp.Value[0] == 0 && kp.Value[1] == 1)
+				if (kp.Key == SySignCode.响应状态 && kp.Value[0] == (byte)SyConfirmationCode.OK && kp.Value[1] == 1)
 				{
 					break;
 				}
-				if (kp.Key == SySignCode.响应状态 && kp.Value[0] == 38)
+				if (kp.Key == SySignCode.响应状态 && kp.Value[0] == (byte)SyConfirmationCode.Overtime)
 				{
 					VoiceManagement.Instance.play("请验证指定人员指纹信息", true);
 					DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, param1);
 					Logger.Debug("指纹输入超时...");
 				}
-				else if (kp.Key == SySignCode.响应状态 && kp.Value[0] == 9 && kp.Value[1] == 5)
+				else if (kp.Key == SySignCode.响应状态 && kp.Value[0] == (byte)SyConfirmationCode.NoPrints && kp.Value[1] == 5)
 				{
 					VoiceManagement.Instance.play("验证失败", true);
 					DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, param1);
 					validationErrorCountCheck();
 				}
-				else if (kp.Key == SySignCode.响应状态 && kp.Value[0] == 23 && kp.Value[1] == 5)
+				else if (kp.Key == SySignCode.响应状态 && kp.Value[0] == (byte)SyConfirmationCode.FingersAreNotMoving && kp.Value[1] == 5)
 				{
 					VoiceManagement.Instance.play("验证失败", true);
 					DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, param1);

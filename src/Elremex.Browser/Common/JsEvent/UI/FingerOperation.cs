@@ -420,21 +420,21 @@ namespace Elremex.Browser.Common.JsEvent.UI
         {
 
             List<byte> paramCache = new List<byte>();
-            paramCache.Add(4);
+            paramCache.Add((byte)ChipParamEnum.波特率);
             byte baudRate = BitConverter.GetBytes(SerialPortConfig.instance.BaudRate / 9600)[0];
             paramCache.Add(baudRate);
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(paramCache);
 
             paramCache.Clear();
             Thread.Sleep(200);
-            paramCache.Add(6);
+            paramCache.Add((byte)ChipParamEnum.数据包大小);
 
             paramCache.Add(BitConverter.GetBytes(SerialPortConfig.instance.DataPackageLength / 64)[0]);
 
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(paramCache);
             paramCache.Clear();
             Thread.Sleep(200);
-            paramCache.Add(5);
+            paramCache.Add((byte)ChipParamEnum.安全等级);
             paramCache.Add(BitConverter.GetBytes(SerialPortConfig.instance.SafetyLevel)[0]);
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(paramCache);
             Thread.Sleep(200);
@@ -564,7 +564,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     break;
                 case SyOrderEnum.GetImage:
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
-                    if (rs[SySignCode.PkgConfirm].First() == 0x00)
+                    if (rs[SySignCode.PkgConfirm].First() == (byte)SyConfirmationCode.OK)
                     {
                         DeviceCenter.Instance.syFinger.syChipSerial.img2Tz(bufferIndex);
                     }
@@ -582,7 +582,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     break;
                 case SyOrderEnum.LoadChar:
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
-                    if (rs[SySignCode.PkgConfirm].First() == 0x00)
+                    if (rs[SySignCode.PkgConfirm].First() == (byte)SyConfirmationCode.OK)
                     {
                         upChar(bufferIndex);
                     }
@@ -618,7 +618,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
         public void proAutoLog(SyOrderEnum curntComd, Dictionary<SySignCode, List<byte>> rs)
         {
-            if (rs[SySignCode.PkgConfirm].First() == 0x26)
+            if (rs[SySignCode.PkgConfirm].First() == (byte)SyConfirmationCode.Overtime)
             {
                 //超时
                 playVoice("输入超时");
@@ -639,7 +639,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 }
 
             }
-            else if (rs[SySignCode.PkgConfirm].First() == 0x22)
+            else if (rs[SySignCode.PkgConfirm].First() == (byte)SyConfirmationCode.fingerprintTemplate)
             {
                 //指纹模板非空
                 if (this.Visible)
@@ -658,7 +658,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                      }));
                 }
             }
-            else if (rs[SySignCode.PkgConfirm].First() == 0x27)
+            else if (rs[SySignCode.PkgConfirm].First() == (byte)SyConfirmationCode.FingerprintAlreadyExists)
             {
                 if (this.Visible)
                 {
@@ -678,7 +678,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     }));
                 }
             }
-            else if (rs[SySignCode.PkgConfirm].First() == 0x00)
+            else if (rs[SySignCode.PkgConfirm].First() == (byte)SyConfirmationCode.OK)
             {
                 #region 非回调模式
 
@@ -708,7 +708,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         {
             foreach (var item in rs)
             {
-                if (item.Key == SySignCode.PkgConfirm && item.Value.First() == 0x00)
+                if (item.Key == SySignCode.PkgConfirm && item.Value.First() == (byte)SyConfirmationCode.OK)
                 {
                     string user = DeviceCenter.Instance.getUserNameByFingerIndex(BitConverter.ToUInt16(item.Value.GetRange(2, 2).ToArray().Reverse().ToArray(), 0));
 

@@ -261,20 +261,20 @@ namespace Elremex.Browser.Common.JsEvent.UI
         public void initSerial()
         {
             List<byte> commArr = new List<byte>();
-            commArr.Add(4);
+            commArr.Add((byte)ChipParamEnum.波特率);
             byte bt = BitConverter.GetBytes(SerialPortConfig.instance.BaudRate / 9600)[0];
             commArr.Add(bt);
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(commArr);
             commArr.Clear();
             Thread.Sleep(200);
             bt = BitConverter.GetBytes(SerialPortConfig.instance.DataPackageLength / 64)[0];
-            commArr.Add(6);
+            commArr.Add((byte)ChipParamEnum.数据包大小);
             commArr.Add(bt);
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(commArr);
             commArr.Clear();
             Thread.Sleep(200);
             bt = BitConverter.GetBytes(SerialPortConfig.instance.SafetyLevel)[0];
-            commArr.Add(5);
+            commArr.Add((byte)ChipParamEnum.安全等级);
             commArr.Add(bt);
             DeviceCenter.Instance.syFinger.syChipSerial.setSysPara(commArr);
             Thread.Sleep(200);
@@ -323,7 +323,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 case SyOrderEnum.GetImg:
 
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
-                    if (rs[SySignCode.Confirmation].First() == 0)
+                    if (rs[SySignCode.Confirmation].First() == (byte)SyConfirmationCode.OK)
                     {
                         DeviceCenter.Instance.syFinger.syChipSerial.img2Tz(bufferIndex);
                     }
@@ -332,14 +332,14 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 case SyOrderEnum.Generate:
 
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
-                    if (rs[SySignCode.Confirmation].First() == 0)
+                    if (rs[SySignCode.Confirmation].First() == (byte)SyConfirmationCode.OK)
                     {
                     }
                     break;
                 case SyOrderEnum.LoadCache:
 
                     DeviceCenter.Instance.syFinger.iFingerFactory.node();
-                    if (rs[SySignCode.Confirmation].First() == 0)
+                    if (rs[SySignCode.Confirmation].First() == (byte)SyConfirmationCode.OK)
                     {
 
                         upChar(bufferIndex);
@@ -386,7 +386,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         {
             foreach (KeyValuePair<SySignCode, List<byte>> kv in rs)
             {
-                if (kv.Key == SySignCode.Confirmation && kv.Value[0] == 0x00 && kv.Value[1] == 0x05)
+                if (kv.Key == SySignCode.Confirmation && kv.Value[0] == (byte)SyConfirmationCode.OK && kv.Value[1] == 0x05)
                 {
                     ushort index = BitConverter.ToUInt16(kv.Value.GetRange(2, 2).ToArray().Reverse().ToArray(), 0);
                     string user = DeviceCenter.Instance.getUserNameByFingerIndex(index);
@@ -418,27 +418,27 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     }));
                     break;
                 }
-                else if (kv.Key == SySignCode.Confirmation && kv.Value[0] == 0x00 && kv.Value[1] == 0x00)
+                else if (kv.Key == SySignCode.Confirmation && kv.Value[0] == (byte)SyConfirmationCode.OK && kv.Value[1] == 0x00)
                 {
                     break;
                 }
-                else if (kv.Key == SySignCode.Confirmation && kv.Value[0] == 0x00 && kv.Value[1] == 0x01)
+                else if (kv.Key == SySignCode.Confirmation && kv.Value[0] == (byte)SyConfirmationCode.OK && kv.Value[1] == 0x01)
                 {
                     break;
                 }
-                else if (kv.Key == SySignCode.Confirmation && kv.Value[0] == 0x26)
+                else if (kv.Key == SySignCode.Confirmation && kv.Value[0] == (byte)SyConfirmationCode.Overtime)
                 {
                     VoiceManagement.Instance.play("输入超时", true);
                     winClose();
                     break;
                 }
-                else if (kv.Key == SySignCode.Confirmation && kv.Value[0] == 0x09 && kv.Value[1] == 0x05)//查找指纹失败
+                else if (kv.Key == SySignCode.Confirmation && kv.Value[0] == (byte)SyConfirmationCode.NoPrints && kv.Value[1] == 0x05)//查找指纹失败
                 {
                     VoiceManagement.Instance.play("验证失败", true);
                     DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, param1);
                     break;
                 }
-                else if (kv.Key == SySignCode.Confirmation && kv.Value[0] == 0x17 && kv.Value[1] == 0x05)
+                else if (kv.Key == SySignCode.Confirmation && kv.Value[0] == (byte)SyConfirmationCode.FingersAreNotMoving && kv.Value[1] == 0x05)
                 {
                     VoiceManagement.Instance.play("验证失败", true);
                     DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, param1);

@@ -325,7 +325,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                         //播放录入成功提示
                         DeviceCenter.Instance.syFinger.iFingerFactory.node();
 
-                        if (rs[SySignCode.确认码].First() == 0x00)
+                        if (rs[SySignCode.确认码].First() == (byte)SyConfirmationCode.OK)
                         {
                             DeviceCenter.Instance.syFinger.syChipSerial.img2Tz(bufferIndex);
                         }
@@ -340,7 +340,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                         //播放录入成功提示 创建模板
                         DeviceCenter.Instance.syFinger.iFingerFactory.node();
 
-                        if (rs[SySignCode.确认码].First() == 0x00)
+                        if (rs[SySignCode.确认码].First() == (byte)SyConfirmationCode.OK)
                         {
 
                         }
@@ -354,7 +354,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     {
                         //播放录入成功提示
                         DeviceCenter.Instance.syFinger.iFingerFactory.node();
-                        if (rs[SySignCode.确认码].First() == 0x00)
+                        if (rs[SySignCode.确认码].First() == (byte)SyConfirmationCode.OK)
                         {
                             upChar(bufferIndex);
                         }
@@ -411,7 +411,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
             foreach (var item in rs)
             {
                 //不能存在指纹检测到手指按下的情况回调下执行提示验证成功代码 
-                if (item.Key == SySignCode.确认码 && item.Value[0] == 0x00 && item.Value[1] == 0x05)
+                if (item.Key == SySignCode.确认码 && item.Value[0] == (byte)SyConfirmationCode.OK && item.Value[1] == 0x05)
                 {
                     //已录制特征文件
                     string userId = DeviceCenter.Instance.getUserNameByFingerIndex(BitConverter.ToUInt16(item.Value.GetRange(2, 2).ToArray().Reverse().ToArray(), 0));
@@ -449,15 +449,15 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     }
                     break;
                 }
-                else if (item.Key == SySignCode.确认码 && item.Value[0] == 0x00 && item.Value[1] == 0x00)
+                else if (item.Key == SySignCode.确认码 && item.Value[0] == (byte)SyConfirmationCode.OK && item.Value[1] == 0x00)
                 {
                     break;
                 }
-                else if (item.Key == SySignCode.确认码 && item.Value[0] == 0x00 && item.Value[1] == 0x01)
+                else if (item.Key == SySignCode.确认码 && item.Value[0] == (byte)SyConfirmationCode.OK && item.Value[1] == 0x01)
                 {
                     break;
                 }
-                else if (item.Key == SySignCode.确认码 && item.Value[0] == 0x26)
+                else if (item.Key == SySignCode.确认码 && item.Value[0] == (byte)SyConfirmationCode.Overtime)
                 {
                     //超时
 
@@ -466,7 +466,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     winClose();
                     break;
                 }
-                else if (item.Key == SySignCode.确认码 && item.Value[0] == 0x09 && item.Value[1] == 0x05)
+                else if (item.Key == SySignCode.确认码 && item.Value[0] == (byte)SyConfirmationCode.NoPrints && item.Value[1] == 0x05)
                 {
                     //录入失败 未检测到手指
                     //没找到 重新搜寻
@@ -475,7 +475,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, param1);
                     break;
                 }
-                else if (item.Key == SySignCode.确认码 && item.Value[0] == 0x17 && item.Value[1] == 0x05)
+                else if (item.Key == SySignCode.确认码 && item.Value[0] == (byte)SyConfirmationCode.FingersAreNotMoving && item.Value[1] == 0x05)
                 {
                     //录入失败 未检测到手指
                     //没找到 重新搜寻
