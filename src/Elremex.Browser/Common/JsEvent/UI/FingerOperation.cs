@@ -35,7 +35,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         public ushort param1 = 5;
         public CancellationTokenSource cts = new CancellationTokenSource();//用来终止自动搜索
         public byte grades = 3;//搜索等级
-        public ushort idNum = 65535;
+        public ushort idNum = ushort.MaxValue;
         public static ushort ctl_params = 18;
 
         //指纹图片集合

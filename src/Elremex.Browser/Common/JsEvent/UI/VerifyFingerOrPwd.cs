@@ -36,7 +36,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         public static VerifyFingerOrPwd Instance { get; set; } = null;
         public List<string> verifyList;
         private int opType;
-        public ushort idNum = 65535;
+        public ushort idNum = ushort.MaxValue;
         public ushort param1 = 5;
 
         private List<byte> fingerImg { get; set; } = new List<byte>();

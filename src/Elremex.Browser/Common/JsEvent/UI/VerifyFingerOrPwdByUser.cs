@@ -44,7 +44,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         public static byte num = 2;
         public static ushort ctl_params = 22;
         /// <summary>起始页码</summary>
-        public ushort idNum = 65535;
+        public ushort idNum = ushort.MaxValue;
 
         /// <summary>安全级别</summary>
         public ushort param1 = 5;
@@ -54,12 +54,12 @@ namespace Elremex.Browser.Common.JsEvent.UI
         /// <summary>
         /// 指纹或密码验证表单
         /// </summary>
-        public VerifyFingerOrPwdByUser(List<string> user, int _opType)
+        public VerifyFingerOrPwdByUser(List<string> user, int opType)
         {
             InitializeComponent();
             //根据详情获取默认值
             verifyList = user;
-            opType = _opType;
+            this.opType = opType;
         }
 
         public string verifyUser { get; private set; }
