@@ -79,13 +79,13 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
                 //可见光摄像头
                 CvCameraModel rgbModel = new CvCameraModel();
-                rgbModel.index = Convert.ToInt32(afc.showNumerical);//RGB
+                rgbModel.index = afc.showNumerical;//RGB
                 rgbModel.width = this.pictureBoxShow.Width;
                 rgbModel.height = this.pictureBoxShow.Height;
 
                 //红外摄像头
                 CvCameraModel irModel = new CvCameraModel();
-                irModel.index = Convert.ToInt32(afc.hongWaiNumerical);//IR
+                irModel.index = afc.hongWaiNumerical;//IR
                 irModel.width = this.pictureBoxShow.Width;
                 irModel.height = this.pictureBoxShow.Height;
 

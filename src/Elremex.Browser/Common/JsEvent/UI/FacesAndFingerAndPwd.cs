@@ -881,13 +881,13 @@ namespace Elremex.Browser.Common.JsEvent.UI
 			arcConfiguration.init(Path.Combine(ApplicationFilePath.configPath, "config.ini"));
 			CvCameraModel cameraRGB = new CvCameraModel
 			{
-				index = Convert.ToInt32(arcConfiguration.showNumerical),
+				index = arcConfiguration.showNumerical,
 				width = pictureBoxShow.Width,
 				height = pictureBoxShow.Height
 			};
 			CvCameraModel cameraIR = new CvCameraModel
 			{
-				index = Convert.ToInt32(arcConfiguration.hongWaiNumerical),
+				index = arcConfiguration.hongWaiNumerical,
 				width = pictureBoxShow.Width,
 				height = pictureBoxShow.Height
 			};
