@@ -73,19 +73,19 @@ namespace Elremex.Camera.Dahua
 
         public override bool logIn()
         {
-            bool flag = true;
+            bool loggedIn = true;
             if (m_bInitSDK && m_LoginID == IntPtr.Zero) {
                 NET_DEVICEINFO_Ex deviceinfo = new NET_DEVICEINFO_Ex();
                 m_LoginID = NETClient.Login(this.config.IP, (ushort)this.config.Port, this.config.Username, this.config.Password, EM_LOGIN_SPAC_CAP_TYPE.TCP, IntPtr.Zero, ref deviceinfo);
                 if (m_LoginID == IntPtr.Zero) {
-                    flag = false;
+                    loggedIn = false;
                     this.reportMsg("大华登录失败");
                 } else {
                     setSnapCallback();
-                    flag = true;
+                    loggedIn = true;
                 }
             }
-            return flag;
+            return loggedIn;
         }
 
         public override void logOut()
@@ -138,46 +138,46 @@ namespace Elremex.Camera.Dahua
         }
 
         public override bool startRealPlay(IntPtr handle) {
-            bool flag = false;
-            if (!this.logIn()) return flag;
+            bool playing = false;
+            if (!this.logIn()) return playing;
             if (m_lRealHandle == IntPtr.Zero)
             {
 
                 m_lRealHandle = NETClient.RealPlay(m_LoginID, this.config.Tunnel, handle, EM_RealPlayType.Realplay_1);
                 if (m_lRealHandle != System.IntPtr.Zero)
                 {
-                    flag = true;
+                    playing = true;
                 }
                 else 
                 {
                     this.reportMsg("大华实时播放失败");
-                    return flag;
+                    return playing;
                 }
             }else {
-                flag = true;
+                playing = true;
             }
-            return flag;
+            return playing;
         }
 
         public override void startRecordVideo(string videoPath)
         {
-            bool flag = PlaySDK.PLAY_OpenStream(this.config.Tunnel, System.IntPtr.Zero, 0, 900 * 1024);
-            if (flag)
+            bool ok = PlaySDK.PLAY_OpenStream(this.config.Tunnel, System.IntPtr.Zero, 0, 900 * 1024);
+            if (ok)
             {
-                flag = PlaySDK.PLAY_Play(this.config.Tunnel, System.IntPtr.Zero);
-                if (!flag)
+                ok = PlaySDK.PLAY_Play(this.config.Tunnel, System.IntPtr.Zero);
+                if (!ok)
                 {
                     this.reportPlayMsg("PLAY_Play 失败");
                     return;
                 }
-                flag = PlaySDK.PLAY_StartDataRecord(this.config.Tunnel, videoPath, 5);
-                if (!flag)
+                ok = PlaySDK.PLAY_StartDataRecord(this.config.Tunnel, videoPath, 5);
+                if (!ok)
                 {
                     this.reportPlayMsg("PLAY_StartDataRecord 失败");
                     return;
                 }
-                flag = this.startRealPlay(IntPtr.Zero);
-                if (flag)
+                ok = this.startRealPlay(IntPtr.Zero);
+                if (ok)
                 {
                     NETClient.SetRealDataCallBack(m_lRealHandle, videocallback, m_LoginID, EM_REALDATA_FLAG.RAW_DATA);
                 }
