@@ -28,16 +28,16 @@ namespace Elremex.Browser.Common.JsEvent
                     callback.ret.ExecuteAsync(result);
 
                     System.Threading.ThreadPool.QueueUserWorkItem((s) => {
-                        PlayBackConfig playBackCamera = new PlayBackConfig()
+                        PlayBackConfig playBackConfig = new PlayBackConfig()
                         {
                             camera = callback.camera,
                             startTime = callback.startTime,
                             endTime = callback.endTime,
                             playType = callback.playType,
                         };
-                        playBackCamera.checkError();
+                        playBackConfig.checkError();
 
-                        PlayBackUI playBackForm = new PlayBackUI(playBackCamera);
+                        PlayBackUI playBackForm = new PlayBackUI(playBackConfig);
                         playBackForm.ShowDialog();
                     });
                 }
