@@ -55,7 +55,7 @@ namespace Aland.Media
             {
                 return 0;
             }
-            V3DFace face = new V3DFace(Path.Combine(ApplicationFilePath.excutePath, "3dfaceSdk.dll"));
+            V3DFace face = new V3DFace(Path.Combine(ApplicationFilePath.executePath, "3dfaceSdk.dll"));
             int ret = face.VTS_Init();
             if (ret == 0)
             {

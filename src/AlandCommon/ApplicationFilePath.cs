@@ -7,12 +7,12 @@ namespace AlandCommon
     /// </summary>
     public static class ApplicationFilePath
     {
-        public static string excutePath { get; } = Path.GetDirectoryName(typeof(ApplicationFilePath).Assembly.Location);
+        public static string executePath { get; } = Path.GetDirectoryName(typeof(ApplicationFilePath).Assembly.Location);
 
-        public static string configPath { get; } = Path.Combine(excutePath, "config");
+        public static string configPath { get; } = Path.Combine(executePath, "config");
 
-        public static string audioFilePath { get; } = Path.Combine(excutePath, "audio");
+        public static string audioFilePath { get; } = Path.Combine(executePath, "audio");
 
-        public static string fingerPath { get; } = Directory.CreateDirectory(Path.Combine(excutePath, "finger")).FullName;
+        public static string fingerPath { get; } = Directory.CreateDirectory(Path.Combine(executePath, "finger")).FullName;
     }
 }

@@ -34,7 +34,7 @@ namespace AlandCommon
                 Console.WriteLine(line);
                 try
                 {
-                    string dir = Path.Combine(ApplicationFilePath.excutePath, "log");
+                    string dir = Path.Combine(ApplicationFilePath.executePath, "log");
                     Directory.CreateDirectory(dir);
                     File.AppendAllText(Path.Combine(dir, DateTime.Now.ToString("yyyy-MM-dd") + ".log"), line + Environment.NewLine);
                 }

@@ -42,7 +42,7 @@ namespace Elremex.Browser
             {
                 Cef.Initialize(new CefSettings
                 {
-                    CachePath = Path.Combine(ApplicationFilePath.excutePath, "Chrome", "Cache"),
+                    CachePath = Path.Combine(ApplicationFilePath.executePath, "Chrome", "Cache"),
                     Locale = "zh-CN",
                     AcceptLanguageList = "zh-CN"
                 });

@@ -301,7 +301,7 @@ namespace ElviNex
 
         private void 清除浏览器缓存ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string cachePath = Path.Combine(ApplicationFilePath.excutePath, @"Chrome\Cache\Code Cache");
+            string cachePath = Path.Combine(ApplicationFilePath.executePath, @"Chrome\Cache\Code Cache");
             Directory.Delete(cachePath, true);
         }
 

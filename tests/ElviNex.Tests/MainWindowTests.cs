@@ -35,9 +35,9 @@ namespace ElviNex.Tests
         public MainWindowTests(SerialLines lines)
         {
             this.lines = lines;
-            File.Copy(Path.Combine(ApplicationFilePath.excutePath, "data.json"), dataFile);
+            File.Copy(Path.Combine(ApplicationFilePath.executePath, "data.json"), dataFile);
             server = new WebAppServer(18090, dataFile);
-            File.Copy(Path.Combine(ApplicationFilePath.excutePath, "config", "config.ini"), iniPath + ".shipped", true);
+            File.Copy(Path.Combine(ApplicationFilePath.executePath, "config", "config.ini"), iniPath + ".shipped", true);
         }
 
         private void start(bool dev, string autoStart = "0")

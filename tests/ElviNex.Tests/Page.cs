@@ -24,7 +24,7 @@ namespace ElviNex.Tests
         public Page(int port)
         {
             string data = Path.Combine(Path.GetTempPath(), "elvinex-web-" + Guid.NewGuid().ToString("N") + ".json");
-            File.Copy(Path.Combine(ApplicationFilePath.excutePath, "data.json"), data);
+            File.Copy(Path.Combine(ApplicationFilePath.executePath, "data.json"), data);
             server = new WebAppServer(port, data);
             BrowserConfig.Instance.apiUrl = server.baseUrl;
             MonoHost.UiThreadPatch.Enable();
