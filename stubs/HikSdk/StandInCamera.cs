@@ -26,6 +26,9 @@ namespace CameraStandIn
 
         public Func<DateTime> clock { get; set; } = () => DateTime.Now;
 
+        /// <summary>All cameras draw under this lock: libgdiplus's text drawing (pango) does not survive two threads at once.</summary>
+        private static readonly object drawing = new object();
+
         public StandInCamera(string name, IntPtr window)
         {
             this.name = name;
@@ -69,6 +72,7 @@ namespace CameraStandIn
         public static Bitmap picture(string name, DateTime time)
         {
             Bitmap frame = new Bitmap(352, 288);
+            lock (drawing)
             using (Graphics g = Graphics.FromImage(frame))
             using (Font font = new Font(FontFamily.GenericSansSerif, 14))
             {
