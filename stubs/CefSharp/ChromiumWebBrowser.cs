@@ -195,6 +195,7 @@ namespace CefSharp.WinForms
 
         private void popup(string url)
         {
+            url = new Uri(new Uri(Address), url).ToString(); // as Chromium, against the page's address
             bool noJavascriptAccess = false;
             if (LifeSpanHandler == null || !LifeSpanHandler.OnBeforePopup(this, this, new Frame { Url = Address }, url, "", WindowOpenDisposition.NewForegroundTab,
                 true, null, null, null, ref noJavascriptAccess, out IWebBrowser newBrowser))

@@ -266,7 +266,7 @@ namespace ElviNex.Tests
         {
             start(false);
             waitLoad(1);
-            browser.run("window.open('" + server.baseUrl + "loginController.do?login')");
+            browser.run("window.open('/loginController.do?login')");
             Assert.EndsWith("loginController.do?login", waitLoad(2).Url);
             string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "report-" + Guid.NewGuid().ToString("N") + ".txt");
             browser.Load(server.baseUrl + "download/" + Path.GetFileName(file));
