@@ -166,6 +166,8 @@ namespace Elremex.Browser.Common.JsEvent
                             if (!DeviceCenter.Instance.createSyFingerModule(null))
                             {
                                 BCSpeaker.VoiceManagement.Instance.play("指纹设备连接失败,请检查接线", true);
+                                result.msg = "指纹设备连接失败";
+                                parm.ret.ExecuteAsync(result);
                                 return ;
                             }
                         }

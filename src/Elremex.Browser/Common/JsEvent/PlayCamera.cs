@@ -62,6 +62,7 @@ namespace Elremex.Browser.Common.JsEvent
                         }
                     };
                     openForm.ShowDialog();
+                    openForm.Dispose();
                 }
                 else
                 {
@@ -86,6 +87,7 @@ namespace Elremex.Browser.Common.JsEvent
                 }
             };
             cameraOperationModal.ShowDialog();
+            cameraOperationModal.Dispose();
         }
     }
 }

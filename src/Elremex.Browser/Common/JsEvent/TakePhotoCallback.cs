@@ -37,6 +37,7 @@ namespace Elremex.Browser.Common.JsEvent
                 {
                     res.msg = "用户取消";
                 }
+                takePhotoFace.Dispose();
             }
             callback.ExecuteAsync(res);
         }

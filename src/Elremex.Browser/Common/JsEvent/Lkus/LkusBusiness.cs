@@ -28,6 +28,11 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 		int orderResult = 0;
 
 		/// <summary>
+		/// 等待应答中：应答与超时只有先到的一个释放信号量
+		/// </summary>
+		int waitingAnswer = 0;
+
+		/// <summary>
 		/// 超时定时器
 		/// </summary>
 		public System.Timers.Timer timer;
@@ -62,6 +67,7 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 			{
 				semaphore.WaitOne();
 				WhetherToSend = true;
+				waitingAnswer = 1;
 				timer.Start();
 				orderResult = 0;
 				ykusSerial.send(new KeyValuePair<LkusOrderEnum, List<byte>>(LkusOrderEnum.OPEN_COUPLE_BACK, null), LkusAddressEnum.CALL_ZHUJI);
@@ -84,6 +90,7 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 					System.Threading.Thread.Sleep(1000);
 					semaphore.WaitOne();
 					WhetherToSend = false;
+					waitingAnswer = 1;
 					timer.Start();
 					orderResult = 0;
 					ykusSerial.send(new KeyValuePair<LkusOrderEnum, List<byte>>(LkusOrderEnum.CLOSE_COUPLE_BACK, null), LkusAddressEnum.CALL_ZHUJI);
@@ -136,7 +143,7 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 			} else {
 				orderResult = 0;
 			}
-			semaphore.Release();
+			answered();
 		}
 
 		public void closeCoupleBackHandler(List<byte> rs) {
@@ -145,7 +152,7 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 			} else {
 				orderResult = 0;
 			}
-			semaphore.Release();
+			answered();
 		}
 
 		public void initTimer () {
@@ -158,8 +165,14 @@ namespace Elremex.Browser.Common.JsEvent.Lkus
 
 		private void Timer_Elapsed(object sender, ElapsedEventArgs e) {
 			Logger.Info("定时器事件释放信号量");
-			semaphore.Release();
+			answered();
 			timer.Stop();
+		}
+
+		private void answered() {
+			if(Interlocked.Exchange(ref waitingAnswer, 0) == 1) {
+				semaphore.Release();
+			}
 		}
 	}
 }

@@ -15,6 +15,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         /// </summary>
         private Elremex.Camera.CameraBase camera;
         private Font font;
+        private Font imageFont;
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Label lbInfo;
@@ -27,6 +28,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
             InitializeComponent();
             this.showImage = true;
             font = new Font(new FontFamily("微软雅黑"), 16, FontStyle.Regular);
+            imageFont = new Font(new FontFamily("微软雅黑"), 12, FontStyle.Regular);
         }
 
         public void initInfo(Elremex.Browser.Common.JsEvent.Parm.ChartParm parm) {
@@ -77,7 +79,8 @@ namespace Elremex.Browser.Common.JsEvent.UI
                             pb.Text = "       "+val.userId;//判断提示
                             pb.BackgroundImage = Image.FromStream(ms);
                             pb.BackgroundImageLayout = ImageLayout.Zoom;
-                            pb.Font = new Font(new FontFamily("微软雅黑"), 12, FontStyle.Regular);
+                            pb.Font = imageFont;
+                            pb.Paint += (s, e) => TextRenderer.DrawText(e.Graphics, pb.Text, pb.Font, Point.Empty, pb.ForeColor);
                             this.Controls.Add(pb);
                             pb.BringToFront();
                             pb.AutoSize = false;
@@ -192,6 +195,11 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                font.Dispose();
+                imageFont.Dispose();
+            }
         }
 
         private void InitializeComponent()

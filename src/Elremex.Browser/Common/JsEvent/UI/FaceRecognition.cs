@@ -69,6 +69,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
         {
             lock (theMutex)
             {
+                currentFrame?.Dispose();
                 currentFrame = new Bitmap(frame);
             }
         }
@@ -90,13 +91,13 @@ namespace Elremex.Browser.Common.JsEvent.UI
         private void btBeginProcess_Click(object sender, EventArgs e)
         {
             FaceModel face;
-            Bitmap frame;
+            byte[] photo;
             lock (theMutex)
             {
                 face = currentFace;
-                frame = currentFrame;
+                photo = currentFrame == null ? null : Arcface.ImageUtils.getBitMapData(currentFrame);
             }
-            if (face == null || frame == null || string.IsNullOrWhiteSpace(registeredId) || ret == null)
+            if (face == null || photo == null || string.IsNullOrWhiteSpace(registeredId) || ret == null)
             {
                 playVoice("未检测到人脸");
                 return;
@@ -119,7 +120,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 tsUserId = registeredId,
                 faceId = DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss"),
                 feature = EncodeAndDecode.uuencode(feature),
-                photoData = EncodeAndDecode.uuencode(Arcface.ImageUtils.getBitMapData(frame)),
+                photoData = EncodeAndDecode.uuencode(photo),
                 dataSources = 0
             };
             playVoice("操作成功");

@@ -473,16 +473,19 @@ namespace Elremex.Browser.Common.JsEvent.UI
 			{
 				FaceManagement.Instance.camera.imageArrived -= camera_imageArrived;
 			}
+			DeviceCenter.delCallBackOfRes(CallBackOfRes);
 			if (DeviceCenter.Instance.syFinger != null)
 			{
-				DeviceCenter.delCallBackOfRes(CallBackOfRes);
 				DeviceCenter.Instance.syFinger.close();
 				validationControl = false;
 				cts.Cancel();
 			}
 			if (JallavikSysaniaFaceManagement.arcConfig != null && JallavikSysaniaFaceManagement.arcConfig.config != null && !string.IsNullOrWhiteSpace(JallavikSysaniaFaceManagement.arcConfig.config.sdkKey))
 			{
-				releaseUnmanagedRes();
+				lock (theMutex)
+				{
+					releaseUnmanagedRes();
+				}
 			}
 			else
 			{
@@ -669,8 +672,12 @@ namespace Elremex.Browser.Common.JsEvent.UI
 			{
 				DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, ctl_params);
 			}, cts.Token);
-			await comparisonTask.ContinueWith(delegate
+			await comparisonTask.ContinueWith(delegate(Task t)
 			{
+				if (t.IsFaulted)
+				{
+					Logger.Exception(t.Exception);
+				}
 				Console.WriteLine("指纹密码验证界面结束任务执行完成并关闭");
 			});
 		}

@@ -398,10 +398,9 @@ namespace Elremex.Browser.Common.JsEvent.UI
             addUser = string.Empty;
             this.ret = null;
             verifying = false;
+            DeviceCenter.delCallBackOfRes(CallBackOfRes);
             if (null != DeviceCenter.Instance.syFinger)
             {
-                DeviceCenter.delCallBackOfRes(CallBackOfRes);
-
                 DeviceCenter.Instance.syFinger.close();
 
                 validationControl = false;
@@ -716,13 +715,13 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     {
                         VoiceManagement.Instance.play("该人员没有对应的权限", true);
 
-                        DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, ctl_params);
+                        DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, param1);
                         return;
                     }
                     if (verifyList != null && verifyList.Count > 0 && !verifyList.Contains(user))
                     {
                         VoiceManagement.Instance.play("请验证指定人员指纹信息", true);
-                        DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, ctl_params);
+                        DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, param1);
                         return;
                     }
                     VoiceManagement.Instance.play("验证成功", true);
@@ -747,7 +746,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                 else
                 {
                     VoiceManagement.Instance.play("验证失败", true);
-                    DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, ctl_params);
+                    DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, param1);
                     return;
                 }
             }
@@ -828,6 +827,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
 
                         Bitmap fingerImg = ImageHelper.CreateBitmap(this.fingerImg.ToArray());
                         fingerImg.Save(Path.Combine(ApplicationFilePath.fingerPath, DateTime.Now.ToString("yyyy-MM-dd HH mm ss") + ".bmp"));
+                        fingerImg.Dispose();
                         return;
                     }
                 }

@@ -56,7 +56,7 @@ namespace Elremex.Browser.Common.JsEvent.UI {
                 if(takePhoto) {
                     lock(this) {
                         this.currentBitMap = s;
-                        this.pictureBox1.Image = s;
+                        BeginInvoke(new Action(() => { this.pictureBox1.Image = s; }));
                         takePhoto = false;
                         if(takePhotoAndClose) {
                             BeginInvoke(new Action(() => { btOk.PerformClick(); }));
@@ -158,6 +158,7 @@ namespace Elremex.Browser.Common.JsEvent.UI {
             Bitmap b = new Bitmap(Screen.AllScreens[0].Bounds.Width, Screen.AllScreens[0].Bounds.Height);
             Graphics g = Graphics.FromImage(b);
             g.CopyFromScreen(new Point(0, 0), new Point(0, 0), new Size(Screen.AllScreens[0].Bounds.Width, Screen.AllScreens[0].Bounds.Height));
+            g.Dispose();
             this.cutter = new Cutter();
             this.cutter.BackgroundImage = b;
             this.cutter.ShowDialog();
@@ -167,6 +168,8 @@ namespace Elremex.Browser.Common.JsEvent.UI {
                 this.currentBitMap = (Bitmap)cutter.saveBitMap.Clone();
                 this.pictureBox1.Image = currentBitMap;
             }
+            this.cutter.Dispose();
+            b.Dispose();
         }
 
         protected override void Dispose(bool disposing) {

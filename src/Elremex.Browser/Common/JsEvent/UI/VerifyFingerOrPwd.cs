@@ -140,7 +140,7 @@ namespace Elremex.Browser.Common.JsEvent.UI
                     {
                         Thread.Sleep(200);
                     }
-                    else
+                    else if (verifying)
                     {
                         Invoke(new Action(() =>
                         {
@@ -208,9 +208,9 @@ namespace Elremex.Browser.Common.JsEvent.UI
             remember_pwd_cbox.Checked = VerifyFingerOrPwd.rememberPwd;
             verifyTheNumber = 0;
             verifying = false;
+            DeviceCenter.delCallBackOfRes(CallBackOfRes);
             if (DeviceCenter.Instance.syFinger != null)
             {
-                DeviceCenter.delCallBackOfRes(CallBackOfRes);
                 DeviceCenter.Instance.syFinger.close();
                 this.validationControl = false;
                 cts.Cancel();
@@ -295,6 +295,10 @@ namespace Elremex.Browser.Common.JsEvent.UI
             }, cts.Token);
             await comparisonTask.ContinueWith(t =>
             {
+                if (t.IsFaulted)
+                {
+                    Logger.Exception(t.Exception);
+                }
                 Console.WriteLine("指纹密码验证界面结束任务执行完成并关闭");
             });
         }
@@ -414,6 +418,11 @@ namespace Elremex.Browser.Common.JsEvent.UI
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex.Message);
+                            playVoice("验证失败");
+                        }
+                        if (validationControl)
+                        {
+                            DeviceCenter.Instance.syFinger.syChipSerial.autoSearch(grades, idNum, param1);
                         }
                     }));
                     break;

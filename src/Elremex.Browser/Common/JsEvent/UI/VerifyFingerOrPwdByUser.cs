@@ -193,10 +193,10 @@ namespace Elremex.Browser.Common.JsEvent.UI
         private void FingerOperation_FormClosing(object sender, FormClosingEventArgs e)
         {
             verifying = false;
+            //清除事件
+            DeviceCenter.delCallBackOfRes(CallBackOfRes);
             if (null != DeviceCenter.Instance.syFinger)
             {
-                //清除事件
-                DeviceCenter.delCallBackOfRes(CallBackOfRes);
                 DeviceCenter.Instance.syFinger.close();
                 validationControl = false;
                 cts.Cancel();
@@ -288,6 +288,10 @@ namespace Elremex.Browser.Common.JsEvent.UI
             }, cts.Token);
             await comparisonTask.ContinueWith((t) =>
             {
+                if (t.IsFaulted)
+                {
+                    Logger.Exception(t.Exception);
+                }
                 Console.WriteLine("指纹密码验证界面结束任务执行完成并关闭");
             });
         }
