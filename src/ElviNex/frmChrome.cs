@@ -302,7 +302,14 @@ namespace ElviNex
         private void 清除浏览器缓存ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string cachePath = Path.Combine(ApplicationFilePath.executePath, @"Chrome\Cache\Code Cache");
-            Directory.Delete(cachePath, true);
+            try
+            {
+                Directory.Delete(cachePath, true);
+            }
+            catch (IOException ex)
+            {
+                Logger.Error(ex);
+            }
         }
 
 
@@ -467,6 +474,10 @@ namespace ElviNex
             runTask.Start();
             await runTask.ContinueWith((t) =>
             {
+                if (t.IsFaulted)
+                {
+                    Logger.Exception(t.Exception);
+                }
                 this.sysQueue.Dequeue();
                 //发送完指纹之后释放信号量
                 semaphore.Release();
@@ -485,10 +496,14 @@ namespace ElviNex
                 }
                 else if (kv.Key == SySignCode.SLAVE_ACK_CMD && kv.Value.First() == (byte)SyConfirmationCode.ReceiveError)
                 {
+                    Logger.Error("下发指纹模板失败：" + this.sysQueue.Dequeue().Key);
+                    semaphore.Release();
                 }
                 else if (kv.Key == SySignCode.SLAVE_ACK_CMD)
                 {
                     byte cmdRes = kv.Value.First();
+                    Logger.Error("下发指纹模板失败：" + this.sysQueue.Dequeue().Key + " " + cmdRes);
+                    semaphore.Release();
                 }
 
             }
