@@ -74,6 +74,7 @@ namespace V3DFaceSDK
         {
             if (this.hModule != IntPtr.Zero)
             {
+                FreeLibrary(this.hModule);
                 this.hModule = IntPtr.Zero;
             }
         }
@@ -186,8 +187,9 @@ namespace V3DFaceSDK
                 
                 return func.Invoke(a, b);
             }
-            catch
+            catch (Exception ex)
             {
+                AlandCommon.Logger.Error(ex);
                 return 0;
             }
         }
