@@ -116,6 +116,8 @@ namespace VTSFace
         }
         public void setInit(string iniFile)
         {
+            int rotateType = RotateType_x;
+            configFileName = iniFile;
             AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "floatFazhi", floatFazhi, configFileName);
             AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "hongwaifazhi", hongwaifazhi, configFileName);
             AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "showNumerical", showNumerical, configFileName);
@@ -130,7 +132,7 @@ namespace VTSFace
             AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "location_width", location_width, configFileName);
             AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "hongwaiEnable", hongwaiEnable ? 1 : 0, configFileName);
             AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "huotiCheckEnable", huotiCheckEnable ? 1 : 0, configFileName);
-            AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "rotateType", this._rotateType_x, configFileName);
+            AlandCommon.IniFileHelper.WriteInt("vtsfacebase", "rotateType", rotateType, configFileName);
         }
 
         public void init()
