@@ -24,7 +24,10 @@ namespace Arcface
             try
             {
                 stream = new MemoryStream(Bytes);
-                return new Bitmap(new Bitmap(stream));
+                using (Bitmap decoded = new Bitmap(stream))
+                {
+                    return new Bitmap(decoded);
+                }
             }
             finally
             {
@@ -137,7 +140,10 @@ namespace Arcface
                 Bitmap bitmap = matToBitmap(mat);
                 if (bitmap != null)
                 {
-                    return getBitMapData(bitmap);
+                    using (bitmap)
+                    {
+                        return getBitMapData(bitmap);
+                    }
                 }
             }
             return null;
@@ -155,7 +161,10 @@ namespace Arcface
                 Bitmap bitmap = BytesToBitmap(data);
                 if (bitmap != null)
                 {
-                    return bitmapToMat(bitmap);
+                    using (bitmap)
+                    {
+                        return bitmapToMat(bitmap);
+                    }
                 }
             }
             return null;

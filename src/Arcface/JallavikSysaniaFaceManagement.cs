@@ -168,6 +168,7 @@ namespace Arcface
                                 {
                                     livingBodyDetectionTaskCall(livingFaceInfo);
                                 }
+                                matIR2.Dispose();
 
 
                             }

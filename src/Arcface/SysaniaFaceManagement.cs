@@ -217,6 +217,7 @@ namespace Arcface
 
                             tempFaceFeature = faceFeature;
                         }
+                        Marshal.FreeHGlobal(detectedFaceFeature);
 
                         Console.WriteLine(String.Format("人脸捕获返回值：{0}， 人脸大小：{1}", preResult, faceFeature.featureSize));
                     }
@@ -542,7 +543,7 @@ namespace Arcface
         {
             if (image != null)
             {
-                Pen pen = new Pen(Color.FromArgb(0, 157, 255));
+                using (Pen pen = new Pen(Color.FromArgb(0, 157, 255)))
                 using (Graphics graphs = Graphics.FromImage(image))
                 {
                     graphs.DrawRectangle(pen, rectangle);

@@ -25,7 +25,7 @@ namespace Arcface.VisitorPattern
             if (image != null)
             {
                 //绘制边框
-                Pen pen = new Pen(System.Drawing.Color.FromArgb(0, 157, 255));
+                using (Pen pen = new Pen(System.Drawing.Color.FromArgb(0, 157, 255)))
                 using (Graphics graphics = Graphics.FromImage(image))
                 {
                     graphics.DrawRectangle(pen, rectangle);

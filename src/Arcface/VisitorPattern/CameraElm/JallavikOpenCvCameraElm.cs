@@ -115,13 +115,13 @@ namespace Arcface.VisitorPattern.CameraElm
             {
                 System.Threading.Monitor.Enter(this);
                 {
-                    if (this.CaptureRGB != null && this.CaptureRGB.IsOpened())
+                    if (this.CaptureRGB != null)
                     {
                         this.CaptureRGB.Dispose();
                         this.CaptureRGB = null;
                     }
 
-                    if (this.CaptureIR != null && this.CaptureIR.IsOpened())
+                    if (this.CaptureIR != null)
                     {
                         this.CaptureIR.Dispose();
                         this.CaptureIR = null;
@@ -164,7 +164,7 @@ namespace Arcface.VisitorPattern.CameraElm
             if (image != null)
             {
                 //绘制边框
-                Pen pen = new Pen(System.Drawing.Color.FromArgb(0, 157, 255));
+                using (Pen pen = new Pen(System.Drawing.Color.FromArgb(0, 157, 255)))
                 using (Graphics graphics = Graphics.FromImage(image))
                 {
                     graphics.DrawRectangle(pen, rectangle);
