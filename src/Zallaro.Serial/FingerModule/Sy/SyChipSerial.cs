@@ -327,6 +327,7 @@ namespace Zallaro.Serial.FingerModule.Sy
             if(subSyFactory == null)
             {
                 AlandCommon.Logger.Debug("指令发送工厂不能是空的");
+                return;
             }
             subSyFactory.send(new KeyValuePair<SyOrderEnum, List<byte>>(SyOrderEnum.SetSysPara, sysPara), SySignCode.orderSign);
         }

@@ -70,7 +70,10 @@ namespace Zallaro.Serial.FingerModule.Sy
                             byte[] bytes = new byte[num];
                             serialPort.Read(bytes, 0, num);
                             packageLength += num;
-                            globalReceived.AddRange(bytes);
+                            lock (globalReceived)
+                            {
+                                globalReceived.AddRange(bytes);
+                            }
                             handleRecv(globalReceived);
                         }; //自动接收数据
                         serialPort.ErrorReceived += (send, args) =>
@@ -190,7 +193,10 @@ namespace Zallaro.Serial.FingerModule.Sy
                 semaphore.WaitOne(Timeout.Infinite);
                 response = null;
                 packageLength = 0;
-                globalReceived.Clear();
+                lock (globalReceived)
+                {
+                    globalReceived.Clear();
+                }
                 status = true;
 
                 if (!beginSend(k, sign))
@@ -307,7 +313,11 @@ namespace Zallaro.Serial.FingerModule.Sy
         }
         private void handleReceived(List<byte> received)
         {
-            List<byte> packageData = PackageTesting(received);
+            List<byte> packageData;
+            lock (received)
+            {
+                packageData = PackageTesting(received);
+            }
             if (packageData != null)
             {
                 byte dat = packageData[6];//确认码
@@ -350,13 +360,14 @@ namespace Zallaro.Serial.FingerModule.Sy
 
         private List<byte> PackageTesting(List<byte> globalReceived)
         {
-            int lastIndex = 0x00, length = 0x00;
+            int lastIndex = 0x00, length = 0x00, position = -1;
             List<byte> result = null;
             if (globalReceived.Find(elem =>
                 {
+                    position++;
                     if (dataHead.Contains(elem))
                     {
-                        lastIndex = globalReceived.IndexOf(elem);
+                        lastIndex = position;
                         if (((lastIndex + 0x01) < globalReceived.Count) && (dataHead.Contains(globalReceived[lastIndex + 0x01])))
                         {
                             if ((globalReceived.Count - (lastIndex + 0x01)) >= 0x0b)//是否超过指令的长度
@@ -443,6 +454,8 @@ namespace Zallaro.Serial.FingerModule.Sy
             }
             canSendCmd = true;
             curntComds = default(SyOrderEnum);
+            timer?.Dispose();
+            timer = null;
         }
 
 

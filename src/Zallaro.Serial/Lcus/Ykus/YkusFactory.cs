@@ -50,15 +50,18 @@ namespace Zallaro.Serial.Lcus.Ykus
                             int num = serialPort.BytesToRead;
                             byte[] rs = new byte[num];
                             serialPort.Read(rs, 0, num);
-                            packageLength += num;
-                            globalReceived.AddRange(rs);
-                            if (curntComd > LkusOrderEnum.close)
+                            lock (globalReceived)
                             {
-                                handleReceived(globalReceived);
-                            }
-                            if (PackageTesting(globalReceived) != null)
-                            {
-                                curntComd = LkusOrderEnum.close;
+                                packageLength += num;
+                                globalReceived.AddRange(rs);
+                                if (curntComd > LkusOrderEnum.close)
+                                {
+                                    handleReceived(globalReceived);
+                                }
+                                if (PackageTesting(globalReceived) != null)
+                                {
+                                    curntComd = LkusOrderEnum.close;
+                                }
                             }
 
 
@@ -106,15 +109,17 @@ namespace Zallaro.Serial.Lcus.Ykus
             {
                 openSerialPort();
             }
-            packageLength = 0;
-            globalReceived.Clear();
-            curntComd = t.Key;
+            lock (globalReceived)
+            {
+                packageLength = 0;
+                globalReceived.Clear();
+                curntComd = t.Key;
+            }
 
-            beginSend(t, sign);
-            return 1;
+            return beginSend(t, sign) ? 1 : 0;
         }
 
-        private void beginSend(KeyValuePair<LkusOrderEnum, List<byte>> k, LkusAddressEnum sign = LkusAddressEnum.defAddress)
+        private bool beginSend(KeyValuePair<LkusOrderEnum, List<byte>> k, LkusAddressEnum sign = LkusAddressEnum.defAddress)
         {
             List<byte> ordJoint = buildOrd(k, sign);
             try
@@ -130,7 +135,9 @@ namespace Zallaro.Serial.Lcus.Ykus
             catch (Exception ex)
             {
                 Logger.Error(ex);
+                return false;
             }
+            return true;
         }
 
         public List<byte> buildOrd(KeyValuePair<LkusOrderEnum, List<byte>> k, LkusAddressEnum sign = LkusAddressEnum.defAddress)
