@@ -73,7 +73,7 @@ namespace Elremex.Camera.Dahua
 
         public override bool logIn()
         {
-            bool loggedIn = true;
+            bool loggedIn = m_LoginID != IntPtr.Zero;
             if (m_bInitSDK && m_LoginID == IntPtr.Zero) {
                 NET_DEVICEINFO_Ex deviceinfo = new NET_DEVICEINFO_Ex();
                 m_LoginID = NETClient.Login(this.config.IP, (ushort)this.config.Port, this.config.Username, this.config.Password, EM_LOGIN_SPAC_CAP_TYPE.TCP, IntPtr.Zero, ref deviceinfo);
@@ -118,7 +118,7 @@ namespace Elremex.Camera.Dahua
                 Byte[] bts = new byte[RevLen];
                 Marshal.Copy(pBuf, bts, 0, (int)RevLen);
                 // 写文件
-                using (System.IO.FileStream fs = new System.IO.FileStream(cmdsDic[CmdSerial], System.IO.FileMode.OpenOrCreate))
+                using (System.IO.FileStream fs = new System.IO.FileStream(cmdsDic[CmdSerial], System.IO.FileMode.Create))
                 {
                     fs.Write(bts, 0, (int)RevLen);
                     fs.Flush();
@@ -168,12 +168,15 @@ namespace Elremex.Camera.Dahua
                 if (!ok)
                 {
                     this.reportPlayMsg("PLAY_Play 失败");
+                    PlaySDK.PLAY_CloseStream(this.config.Tunnel);
                     return;
                 }
                 ok = PlaySDK.PLAY_StartDataRecord(this.config.Tunnel, videoPath, 5);
                 if (!ok)
                 {
                     this.reportPlayMsg("PLAY_StartDataRecord 失败");
+                    PlaySDK.PLAY_Stop(this.config.Tunnel);
+                    PlaySDK.PLAY_CloseStream(this.config.Tunnel);
                     return;
                 }
                 ok = this.startRealPlay(IntPtr.Zero);

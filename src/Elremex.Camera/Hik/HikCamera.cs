@@ -163,6 +163,7 @@ namespace Elremex.Camera.Hik
                 this.hPlayback = CH.NET_DVR_PlayBackByTime_V40(this.m_lUserID, ref vodPara);
                 if (this.hPlayback < 0) {
                     this.recordError("按时间查找回放失败!");
+                    return false;
                 }
                 uint outLength = 0u;
                 if (!CH.NET_DVR_PlayBackControl_V40(this.hPlayback, CH.NET_DVR_PLAYSTART, IntPtr.Zero, 0u, IntPtr.Zero, ref outLength)) {
@@ -278,7 +279,11 @@ namespace Elremex.Camera.Hik
             }
             uint outLength = 0u;
             IntPtr positionBuffer = Marshal.AllocHGlobal(4);
-            CH.NET_DVR_PlayBackControl_V40(this.hPlayback, CH.NET_DVR_PLAYGETPOS, IntPtr.Zero, 0u, positionBuffer, ref outLength);
+            if (!CH.NET_DVR_PlayBackControl_V40(this.hPlayback, CH.NET_DVR_PLAYGETPOS, IntPtr.Zero, 0u, positionBuffer, ref outLength)) {
+                this.recordError("回放控制出错");
+                Marshal.FreeHGlobal(positionBuffer);
+                return 0;
+            }
             int position = (int)Marshal.PtrToStructure(positionBuffer, typeof(int));
             AlandCommon.Logger.Debug("进度：" + position + ":" + outLength);
             if (position == 100) {

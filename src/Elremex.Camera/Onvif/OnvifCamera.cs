@@ -91,10 +91,7 @@ namespace Elremex.Camera.Onvif
 
             provider.ExceptionThrown += (s, e) =>
             {
-                if (e is System.Net.Sockets.SocketException)
-                {
-                    this.recordError(e.Message);
-                }
+                this.recordError(e.Message);
             };
 
             provider.GetProfiles();
@@ -115,6 +112,7 @@ namespace Elremex.Camera.Onvif
                         if (uri != null && !string.IsNullOrWhiteSpace(uri.Uri))
                         {
                             string uriStr = uri.Uri.Insert(7, string.Format("{0}:{1}@", provider.username, provider.password));
+                            this.stopRealPlay();
                             play = new VideoPlayer();
                             play.play(handle,uriStr,false);
                             break;
@@ -134,10 +132,7 @@ namespace Elremex.Camera.Onvif
 
             provider.ExceptionThrown += (s, e) =>
             {
-                if (e is System.Net.Sockets.SocketException)
-                {
-                    this.recordError(e.Message);
-                }
+                this.recordError(e.Message);
             };
 
             provider.GetProfiles();
