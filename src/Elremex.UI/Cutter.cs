@@ -31,7 +31,6 @@ namespace Elremex.UI
             if (e.Button == MouseButtons.Left)
             {
                 start = e.Location;
-                selection = Rectangle.Empty;
             }
             else if (e.Button == MouseButtons.Right)
             {

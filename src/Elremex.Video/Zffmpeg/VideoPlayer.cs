@@ -93,7 +93,7 @@ namespace Elremex.Video.Zffmpeg
                     using (response)
                     using (Stream stream = response.GetResponseStream())
                     {
-                        while (playing)
+                        while (playing && playThread == Thread.CurrentThread)
                         {
                             byte[] jpeg = nextPart(stream);
                             if (jpeg == null)
